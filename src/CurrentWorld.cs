@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Runtime world selection; values live in memory only and reset each session.
+/// </summary>
+[CreateAssetMenu(menuName = ("MainMenu/CurrentWorld"))]
+public class CurrentWorld : ScriptableObject
+{
+    public int PreviousWorldNumber { get; set; }
+
+    private int currentWorldNumber;
+    public int CurrentWorldNumber
+    {
+        get => currentWorldNumber;
+        // Every assignment shifts the old value into PreviousWorldNumber, even when the value is
+        // the same.
+        set
+        {
+            PreviousWorldNumber = currentWorldNumber;
+            currentWorldNumber = value;
+        }
+    }
+
+    public int LastUnlockedWorld { get; set; }
+
+    public bool IsEventWorld { get; set; }
+}

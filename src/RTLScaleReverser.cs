@@ -1,0 +1,48 @@
+using I2.Loc;
+using NaughtyAttributes;
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class RTLScaleReverser : MonoBehaviour
+{
+	private bool isReversed;
+
+	private void OnEnable()
+	{
+		LocalizationManager.OnLocalizeEvent += OnLocalize;
+		// Run once on enable so the mirror matches the language already active.
+		OnLocalize();
+	}
+
+	private void OnDisable()
+	{
+		LocalizationManager.OnLocalizeEvent -= OnLocalize;
+	}
+
+	private void OnLocalize()
+	{
+		// The XOR is true only when the RTL state differs from the current flip, so repeated
+		// localize events never flip twice.
+		if (LocalizationManager.IsRight2Left ^ isReversed)
+		{
+			isReversed = !isReversed;
+			Vector2 val = (Vector2)base.transform.localScale;
+			// Only x is negated, mirroring horizontally; z is dropped by the Vector2 cast and set
+			// to 0.
+			val.x *= -1f;
+			base.transform.localScale = val;
+		}
+	}
+
+	[Button(null)]
+	private void AddToChildren()
+	{
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			if ((Object)(object)((Component)base.transform.GetChild(i)).gameObject.GetComponent<RTLScaleReverser>() == (Object)null)
+			{
+				((Component)base.transform.GetChild(i)).gameObject.AddComponent<RTLScaleReverser>();
+			}
+		}
+	}
+}

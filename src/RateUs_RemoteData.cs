@@ -1,0 +1,8 @@
+/// <summary>
+/// Remote rating payload; the array has no default and can be null.
+/// </summary>
+[System.Serializable]
+public class RateUs_RemoteData
+{
+    public int[] rateLevels;
+}

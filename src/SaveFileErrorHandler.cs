@@ -1,0 +1,69 @@
+using UnityEngine;
+using MonetizationTools;
+
+public class SaveFileErrorHandler : MonoBehaviour
+{
+	private enum TermEnum
+	{
+		FILE,
+		PREF,
+		L
+	}
+
+	private void Awake()
+	{
+		// Survives scene loads so it can keep polling until the save load finishes and analytics
+		// is ready.
+		Object.DontDestroyOnLoad((Object)(object)((Component)this).gameObject);
+	}
+
+	private void Update()
+	{
+		if (!FileBasedPrefs.LoadFinished)
+		{
+			return;
+		}
+		if (FileBasedPrefs.FileState == FileBasedPrefs.SaveState.Loaded && FileBasedPrefs.PlayerPrefsState == FileBasedPrefs.SaveState.Loaded)
+		{
+			Object.Destroy((Object)(object)((Component)this).gameObject);
+		}
+		else if (FileBasedPrefs.FileState == FileBasedPrefs.SaveState.NotFound && FileBasedPrefs.PlayerPrefsState == FileBasedPrefs.SaveState.NotFound && PlayerInfo.LevelIndex == 0 && HappySegment.appOpenCount < 2)
+		{
+			Object.Destroy((Object)(object)((Component)this).gameObject);
+		}
+		else
+		{
+			// Waits, polling every frame, until Firebase is initialized, so the report is not
+			// lost.
+			if (!((Object)(object)MTSingleton<MonetizationTools.Firebase>.Instance != (Object)null) || !MTSingleton<MonetizationTools.Firebase>.Instance.firebaseInitialized)
+			{
+				return;
+			}
+			// Payload looks like "_FILE.<state>_PREF.<state>_L.<level>", built from the enum names
+			// and values.
+			HappyAnalyticEvents.Firebase_ExtraInfo("SaveFileError", TermString(TermEnum.FILE) + TermString(TermEnum.PREF) + TermString(TermEnum.L));
+			Object.Destroy((Object)(object)((Component)this).gameObject);
+		}
+	}
+
+	private string TermString(TermEnum termType, string moreInfo = "")
+	{
+		string text = "_" + termType + ".";
+		switch (termType)
+		{
+		case TermEnum.FILE:
+			text += FileBasedPrefs.FileState;
+			break;
+		case TermEnum.PREF:
+			text += FileBasedPrefs.PlayerPrefsState;
+			break;
+		case TermEnum.L:
+			text += PlayerInfo.LevelIndex;
+			break;
+		default:
+			text += "Null";
+			break;
+		}
+		return text;
+	}
+}

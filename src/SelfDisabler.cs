@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SelfDisabler : MonoBehaviour
+{
+	/// <summary>
+	/// Meant for use as an animation or UnityEvent callback.
+	/// </summary>
+	public void DisableSelf()
+	{
+		((Component)this).gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Frame-count based sprite flipbook, optionally ping-ponging.
+/// </summary>
+public class SpriteAnimation : MonoBehaviour
+{
+
+    #region Fields
+
+    [SerializeField]
+    private Image image;
+
+    [SerializeField]
+    private Sprite[] sprites;
+
+    [SerializeField]
+    private float delay;
+
+    [SerializeField]
+    private bool hasReverse;
+
+    private int i;
+    private bool reverse;
+    private int delayCounter;
+
+    #endregion Fields
+
+    #region Methods
+
+    #region Unity Functions
+
+    private void Update()
+    {
+        delayCounter++;
+
+        // The delay is counted in frames, not seconds, and truncated; a delay below 1 never
+        // matches, so no frame is shown.
+        if (delayCounter != (int)delay)
+        {
+            return;
+        }
+
+        delayCounter = 0;
+        image.sprite = sprites[i];
+
+        if (!reverse)
+        {
+            i++;
+        }
+        else
+        {
+            i--;
+        }
+
+        if (hasReverse)
+        {
+            // Ping-pong turns around at the last and first frames.
+            if (i == sprites.Length - 1)
+            {
+                reverse = true;
+            }
+            else if (i == 0)
+            {
+                reverse = false;
+            }
+        }
+        else
+        {
+            // Loops back to the first frame after the last.
+            if (i == sprites.Length)
+            {
+                i = 0;
+            }
+        }
+    }
+
+    #endregion Unity Functions
+
+    #endregion Methods
+}

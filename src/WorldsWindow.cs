@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WorldsWindow : MonoBehaviour
+{
+    [SerializeField] private PlayerInfo playerInfo = default;
+
+    [SerializeField] private WorldItemInfoListProvider worldItemInfoListProvider = default;
+
+    [SerializeField] private WorldItem worldItemPrefab = default;
+
+    [SerializeField] private Transform worldItemParent = default;
+
+    private List<WorldItem> worldItems = new List<WorldItem>();
+
+    /// <summary>
+    /// Items are only ever added. Reopening after the list grows spawns just the difference, and
+    /// items beyond the list are hidden.
+    /// </summary>
+    private void OnEnable()
+    {
+        WorldItemInfoList worldItemInfoList = worldItemInfoListProvider.GetWorldItemInfoList();
+
+        // Create items
+        for (int i = 0, length = worldItemInfoList.WorldItemInfos.Length - worldItems.Count; i < length; i++)
+        {
+            WorldItem spawnedItem = Instantiate(worldItemPrefab, worldItemParent);
+            spawnedItem.transform.SetAsLastSibling();
+            worldItems.Add(spawnedItem);
+        }
+
+        // Set items
+        for (int i = 0; i < worldItems.Count; i++)
+        {
+            if (i < worldItemInfoList.WorldItemInfos.Length)
+            {
+                // A passed world shows full stars. A world not yet reached shows 0 and is locked
+                // unless LevelIndex is exactly its first level. The current world shows AllKeys
+                // modulo LevelOfEachWorld, e.g. 75 keys at 30 per world gives 15.
+                if (PlayerInfo.LevelIndex >= (i + 1) * PlayerInfo.LevelOfEachWorld)
+                {
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, PlayerInfo.LevelOfEachWorld, false);
+                }
+                else if (PlayerInfo.LevelIndex <= i * PlayerInfo.LevelOfEachWorld)
+                {
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, 0, PlayerInfo.LevelIndex == i * PlayerInfo.LevelOfEachWorld ? false : true);
+                }
+                else
+                {
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, playerInfo.AllKeys % PlayerInfo.LevelOfEachWorld, false);
+                }
+            }
+            else
+            {
+                worldItems[i].gameObject.SetActive(false);
+            }
+        }
+    }
+}
