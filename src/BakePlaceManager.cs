@@ -1,12 +1,25 @@
 using UnityEngine;
+using Upgrades;
 
 public class BakePlaceManager : PlaceManager<BakePlaceManager, BakePlace>
 {
     [SerializeField] private BakePlaceManagerParameters myParams;
     [SerializeField] private AudioSource audioSource;
+    [Header("As an upgrade tier")]
+    [SerializeField] private float bakeTime;
+    [SerializeField] private int upgradePrice;
 
     public override PlaceManagerParameters BaseParams => myParams;
     public BakePlaceManagerParameters MyParams => myParams;
+    public float BakeTime => bakeTime;
+
+    /// <summary>
+    /// Buying next costs next's upgrade price and changes the bake time.
+    /// </summary>
+    public static UpgradeInfo GetUpgradeInfo(BakePlaceManager current, BakePlaceManager next)
+    {
+        return new UpgradeInfo(next.upgradePrice, new UpgradeInfo.Change("BakeTime", current.bakeTime, next.bakeTime));
+    }
 
     protected override void Awake()
     {

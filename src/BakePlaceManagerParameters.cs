@@ -35,14 +35,14 @@ public class BakePlaceManagerParameters : PlaceManagerParameters {
     public AudioEvent EndBakeAudio { get { return endBakeAudio; } }
     public AudioEvent BurnAudio { get { return burnAudio; } }
 
-    public override ServePlaceManager BaseUpgrade()
+    public override BasePlaceManager BaseUpgrade()
     {
         return baseUpgrade;
     }
 
-    public override List<ServePlaceManager> MyUpgrades()
+    public override List<BasePlaceManager> MyUpgrades()
     {
-        return upgrades.ConvertAll(x => x as ServePlaceManager);
+        return upgrades.ConvertAll(x => x as BasePlaceManager);
     }
 
     public float BurnTime

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using I2.Loc;
 using System;
-using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>

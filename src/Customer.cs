@@ -197,7 +197,7 @@ public class Customer : MonoBehaviour, IComparable<Customer>
                 audioCheckTime = Time.time + audioInterval;
                 if (LevelManager.Instance.MyLevelState != LevelManager.LevelState.finished)
                 {
-                    TryPlayAudio(currentTimeRatio > 0.5f ? CustomerData.AudioType.idle_positive : CustomerData.AudioType.idle_negative, audioRemote.IdleProbability);
+                    TryPlayAudio(currentTimeRatio > 0.5f ? CustomerData.AudioType.happy : CustomerData.AudioType.unhappy, audioRemote.IdleProbability);
                 }
             }
             yield return null;

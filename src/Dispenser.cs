@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 
 /// <summary>
 /// Base for stations that prepare an ingredient and hand it to the next place manager; subclasses
@@ -70,7 +69,7 @@ public abstract class Dispenser : MonoBehaviour, IPointerDownHandler {
         // The click sound plays even when the click is then ignored because the ingredient is
         // locked or the level is not running.
         MyParams().ClickAudio?.Play();
-        if (MyParams().BaseIngredientToInstantiate.IsLocked || LevelManager.Instance.MyLevelState != LevelManager.LevelState.started) {
+        if (MyParams().BaseIngredientToInstantiate.IsLocked || LevelManager.Instance.MyLevelState != LevelManager.LevelState.playing) {
             return;
         }
 
@@ -78,7 +77,7 @@ public abstract class Dispenser : MonoBehaviour, IPointerDownHandler {
         if (MyState == State.ready) {
             ProvideIngredients();
         }
-        else if (MyParams().MyPreparationType == DispenserParameters.OperationType.clickToDo && MyState == State.empty) {
+        else if (MyParams().MyPreparationType == DispenserParameters.OperationType.manual && MyState == State.empty) {
             StartCoroutine(Prepare());
         }
     }
@@ -90,7 +89,7 @@ public abstract class Dispenser : MonoBehaviour, IPointerDownHandler {
 
         MyParams().SuccessfulDispenseEvent?.Raise();
         // Click-to-fill sends to a single free place; otherwise every available place gets a copy.
-        if (MyParams().MyFillType == DispenserParameters.OperationType.clickToDo) {
+        if (MyParams().MyFillType == DispenserParameters.FillType.single) {
             if (nextPlaceManager.HasPlace(out BasePlace place, DispenseCondition)) {
                 place.AddIngredient(MyParams().BaseIngredientToInstantiate);
             }
@@ -123,7 +122,7 @@ public abstract class Dispenser : MonoBehaviour, IPointerDownHandler {
             radialTimerDisplay.SetRemainingRatio(0);
             radialTimerDisplay.SetVisibility(true);
             myState = State.preparing;
-            var myTimer = new Timer(MyParams().CooldownTime);
+            var myTimer = new Timer(MyParams().CooldownTime, 1f);
             while (!myTimer.IsFinished()) {
                 // The display gets the elapsed share: with a 4 s cooldown and 1 s left it shows
                 // 0.75.

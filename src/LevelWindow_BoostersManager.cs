@@ -34,7 +34,7 @@ public class LevelWindow_BoostersManager : MonoBehaviour
             return;
         }
 
-        if (currentLevel.CurrentSubLevel.MyGoalType == SubLevel.GoalType.stars)
+        if (currentLevel.CurrentSubLevel.MyGoalType == SubLevel.GoalType.coins)
         {
             recommendedBoosterIndex = 1;
             return;

@@ -20,6 +20,15 @@ public class MainInfo_RemoteConfigData : RemoteConfigData<MainInfo_Remote>
     /// Shop variant number as sent remotely; its meaning is defined by the shop code.
     /// </summary>
     public int ShopType => data.shopType;
+
+    /// <summary>
+    /// ShopType 0 is the full shop; any other value the panel version.
+    /// </summary>
+    public static class ShopTypes
+    {
+        public const int Default = 0;
+    }
+
     public bool ShopButtonParticle => data.shopButtonParticle;
     public bool ShopButtonMark => data.shopButtonMark;
 

@@ -110,7 +110,7 @@ public abstract class Place<TManager, TPlace> : BasePlace, IPointerDownHandler w
         }
 
         // Clicks are ignored unless the level is running.
-        if (LevelManager.Instance.MyLevelState == LevelManager.LevelState.onClock)
+        if (LevelManager.Instance.MyLevelState == LevelManager.LevelState.playing)
         {
             if(isFirstClick)
             {
@@ -141,7 +141,7 @@ public abstract class Place<TManager, TPlace> : BasePlace, IPointerDownHandler w
     protected void CheckAutoServe()
     {
         // Auto-serving needs the waiter enabled, a running level and a dish in this place.
-        if (waiterBooster.IsEnabled && LevelManager.Instance.MyLevelState == LevelManager.LevelState.onClock && !IsEmpty())
+        if (waiterBooster.IsEnabled && LevelManager.Instance.MyLevelState == LevelManager.LevelState.playing && !IsEmpty())
         {
             Serve();
         }

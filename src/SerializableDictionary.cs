@@ -82,6 +82,18 @@ public abstract class SerializableDictionaryBase<TKey, TValue, TValueStorage> : 
     }
 }
 
+public static class SerializableDictionary
+{
+    /// <summary>
+    /// Wrapper that Unity can serialize around a value it cannot serialize directly.
+    /// </summary>
+    [Serializable]
+    public class Storage<T>
+    {
+        public T data;
+    }
+}
+
 /// <summary>
 /// Generic implementation of a serializable dictionary.
 /// This class implements ISerializationCallbackReceiver, which means you can serialize it with Unity's serialization system.

@@ -37,7 +37,7 @@ public class ShoppingManager : ScriptableObject
 
     public void ShoppingCallBack(ShoppingResultClass result)
     {
-        if (result.result == ShoppingResultClass.ResultState.success)
+        if (result.result == ShoppingResult.success)
         {
             // If no item is stored, it is looked up by package id from the store's item list.
             if (shoppingItem == null)

@@ -146,7 +146,7 @@ public class SideDishDispenser : Dispenser
 
         // Auto-prepare starts again every frame in which the dispenser is ready and a serve spot
         // is free.
-        if (MyParams().MyPreparationType == OperationType.auto && MyState == State.ready && nextPlaceManager.AvailablePlacesCount(DispenseCondition) > 0)
+        if (MyParams().MyPreparationType == DispenserParameters.OperationType.auto && MyState == State.empty && nextPlaceManager.AvailablePlacesCount(DispenseCondition) > 0)
             StartCoroutine(Prepare());
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class TutorialProvider : MonoBehaviour
 {
@@ -106,7 +105,7 @@ public class TutorialProvider : MonoBehaviour
 
     #endregion
 
-    public void SetBackground(bool blockInput, float backgroundTint, System.Action OnCompleted = null)
+    public void SetBackground(bool blockInput, float backgroundTint = 1f, System.Action OnCompleted = null)
     {
         raycastMask.alwaysAllowInput = !blockInput;
         SetBackgroundColor(backgroundTint, OnCompleted);

@@ -20,7 +20,7 @@ public class WorldButton : MonoBehaviour
     /// </summary>
     public void GoNextWorld()
     {
-        if (playerInfo.AllKeys >= PlayerInfo.LevelOfEachWorld * currentWorld.CurrentWorldNumber)
+        if (playerInfo.AllKeys >= LevelList.count * currentWorld.CurrentWorldNumber)
         {
             // Unlocking runs only when leaving the furthest unlocked world; moving on from earlier
             // worlds skips it.

@@ -40,7 +40,7 @@ public class WorldItem : MonoBehaviour
         // world needs 60 keys.
         if (index == currentWorld.LastUnlockedWorld)
         {
-            canEnter = playerInfo.AllKeys >= PlayerInfo.LevelOfEachWorld * currentWorld.LastUnlockedWorld;
+            canEnter = playerInfo.AllKeys >= LevelList.count * currentWorld.LastUnlockedWorld;
         }
 
         // Hidden for the current world. Shown for unlocked worlds, and for the next one once the
@@ -54,7 +54,7 @@ public class WorldItem : MonoBehaviour
     {
         MyImage.sprite = sprite;
         
-        starsCountText.text = starsCount + "/" + PlayerInfo.LevelOfEachWorld;
+        starsCountText.text = starsCount + "/" + LevelList.count;
 
         lockedPanel.SetActive(isLocked);
     }

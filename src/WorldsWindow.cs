@@ -37,17 +37,17 @@ public class WorldsWindow : MonoBehaviour
                 // A passed world shows full stars. A world not yet reached shows 0 and is locked
                 // unless LevelIndex is exactly its first level. The current world shows AllKeys
                 // modulo LevelOfEachWorld, e.g. 75 keys at 30 per world gives 15.
-                if (PlayerInfo.LevelIndex >= (i + 1) * PlayerInfo.LevelOfEachWorld)
+                if (PlayerInfo.LevelIndex >= (i + 1) * LevelList.count)
                 {
-                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, PlayerInfo.LevelOfEachWorld, false);
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, LevelList.count, false);
                 }
-                else if (PlayerInfo.LevelIndex <= i * PlayerInfo.LevelOfEachWorld)
+                else if (PlayerInfo.LevelIndex <= i * LevelList.count)
                 {
-                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, 0, PlayerInfo.LevelIndex == i * PlayerInfo.LevelOfEachWorld ? false : true);
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, 0, PlayerInfo.LevelIndex == i * LevelList.count ? false : true);
                 }
                 else
                 {
-                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, playerInfo.AllKeys % PlayerInfo.LevelOfEachWorld, false);
+                    worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, playerInfo.AllKeys % LevelList.count, false);
                 }
             }
             else

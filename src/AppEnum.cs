@@ -1,0 +1,7 @@
+/// <summary>
+/// The app tags that HappySegment reports.
+/// </summary>
+public enum AppEnum
+{
+    android_h
+}

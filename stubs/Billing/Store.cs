@@ -1,0 +1,71 @@
+// Stands in for the app stores behind the shopping engines (CafeBazaar, Zarinpal and the global store), which cannot be had here:
+// every purchase answers "not paid", no earlier purchase is found and no store price is known. Only a test's own call to
+// AnswerPaidForTests makes purchases answer paid.
+using System;
+using System.Collections.Generic;
+
+namespace Billing
+{
+    public class StorePurchase
+    {
+        public StorePurchase(string productId, uint purchaseId)
+        {
+            ProductId = productId;
+            PurchaseId = purchaseId;
+        }
+
+        public string ProductId { get; }
+        public uint PurchaseId { get; }
+    }
+
+    public static class Store
+    {
+        private static bool answerPaid;
+        private static uint lastPurchaseId;
+        private static readonly List<uint> consumed = new List<uint>();
+
+        // Purchase ids that the game reported as delivered, in order.
+        public static IReadOnlyList<uint> ConsumedPurchaseIds => consumed.ToArray();
+
+        /// <summary>
+        /// For tests only: from now on purchases answer paid (true) or not paid (false).
+        /// </summary>
+        public static void AnswerPaidForTests(bool paid)
+        {
+            answerPaid = paid;
+        }
+
+        /// <summary>
+        /// Answers at once: paid with a new purchase id, or not paid with id 0.
+        /// </summary>
+        public static void Purchase(string store, string productId, Action<bool, uint> onResult)
+        {
+            bool paid = answerPaid;
+            uint purchaseId = paid ? ++lastPurchaseId : 0;
+            Console.WriteLine("[Store " + store + "] purchase " + productId + ": " + (paid ? "paid, id " + purchaseId : "not paid"));
+            onResult(paid, purchaseId);
+        }
+
+        /// <summary>
+        /// No store answers, so no price is known.
+        /// </summary>
+        public static string GetPrice(string store, string productId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// No earlier purchase is found.
+        /// </summary>
+        public static List<StorePurchase> FindPurchases(string store)
+        {
+            return new List<StorePurchase>();
+        }
+
+        public static void Consume(string store, uint purchaseId)
+        {
+            consumed.Add(purchaseId);
+            Console.WriteLine("[Store " + store + "] purchase " + purchaseId + " consumed");
+        }
+    }
+}
