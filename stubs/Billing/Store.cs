@@ -22,10 +22,6 @@ namespace Billing
     {
         private static bool answerPaid;
         private static uint lastPurchaseId;
-        private static readonly List<uint> consumed = new List<uint>();
-
-        // Purchase ids that the game reported as delivered, in order.
-        public static IReadOnlyList<uint> ConsumedPurchaseIds => consumed.ToArray();
 
         /// <summary>
         /// For tests only: from now on purchases answer paid (true) or not paid (false).
@@ -64,7 +60,6 @@ namespace Billing
 
         public static void Consume(string store, uint purchaseId)
         {
-            consumed.Add(purchaseId);
             Console.WriteLine("[Store " + store + "] purchase " + purchaseId + " consumed");
         }
     }

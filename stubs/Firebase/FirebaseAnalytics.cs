@@ -41,26 +41,6 @@ namespace Firebase.Analytics
             Print(name);
         }
 
-        public static void LogEvent(string name, string parameterName, string parameterValue)
-        {
-            Print(name, new Parameter(parameterName, parameterValue));
-        }
-
-        public static void LogEvent(string name, string parameterName, long parameterValue)
-        {
-            Print(name, new Parameter(parameterName, parameterValue));
-        }
-
-        public static void LogEvent(string name, string parameterName, int parameterValue)
-        {
-            Print(name, new Parameter(parameterName, parameterValue));
-        }
-
-        public static void LogEvent(string name, string parameterName, double parameterValue)
-        {
-            Print(name, new Parameter(parameterName, parameterValue));
-        }
-
         public static void LogEvent(string name, params Parameter[] parameters)
         {
             Print(name, parameters);
@@ -69,11 +49,6 @@ namespace Firebase.Analytics
         public static void SetUserProperty(string name, string property)
         {
             Console.WriteLine("[Firebase Analytics] user property " + name + "=" + property);
-        }
-
-        public static void SetUserId(string userId)
-        {
-            Console.WriteLine("[Firebase Analytics] user id " + userId);
         }
 
         private static void Print(string name, params Parameter[] parameters)

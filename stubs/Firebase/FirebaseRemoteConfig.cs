@@ -6,24 +6,14 @@ using System.Threading.Tasks;
 
 namespace Firebase.RemoteConfig
 {
-    public enum ValueSource
-    {
-        StaticValue,
-        RemoteValue,
-        DefaultValue
-    }
-
     public struct ConfigValue
     {
         private readonly string value;
 
-        internal ConfigValue(string value, ValueSource source)
+        internal ConfigValue(string value)
         {
             this.value = value;
-            Source = source;
         }
-
-        public ValueSource Source { get; }
 
         // A key with no default answers the empty string, as the SDK's static value does.
         public string StringValue => value ?? "";
@@ -63,10 +53,10 @@ namespace Firebase.RemoteConfig
             {
                 if (key != null && defaults.TryGetValue(key, out var value))
                 {
-                    return new ConfigValue(value, ValueSource.DefaultValue);
+                    return new ConfigValue(value);
                 }
             }
-            return new ConfigValue("", ValueSource.StaticValue);
+            return new ConfigValue("");
         }
 
         private static string ToConfigString(object value)

@@ -21,11 +21,8 @@ namespace GameAnalyticsSDK
 
     public static class GameAnalytics
     {
-        public static bool Initialized { get; private set; }
-
         public static void Initialize()
         {
-            Initialized = true;
             Print("initialized");
         }
 
@@ -34,29 +31,9 @@ namespace GameAnalyticsSDK
             Print("design " + eventName);
         }
 
-        public static void NewDesignEvent(string eventName, float eventValue)
-        {
-            Print("design " + eventName + " = " + eventValue.ToString(CultureInfo.InvariantCulture));
-        }
-
         public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01)
         {
             Print("progression " + progressionStatus + " " + progression01);
-        }
-
-        public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01, string progression02)
-        {
-            Print("progression " + progressionStatus + " " + progression01 + ":" + progression02);
-        }
-
-        public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01, string progression02, string progression03)
-        {
-            Print("progression " + progressionStatus + " " + progression01 + ":" + progression02 + ":" + progression03);
-        }
-
-        public static void NewProgressionEvent(GAProgressionStatus progressionStatus, string progression01, int score)
-        {
-            Print("progression " + progressionStatus + " " + progression01 + " score " + score);
         }
 
         public static void NewResourceEvent(GAResourceFlowType flowType, string currency, float amount, string itemType, string itemId)

@@ -7,19 +7,16 @@ namespace TapsellSDK
 {
     public class TapsellAd
     {
-        public string adId;
         public string zoneId;
     }
 
     public class TapsellError
     {
-        public string zoneId;
         public string message;
     }
 
     public class TapsellAdFinishedResult
     {
-        public string adId;
         public string zoneId;
         public bool completed;
         public bool rewarded;
@@ -27,8 +24,6 @@ namespace TapsellSDK
 
     public class TapsellNativeBannerAd
     {
-        public string adId;
-        public string zoneId;
         public string title;
         public string description;
         public Texture2D iconImage;
@@ -52,7 +47,6 @@ namespace TapsellSDK
         public static bool FailRequests;
 
         private static Action<TapsellAdFinishedResult> rewardListener;
-        private static int lastAdId;
 
         public static void Initialize(string appKey)
         {
@@ -67,7 +61,6 @@ namespace TapsellSDK
             Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
         {
             bool fail = FailRequests;
-            string adId = NextAdId();
             TapsellLoop.NextFrame(() =>
             {
                 if (fail)
@@ -76,7 +69,7 @@ namespace TapsellSDK
                 }
                 else
                 {
-                    onAdAvailable?.Invoke(new TapsellAd { adId = adId, zoneId = zoneId });
+                    onAdAvailable?.Invoke(new TapsellAd { zoneId = zoneId });
                 }
             });
         }
@@ -90,7 +83,6 @@ namespace TapsellSDK
             {
                 rewardListener?.Invoke(new TapsellAdFinishedResult
                 {
-                    adId = ad?.adId,
                     zoneId = zoneId,
                     completed = true,
                     rewarded = true
@@ -102,7 +94,6 @@ namespace TapsellSDK
             Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork)
         {
             bool fail = FailRequests;
-            string adId = NextAdId();
             TapsellLoop.NextFrame(() =>
             {
                 if (fail)
@@ -113,20 +104,12 @@ namespace TapsellSDK
                 {
                     onAdAvailable?.Invoke(new TapsellNativeBannerAd
                     {
-                        adId = adId,
-                        zoneId = zoneId,
                         title = "Test ad",
                         description = "Test ad description",
                         iconImage = new Texture2D(1, 1)
                     });
                 }
             });
-        }
-
-        private static string NextAdId()
-        {
-            lastAdId++;
-            return "test-ad-" + lastAdId;
         }
     }
 

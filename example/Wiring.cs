@@ -1,0 +1,199 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The host's part of Unity's loader: sets serialized fields by reflection, as a scene or prefab file would.
+/// Fill links every reference that a builder left empty, like a prefab whose references are all linked: a UI part
+/// (text, image, button, child object) gets a new child that holds it, an asset comes from GameAssets, a game
+/// component is the one of that type in the object being built, else a new child that holds it.
+/// </summary>
+public static class Wiring
+{
+    private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    public static FieldInfo Field(Type type, string name)
+    {
+        for (Type t = type; t != null; t = t.BaseType)
+        {
+            FieldInfo field = t.GetField(name, Fields);
+            if (field != null)
+            {
+                return field;
+            }
+        }
+        throw new MissingFieldException(type.Name, name);
+    }
+
+    public static T Set<T>(T target, string name, object value)
+    {
+        Field(target.GetType(), name).SetValue(target, value);
+        return target;
+    }
+
+    public static T Get<T>(object target, string name)
+    {
+        return (T)Field(target.GetType(), name).GetValue(target);
+    }
+
+    /// <summary>Sets several fields: name, value, name, value...</summary>
+    public static T With<T>(T target, params object[] namesAndValues)
+    {
+        for (int i = 0; i < namesAndValues.Length; i += 2)
+        {
+            Set(target, (string)namesAndValues[i], namesAndValues[i + 1]);
+        }
+        return target;
+    }
+
+    public static IEnumerable<FieldInfo> SerializedFields(Type type)
+    {
+        for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
+        {
+            foreach (FieldInfo field in t.GetFields(Fields))
+            {
+                if (!field.IsNotSerialized && !field.IsStatic && (field.IsPublic || field.GetCustomAttribute<SerializeField>() != null))
+                {
+                    yield return field;
+                }
+            }
+        }
+    }
+
+    /// <summary>A new object with the given components, under parent.</summary>
+    public static GameObject Make(string name, Transform parent, params Type[] components)
+    {
+        GameObject gameObject = new GameObject(name);
+        if (parent != null)
+        {
+            gameObject.transform.SetParent(parent, false);
+        }
+        foreach (Type type in components)
+        {
+            gameObject.AddComponent(type);
+        }
+        return gameObject;
+    }
+
+    public static T Make<T>(Transform parent, string name = null) where T : Component
+    {
+        return Make(name ?? typeof(T).Name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    /// <summary>Links every empty reference of every component under root, inactive ones too.</summary>
+    public static void Fill(GameObject root)
+    {
+        HashSet<Component> done = new HashSet<Component>();
+        bool more = true;
+        while (more)
+        {
+            more = false;
+            foreach (Component component in root.GetComponentsInChildren<Component>(true))
+            {
+                if (component is MonoBehaviour && done.Add(component))
+                {
+                    FillComponent(component, root, Depth(component.transform, root.transform));
+                    more = true;
+                }
+            }
+        }
+    }
+
+    private static int Depth(Transform transform, Transform root)
+    {
+        int depth = 0;
+        for (Transform t = transform; t != null && t != root; t = t.parent)
+        {
+            depth++;
+        }
+        return depth;
+    }
+
+    private static void FillComponent(Component component, GameObject root, int depth)
+    {
+        foreach (FieldInfo field in SerializedFields(component.GetType()))
+        {
+            object value = field.GetValue(component);
+            if (value is UnityEngine.Object existing && existing != null)
+            {
+                continue;
+            }
+            if (value != null && !(value is UnityEngine.Object))
+            {
+                continue;
+            }
+            object made = MakeFor(field.FieldType, field.Name, component, root, depth);
+            if (made != null)
+            {
+                field.SetValue(component, made);
+            }
+        }
+    }
+
+    private static object MakeFor(Type type, string name, Component owner, GameObject root, int depth)
+    {
+        if (typeof(ScriptableObject).IsAssignableFrom(type))
+        {
+            return GameAssets.Get(type, name);
+        }
+        if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture2D) || type == typeof(Material))
+        {
+            return GameAssets.Placeholder(type, name);
+        }
+        if (type == typeof(GameObject))
+        {
+            return Make(name, owner.transform);
+        }
+        if (type == typeof(Transform) || type == typeof(RectTransform))
+        {
+            return Make(name, owner.transform).GetComponent(type);
+        }
+        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+        {
+            return null;
+        }
+        if (type.Assembly == typeof(Component).Assembly || type.Namespace != null && type.Assembly != owner.GetType().Assembly)
+        {
+            return Make(name, owner.transform, type).GetComponent(type);
+        }
+        Component inScene = root.GetComponentInChildren(type, true);
+        if (inScene != null)
+        {
+            return inScene;
+        }
+        foreach (GameObject kept in SceneObjects())
+        {
+            Component found = kept.GetComponentInChildren(type, true);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return depth < 4 ? Make(name, owner.transform, type).GetComponent(type) : null;
+    }
+
+    private static IEnumerable<GameObject> SceneObjects()
+    {
+        foreach (Component component in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (component.transform.parent == null)
+            {
+                yield return component.gameObject;
+            }
+        }
+    }
+
+    private static Component GetComponentInChildren(this GameObject gameObject, Type type, bool includeInactive)
+    {
+        foreach (Component component in gameObject.GetComponentsInChildren<Component>(includeInactive))
+        {
+            if (type.IsInstanceOfType(component))
+            {
+                return component;
+            }
+        }
+        return null;
+    }
+}
