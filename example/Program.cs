@@ -15,5 +15,9 @@ public static class Program
         string folder = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SAVE_FOLDER") ?? Path.Combine(Path.GetTempPath(), "cooking-game-save");
         GameHost.Boot(folder);
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
+        foreach (Exception e in EngineLoop.Exceptions)
+        {
+            Console.WriteLine("EXC " + e.GetType().Name + ": " + e.Message + " @ " + e.StackTrace.Split('\n')[0]);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -195,5 +196,15 @@ public static class Wiring
             }
         }
         return null;
+    }
+
+    /// <summary>The clip of an animation state with an event at its end, as the scene's animator controller holds it.</summary>
+    public static void ClipEvent(Animator animator, string state, string function, float time = 0.5f)
+    {
+        AnimationClip clip = new AnimationClip { name = state, length = time };
+        clip.AddEvent(new AnimationEvent { functionName = function, time = time });
+        RuntimeAnimatorController controller = animator.runtimeAnimatorController ?? new RuntimeAnimatorController();
+        controller.animationClips = controller.animationClips.Concat(new[] { clip }).ToArray();
+        animator.runtimeAnimatorController = controller;
     }
 }

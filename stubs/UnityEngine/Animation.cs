@@ -91,6 +91,7 @@ namespace UnityEngine
         {
             this.stateName = stateName;
             stateHash = StringToHash(stateName);
+            AnimationClip.RunEvents(this, controller == null ? null : Array.Find(controller.animationClips, c => c != null && c.name == stateName));
         }
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -155,9 +156,58 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Calls a function by name on the scripts of the animated object when its clip reaches the time.</summary>
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; }
+
+        public float time { get; set; }
+    }
+
     public sealed class AnimationClip : Object
     {
+        private readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
+
         public float length { get; set; }
+
+        public AnimationEvent[] events
+        {
+            get { return clipEvents.ToArray(); }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            clipEvents.Add(evt);
+        }
+
+        // Plays the clip's events on the scripts of the animated object, as the clip runs.
+        internal static void RunEvents(Component animated, AnimationClip clip)
+        {
+            MonoBehaviour runner = clip == null || clip.clipEvents.Count == 0 ? null : animated.GetComponent<MonoBehaviour>();
+            if (runner != null)
+            {
+                Coroutines.Start(runner, clip.Run(animated.gameObject), null);
+            }
+        }
+
+        private System.Collections.IEnumerator Run(GameObject animated)
+        {
+            float start = Time.time;
+            foreach (AnimationEvent evt in clipEvents)
+            {
+                while (Time.time - start < evt.time)
+                {
+                    yield return null;
+                }
+                foreach (MonoBehaviour script in animated.GetComponents<MonoBehaviour>())
+                {
+                    if (Messages.Find(script.GetType(), evt.functionName) != null)
+                    {
+                        Messages.Send(script, evt.functionName);
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>The legacy Animation component: keeps which clip was played last.</summary>
@@ -165,6 +215,7 @@ namespace UnityEngine
     {
         [SerializeField] private AnimationClip defaultClip;
         [NonSerialized] private string playing;
+        [NonSerialized] private List<AnimationClip> clips = new List<AnimationClip>();
 
         public AnimationClip clip
         {
@@ -194,7 +245,15 @@ namespace UnityEngine
         public bool Play(string animation)
         {
             playing = animation;
+            AnimationClip.RunEvents(this, clips.Find(c => c.name == animation));
             return true;
+        }
+
+        /// <summary>Adds a clip that Play(name) plays, with its events.</summary>
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            clip.name = newName;
+            clips.Add(clip);
         }
 
         public bool IsPlaying(string name)

@@ -160,6 +160,7 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
     public class TextAsset : Object

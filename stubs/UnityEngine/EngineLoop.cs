@@ -59,8 +59,14 @@ namespace UnityEngine
         private static List<KeyValuePair<MethodInfo, RuntimeInitializeLoadType>> FindInitializers()
         {
             List<KeyValuePair<MethodInfo, RuntimeInitializeLoadType>> result = new List<KeyValuePair<MethodInfo, RuntimeInitializeLoadType>>();
+            string engine = typeof(EngineLoop).Assembly.GetName().Name;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
+                // Only scripts, as in Unity: the assemblies built against the engine.
+                if (!Array.Exists(assembly.GetReferencedAssemblies(), r => r.Name == engine))
+                {
+                    continue;
+                }
                 Type[] types;
                 try
                 {
