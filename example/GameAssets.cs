@@ -16,7 +16,7 @@ public static class GameAssets
     {
         typeof(GameEvent), typeof(Currency), typeof(AudioEvent), typeof(Achievement), typeof(DailyTask), typeof(AdReward),
         typeof(Level), typeof(SubLevel), typeof(KitchenInfo), typeof(Upgradable), typeof(CustomerData), typeof(CustomerList),
-        typeof(WorldItemInfo)
+        typeof(WorldItemInfo), typeof(LevelList)
     };
 
     /// <summary>Field names that stand for the same asset under another name.</summary>

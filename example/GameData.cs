@@ -55,6 +55,30 @@ public static class GameData
             .Where(t => typeof(RemoteConfigData).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters)
             .Select(t => Wiring.Set((RemoteConfigData)GameAssets.Get(t, t.Name), "remote_key", t.Name))
             .ToList();
+        Wiring.Set(GameAssets.Get<Ad_Remote>(), "remoteObject", new Ad_RemoteData
+        {
+            startLevel = 3, spacing = 0, freeGems = 5, gemAdLimit = 3, freeCoins = 100, coinAdLimit = 3, energyAdLimit = 3,
+            dailyTaskAdLimit = 2, dailyBonusMultiplier = 2, reviveAdLimit_AC = 1, reviveAdLimit_AT = 1, reviveAdLimit_SC = 1
+        });
+        Wiring.Set(GameAssets.Get<Energy_Remote>(), "remoteObject", new Energy_RemoteData { recoveringTime = 20, refillCost = 10, notifLimit = 1 });
+        Wiring.Set(GameAssets.Get<Chest_Remote>(), "remoteObject", new Chest_RemoteData { minReward = 5, rewardPerLevel = 0.5f, maxReward = 30 });
+        Wiring.Set(GameAssets.Get<Cupcake_Remote>(), "remoteObject", new Cupcake_RemoteData
+        {
+            cupcakeCoolDown = 60, maxStorageCapacity = 5, baseStorageUpgradeCost = 10, additionalStorageUpgradeCost = 5
+        });
+        Wiring.Set(GameAssets.Get<DailyBonus_Remote>(), "remoteObject", new DailyBonus_RemoteData
+        {
+            notifHour = 10,
+            bonuses = Enumerable.Range(0, 7).Select(day => new DailyBonus_Info
+            {
+                type = day % 2 == 0 ? CurrencyType.Coin : CurrencyType.Gem, amount = day % 2 == 0 ? 100 * (day + 1) : day + 1, spriteIndex = day % 2
+            }).ToList()
+        });
+        Wiring.Set(GameAssets.Get<Boosters_Remote>(), "remoteObject", new Boosters_RemoteData
+        {
+            boosters = Enum.GetValues(typeof(CurrencyType)).Cast<CurrencyType>().Where(t => t > CurrencyType.Cupcake && t < CurrencyType.Character)
+                .Select(t => new Booster_RemoteInfo { type = t, purchaseCost = 5 }).ToList()
+        });
         Wiring.Set(GameAssets.Get<MonetizationTools.Shopping_Remote>(), "remoteObject", new MonetizationTools.ShoppingItemsWrapper
         {
             remoteData = new MonetizationTools.ShoppingRemoteData { isNative = true },
