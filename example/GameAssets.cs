@@ -22,7 +22,8 @@ public static class GameAssets
     /// <summary>Field names that stand for the same asset under another name.</summary>
     private static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
     {
-        { "coins", "coin" }, { "gems", "gem" }, { "cupcakes", "cupcake" }, { "onlevelbuttonclicked", "openlevelwindowevent" }
+        { "coins", "coin" }, { "gems", "gem" }, { "cupcakes", "cupcake" }, { "cupcakebooster", "cupcake" }, { "onlevelbuttonclicked", "openlevelwindowevent" },
+        { "onchestrewardcollectedevent", "onchestrewardcollected" }
     };
 
     public static void Clear()

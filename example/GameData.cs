@@ -16,16 +16,26 @@ public static class GameData
         GameAssets.Make<AdReward_Main>("gemAd", "currency", GameAssets.Get<Currency>("gem"), "type", AdType.Gem);
         GameAssets.Make<AdReward_Main>("coinAd", "currency", GameAssets.Get<Currency>("coin"), "type", AdType.Coin);
         GameAssets.Make<AdReward_Energy>("energyAd");
+        MakeShopAdsAndDailyParts();
         KitchenScene.MakeData();
+        MakeAchievements();
+    }
+
+    private static void MakeAchievements()
+    {
+        string[] names = { "customerServeAchievement", "likeAchievement", "x3ComboAchievement", "x4ComboAchievement", "x5ComboAchievement", "dayAchievement", "unlockedAchievement", "achievement" };
+        AchievementList list = GameAssets.Make<AchievementList>("Achievements", "achievements",
+            names.Select((name, id) => GameAssets.Make<Achievement>(name, "id", id, "counts", new[] { 3, 10, 30 })).ToArray());
+        AssetTable.Register("achievements", list);
+        AssetTable.Register("worlds", GameAssets.Make<WorldItemInfoList>("Worlds", "worldItemInfos", new[] { GameAssets.Get<WorldItemInfo>("world1") }));
     }
 
     private static void MakeCurrencies()
     {
         Currency("coin", CurrencyType.Coin, 100);
         Currency("gem", CurrencyType.Gem, 10);
-        Currency("cupcake", CurrencyType.Cupcake, 0);
         Booster<ConsumableBooster>("puddingBooster", CurrencyType.Pudding);
-        Booster<ConsumableBooster>("cupcakeBooster", CurrencyType.Cupcake);
+        Booster<ConsumableBooster>("cupcake", CurrencyType.Cupcake);
         Booster<ConsumableBooster>("addTimeBooster", CurrencyType.AddTime);
         Booster<ConsumableBooster>("addCustomersBooster", CurrencyType.AddCustomers);
         Booster<ConsumableBooster>("secondChanceBooster", CurrencyType.SecondChance);
@@ -61,11 +71,26 @@ public static class GameData
             dailyTaskAdLimit = 2, dailyBonusMultiplier = 2, reviveAdLimit_AC = 1, reviveAdLimit_AT = 1, reviveAdLimit_SC = 1
         });
         Wiring.Set(GameAssets.Get<Energy_Remote>(), "remoteObject", new Energy_RemoteData { recoveringTime = 20, refillCost = 10, notifLimit = 1 });
+        Wiring.Set(GameAssets.Get<LocalNotification_RemoteConfigData>(), "remoteObject", new LocalNotification_Remote
+        {
+            startClock = 19, minuteRange = 0, startDiff_tillClock = 2, notifs = new List<LocalNotifClass>
+            {
+                new LocalNotifClass { title = "Return_Title", content = "Return_Content", delay = 0 },
+                new LocalNotifClass { title = "Return_Title", content = "Return_Content", delay = 24 }
+            }
+        });
+        GameAssets.Get<LocalNotification_RemoteConfigData>().optionalNotifs = new List<NotifInfoClass>
+        {
+            new NotifInfoClass("DailyBonus_Title", "DailyBonus_Content", default) { tag = "dailyBonus" },
+            new NotifInfoClass("Energy_Title", "Energy_Content", default) { tag = "energy" }
+        };
         Wiring.Set(GameAssets.Get<Chest_Remote>(), "remoteObject", new Chest_RemoteData { minReward = 5, rewardPerLevel = 0.5f, maxReward = 30 });
         Wiring.Set(GameAssets.Get<Cupcake_Remote>(), "remoteObject", new Cupcake_RemoteData
         {
-            cupcakeCoolDown = 60, maxStorageCapacity = 5, baseStorageUpgradeCost = 10, additionalStorageUpgradeCost = 5
+            cupcakeCoolDown = 60, maxStorageCapacity = 25, baseStorageUpgradeCost = 10, additionalStorageUpgradeCost = 5
         });
+        Wiring.Set(GameAssets.Get<MainMenuCupcake>().CoolDown, "name", "Cupcake");
+        Wiring.Set(GameAssets.Get<MainMenuCupcake>(), "cupcakeStorageLimitNotice", new I2.Loc.LocalizedString("UI/CupcakeStorageFull"));
         Wiring.Set(GameAssets.Get<DailyBonus_Remote>(), "remoteObject", new DailyBonus_RemoteData
         {
             notifHour = 10,
@@ -96,6 +121,47 @@ public static class GameData
                 Item("level_pack", "level", "12,000", CurrencyType.Gem, 90)
             }
         });
+    }
+
+    /// <summary>
+    /// What the shop, energy, ads, daily bonus and daily tasks read from their assets: the currency lists, the timers'
+    /// save names, the currencies' art, the video zone with its engines, the main remote values and the daily tasks.
+    /// </summary>
+    private static void MakeShopAdsAndDailyParts()
+    {
+        Currency[] currencies = new[] { "coin", "gem", "cupcake", "puddingBooster", "addTimeBooster", "addCustomersBooster",
+            "secondChanceBooster", "doubleProfitBooster", "instantCookBooster", "noBurnBooster", "waiterBooster" }
+            .Select(name => GameAssets.Get<Currency>(name)).ToArray();
+        Wiring.Set(GameAssets.Get<CurrencyProvider>(), "currencies", currencies);
+        Wiring.Set(GameAssets.Get<ShoppingManager>(), "currencies", currencies);
+        Wiring.Set(GameAssets.Get<Energy>().RecoveringTime, "name", "EnergyRecovering");
+        Wiring.Set(GameAssets.Get<Energy>().UnlimitedTime, "name", "EnergyUnlimited");
+        Func<int, string, Sprite[]> art = (count, name) => Enumerable.Range(0, count).Select(i => (Sprite)GameAssets.Placeholder(typeof(Sprite), name + i)).ToArray();
+        int types = Enum.GetValues(typeof(CurrencyType)).Length;
+        Wiring.With(GameAssets.Get<CurrencySpriteProvider>(), "currenciesSprites", art(types, "currency"), "currenciesHQSprites", art(types, "currencyHQ"),
+            "gemSprites", art(2, "gems"), "coinSprites", art(2, "coins"));
+
+        MonetizationSettings settings = GameAssets.Get<MonetizationSettings>();
+        settings.unityAds_videoAds.Add("unityads_video");
+        settings.VideoZones.Add(new AdZoneArray { zoneName = "video", _engineZones = new List<AdZone>
+        {
+            new AdZone { engine = GameAssets.Make<TapsellEngine>("TapsellEngine", "engineName", "Tapsell"), zone = "tapsell_video" },
+            new AdZone { engine = GameAssets.Make<UnityAdsEngine>("UnityAdsEngine", "engineName", "UnityAds"), zone = "unityads_video" }
+        } });
+
+        Wiring.Set(GameAssets.Get<MainInfo_RemoteConfigData>(), "remoteObject", new MainInfo_Remote { specialStartLevel = 1, earlyLimit_RD = 3, earlyLimit_SC = 100 });
+        Wiring.Set(GameAssets.Get<DailyTask_Remote>(), "remoteObject", new DailyTasks_RemoteData
+        {
+            dailyTask_enabled = true, refreshGem = 5,
+            tasks = new List<DailyTask_Info>
+            {
+                new DailyTask_Info { type = TaskType.pass, count = 2, coin = 40 }, new DailyTask_Info { type = TaskType.coin, count = 100, coin = 30 },
+                new DailyTask_Info { type = TaskType.boost, count = 1, coin = 20 }, new DailyTask_Info { type = TaskType.threestar, count = 1, coin = 50 }
+            },
+            taskBonuses = new List<PurchaseClass> { new PurchaseClass { type = CurrencyType.Gem, amount = 7 } },
+            achievementRewards = new List<int> { 5, 10, 20 }
+        });
+        Wiring.Set(GameAssets.Get<DailyTaskManager>(), "dailyTasks", Enumerable.Range(0, 3).Select(i => GameAssets.Make<DailyTask>("dailyTask" + i, "index", i)).ToArray());
     }
 
     /// <summary>A store item of the catalogue: id, type, price, then what it gives (type, amount, ...).</summary>

@@ -20,7 +20,7 @@ public static class GameHost
         SaveFolder = saveFolder;
         Directory.CreateDirectory(saveFolder);
         Application.SetPersistentDataPath(saveFolder);
-        GameData.Make();
+        EngineLoop.Build(GameData.Make);
         SceneManager.RegisterScene(GameScene.Boot.ToString(), BuildBoot);
         SceneManager.RegisterScene(GameScene.World.ToString(), WorldScene.Build);
         SceneManager.RegisterScene(GameScene.Kitchen.ToString(), KitchenScene.Build);

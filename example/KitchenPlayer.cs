@@ -32,6 +32,7 @@ public static class KitchenPlayer
     private const float Frame = 1f / 30f;
     private static readonly Dictionary<object, float> lastTaps = new Dictionary<object, float>();
     private static int taps;
+    private static TargetDisplayer shownTarget;
 
     /// <summary>
     /// Plays the current level from its goal menu to its result. A fail menu is answered as the player chooses:
@@ -42,8 +43,13 @@ public static class KitchenPlayer
         lastTaps.Clear();
         taps = 0;
         float start = Time.unscaledTime;
-        LevelManager levelManager = LevelManager.Instance;
         ShowTarget(log);
+        LevelManager levelManager = LevelManager.Instance;
+        if (levelManager == null)
+        {
+            Console.WriteLine("  no kitchen level is loaded");
+            return new Result { Menu = "none" };
+        }
         WinMenu winMenu = GameHost.Find<WinMenu>();
         LoseMenu loseMenu = GameHost.Find<LoseMenu>();
         FailMenu failMenu = GameHost.Find<FailMenu>();
@@ -103,14 +109,19 @@ public static class KitchenPlayer
     public static void ShowTarget(bool log = true)
     {
         EngineLoop.Run(1f, Frame);
-        TargetDisplayer target = GameHost.Find<TargetDisplayer>();
-        if (Time.timeScale == 0f && target != null)
+        if (LevelManager.Instance == null)
         {
+            return;
+        }
+        TargetDisplayer target = GameHost.Find<TargetDisplayer>();
+        if (Time.timeScale == 0f && target != null && target != shownTarget)
+        {
+            shownTarget = target;
             if (log)
             {
                 SubLevel subLevel = LevelManager.Instance.CurrentSubLevel;
-                Console.WriteLine("  target: " + subLevel.MyGoalType + " " + subLevel.GoalAmount + ", limit " + subLevel.MyLimitType + " "
-                    + (subLevel.MyLimitType == SubLevel.LimitType.time ? subLevel.TimeLimit : subLevel.CustomerLimit) + ", " + subLevel.MySecondaryLimitType);
+                Console.WriteLine("  target: " + Text(target, "goalText") + ", " + subLevel.MyLimitType + " " + Text(target, "limitText")
+                    + (subLevel.MySecondaryLimitType == SubLevel.SecondaryLimitType.none ? "" : ", " + Text(target, "secondaryLimitText")));
             }
             target.OnMenuOpened();
             EngineLoop.RunUntil(() => Time.timeScale > 0f, 5f, Frame);
@@ -144,8 +155,8 @@ public static class KitchenPlayer
         Dictionary<string, int> wanted = dishIds.ToDictionary(id => id, id => waiting.Count(c => c.OrderContains(id)));
         List<ServePlace> servePlaces = GameHost.FindAll<ServePlace>().Where(p => p.gameObject.activeInHierarchy && !p.IsLocked).ToList();
         List<BakePlace> bakePlaces = GameHost.FindAll<BakePlace>().Where(p => p.gameObject.activeInHierarchy && !p.IsLocked).ToList();
-        SideDishDispenser doughDispenser = Dispenser(KitchenScene.Dough);
-        SideDishDispenser creamDispenser = Dispenser(KitchenScene.Cream);
+        SideDishDispenser doughDispenser = FindDispenser(KitchenScene.Dough);
+        SideDishDispenser creamDispenser = FindDispenser(KitchenScene.Cream);
 
         // Serve what a customer waits for; top a plain dough with cream when a customer waits for that.
         int plainDoughs = 0;
@@ -192,7 +203,7 @@ public static class KitchenPlayer
         }
     }
 
-    private static SideDishDispenser Dispenser(IngredientParameters ingredient)
+    private static SideDishDispenser FindDispenser(IngredientParameters ingredient)
     {
         return GameHost.FindAll<SideDishDispenser>().FirstOrDefault(d => d.gameObject.activeInHierarchy
             && Wiring.Get<SideDishDispenserManager>(d, "myDispenserManager").MyParams.BaseIngredientToInstantiate == ingredient);
@@ -226,6 +237,7 @@ public static class KitchenPlayer
 
     private static string Text(Component component, string field)
     {
-        return component == null ? "" : Wiring.Get<TMPro.TMP_Text>(component, field).text;
+        Component text = component == null ? null : Wiring.Get<Component>(component, field);
+        return text == null ? "" : text.GetComponent<TMPro.TMP_Text>().text;
     }
 }

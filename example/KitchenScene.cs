@@ -82,6 +82,18 @@ public static class KitchenScene
                 Sub("e1_3", eventKitchen, SubLevel.LimitType.customerCount, 4, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.likes, 3, new[] { 1 }))
         });
 
+        // The kitchen's consumable boosters: pudding and cupcake are used up when the level applies them to a customer,
+        // the fail menu's boosters when they are enabled.
+        Wiring.Set(GameAssets.Get<ConsumableBooster>("puddingBooster"), "consumeEvent", GameAssets.Get<GameEvent>("puddingConsumedEvent"));
+        Wiring.Set(GameAssets.Get<ConsumableBooster>("cupcakeBooster"), "consumeEvent", GameAssets.Get<GameEvent>("cupcakeConsumedEvent"));
+        foreach (string booster in new[] { "addTimeBooster", "addCustomersBooster", "secondChanceBooster" })
+        {
+            Wiring.With(GameAssets.Get<ConsumableBooster>(booster), "consumeOnEnable", true, "consumeEvent", null);
+        }
+
+        // A customer tips up to a fifth of the price, by the patience left.
+        Wiring.Set(GameAssets.Get<Tip_Remote>(), "remoteObject", new Tip_RemoteData { tip = 0.2f });
+
         // The holders as saved in their asset files: level 1 of the kitchen.
         Wiring.Set(GameAssets.Get<CurrentLevelHolder>(), "level", Levels.Levels[0]);
         GameAssets.Get<UpgradingKitchenHolder>().KitchenInfo = kitchen;
@@ -213,13 +225,20 @@ public static class KitchenScene
         }
         Wiring.With(scoreDisplay, "myScoreManager", scoreManager, "goalTypeImage", goalIcon, "secondaryLimitImage", secondaryLimitIcon,
             "comboBarFills", comboBarFills, "comboEffectPrefab", comboEffect, "timeToUpdateScore", 0.5f);
-        Wiring.With(Wiring.Make<TargetDisplayer>(hud), "flyingObjectPrefab", flyingObject);
+        TargetDisplayer targetDisplayer = Wiring.Make<TargetDisplayer>(hud);
+        GameObject goalText = LocalizedText(targetDisplayer.transform, "GoalText", "");
+        Wiring.With(targetDisplayer, "flyingObjectPrefab", flyingObject, "goalText", goalText.GetComponent<Localize>(),
+            "goalAmountLocalizationParamsManager", goalText.GetComponent<LocalizationParamsManager>(),
+            "coinText", new LocalizedString("UI/Goal_Coins"), "dishText", new LocalizedString("UI/Goal_Dishes"), "likeText", new LocalizedString("UI/Goal_Likes"),
+            "noBurnText", new LocalizedString("UI/NoBurn"), "noTrashText", new LocalizedString("UI/NoTrash"),
+            "noUnhappyCustomerText", new LocalizedString("UI/NoUnhappyCustomer"));
 
         LevelManager levelManager = Wiring.Make<LevelManager>(root.transform);
         List<CustomerPosition> positions = new List<CustomerPosition> { Position(levelManager.transform, -200f), Position(levelManager.transform, 200f) };
         List<GameObject> entrances = new List<GameObject> { Point("EnterLeft", levelManager.transform, -900f), Point("EnterRight", levelManager.transform, 900f) };
         Wiring.With(levelManager, "customerPositions", positions, "instantiationPosition", entrances,
-            "customerPrefab", CustomerPrefab(flyingScore), "myScoreManager", scoreManager);
+            "customerPrefab", CustomerPrefab(flyingScore), "myScoreManager", scoreManager,
+            "closedString", new LocalizedString("UI/Closed"), "timeUpString", new LocalizedString("UI/TimeUp"));
 
         ServePlaceManager trayManager = Wiring.Make<ServePlaceManager>(root.transform, "Tray");
         List<ServePlace> servePlaces = new List<ServePlace>();
@@ -248,6 +267,7 @@ public static class KitchenScene
         OnTap(winMenu.transform, "UpgradeButton", levelManager.UpgradeScene);
         LoseMenu loseMenu = Wiring.Make("LoseMenu", hud, typeof(Animator), typeof(LoseMenu)).GetComponent<LoseMenu>();
         OnTap(loseMenu.transform, "ContinueButton", levelManager.ExitScene);
+        Wiring.Set(loseMenu, "localizationParamsManager", LocalizedText(loseMenu.transform, "ScoreText", "UI/LoseScore").GetComponent<LocalizationParamsManager>());
         FailMenu failMenu = Wiring.Make("FailMenu", hud, typeof(Animator), typeof(FailMenu)).GetComponent<FailMenu>();
         Wiring.Set(failMenu, "useBoosterButton", OnTap(failMenu.transform, "UseBoosterButton", failMenu.OnUseBooster));
         OnTap(failMenu.transform, "WatchAdButton", failMenu.OnWatchAd);
@@ -255,12 +275,23 @@ public static class KitchenScene
         VideoAd videoAd = Wiring.Make<VideoAd>(failMenu.transform);
         videoAd.zoneId = ReviveZone();
         UnityEventTools.AddPersistentListener(videoAd.showEvent, failMenu.OnVideoAdShowEvent);
-        Wiring.With(failMenu, "videoAd", videoAd, "withAdWidth", 900f, "withoutAdWidth", 600f);
+        Wiring.With(failMenu, "videoAd", videoAd, "withAdWidth", 900f, "withoutAdWidth", 600f,
+            "header_burn", new LocalizedString("UI/Fail_Burn"), "header_trash", new LocalizedString("UI/Fail_Trash"),
+            "header_noCustomer", new LocalizedString("UI/Fail_NoCustomer"), "header_noTime", new LocalizedString("UI/Fail_NoTime"),
+            "header_unhappyCustomer", new LocalizedString("UI/Fail_UnhappyCustomer"), "prompt_secondChance", new LocalizedString("UI/Prompt_SecondChance"),
+            "prompt_customer", new LocalizedString("UI/Prompt_Customers"), "prompt_customer_ad", new LocalizedString("UI/Prompt_Customers_Ad"),
+            "prompt_time", new LocalizedString("UI/Prompt_Time"), "prompt_time_ad", new LocalizedString("UI/Prompt_Time_Ad"));
 
         foreach (string booster in new[] { "doubleProfitBooster", "instantCookBooster", "noBurnBooster", "waiterBooster" })
         {
             BoosterDisplay display = Wiring.Make(booster + "Display", hud, typeof(Image), typeof(BoosterDisplay)).GetComponent<BoosterDisplay>();
             Wiring.With(display, "myBooster", GameAssets.Get<ToggleableBooster>(booster), "myImage", display.GetComponent<Image>());
+        }
+        foreach (string booster in new[] { "puddingBooster", "cupcakeBooster" })
+        {
+            BoosterButton button = Wiring.Make(booster + "Button", hud, typeof(BoosterButton)).GetComponent<BoosterButton>();
+            Wiring.Set(button, "myBooster", GameAssets.Get<ConsumableBooster>(booster));
+            OnTap(button.transform, "Button", button.OnClick);
         }
         Wiring.Make<GameplayBackButton>(hud);
         Wiring.Set(Wiring.Make<PoolInitializer>(root.transform), "poolPrefabs",
@@ -343,6 +374,14 @@ public static class KitchenScene
         Wiring.Set(combo, "comboCountTextFonts", new[] { new LocalizedString("Combo3"), new LocalizedString("Combo4"), new LocalizedString("Combo5") });
         Wiring.Fill(prefab);
         return combo;
+    }
+
+    /// <summary>A text under parent that shows a term, with its parameters.</summary>
+    public static GameObject LocalizedText(Transform parent, string name, string term)
+    {
+        GameObject text = Wiring.Make(name, parent, typeof(TMPro.TextMeshProUGUI), typeof(Localize), typeof(LocalizationParamsManager));
+        text.GetComponent<Localize>().mTerm = term;
+        return text;
     }
 
     /// <summary>A button under parent whose tap calls the given method, as wired in the Inspector.</summary>

@@ -13,6 +13,8 @@ public static class UpgradeScene
         Wiring.Make("Ribbon", ribbon.transform, typeof(Image));
         LockedUpgradableMenu lockedMenu = Wiring.Make("LockedUpgradableMenu", root.transform, typeof(Animator), typeof(LockedUpgradableMenu)).GetComponent<LockedUpgradableMenu>();
         KitchenScene.OnTap(lockedMenu.transform, "CloseButton", lockedMenu.Close);
+        Wiring.Set(lockedMenu, "localizationParamsManager",
+            KitchenScene.LocalizedText(lockedMenu.transform, "Text", "UI/UnlocksAtLevel").GetComponent<I2.Loc.LocalizationParamsManager>());
         PreviousSceneLoader back = Wiring.Make<PreviousSceneLoader>(root.transform, "BackButton");
         KitchenScene.OnTap(back.transform, "Button", back.LoadPreviousScene);
         Wiring.Fill(root);

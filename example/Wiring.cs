@@ -159,7 +159,7 @@ public static class Wiring
         {
             return Make(name, owner.transform, type).GetComponent(type);
         }
-        Component inScene = root.GetComponentInChildren(type, true);
+        Component inScene = InParent(owner.transform, type) ?? root.GetComponentInChildren(type, true);
         if (inScene != null)
         {
             return inScene;
@@ -184,6 +184,19 @@ public static class Wiring
                 yield return component.gameObject;
             }
         }
+    }
+
+    private static Component InParent(Transform transform, Type type)
+    {
+        for (Transform t = transform; t != null; t = t.parent)
+        {
+            Component found = Array.Find(t.GetComponents<Component>(), type.IsInstanceOfType);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
     }
 
     private static Component GetComponentInChildren(this GameObject gameObject, Type type, bool includeInactive)

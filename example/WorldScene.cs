@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -56,38 +57,203 @@ public static class WorldScene
         Window(canvas, "OpenPurchaseWindowEvent", typeof(BoosterPurchaseWindow));
         Window(canvas, "OpenLockedWindowEvent", typeof(BoosterLockedWindow));
         Window(canvas, "OpenRestaurantWindowEvent", typeof(RestaurantWindow));
-        Window(canvas, "OpenNewWindowEvent", typeof(WorldsWindow));
+        GameObject worlds = Window(canvas, "OpenNewWindowEvent", typeof(WorldsWindow));
+        WorldItem worldItem = EngineLoop.CreatePrefab("WorldItem").AddComponent<WorldItem>();
+        Button enter = Wiring.Make<Button>(worldItem.transform, "enterButton");
+        Wiring.Set(worldItem, "enterButton", enter.gameObject);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(enter.onClick, worldItem.OnClick);
+        Wiring.Fill(worldItem.gameObject);
+        Wiring.With(worlds.GetComponent<WorldsWindow>(), "worldItemPrefab", worldItem, "worldItemParent", Wiring.Make("Worlds", worlds.transform).transform);
+        WorldButton worldButton = Wiring.Make<WorldButton>(canvas);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(worldButton.transform, "button").onClick, worldButton.GoNextWorld);
         Window(canvas, "OpenNoticeWindowEvent", typeof(NoticeWindow));
         Window(canvas, "OpenRewardWindowEvent", typeof(RewardWindow));
         Window(canvas, "OpenSpecialOfferWindowEvent", typeof(SpecialOfferWindow));
         Window(canvas, "OpenCharacterOfferWindow", typeof(CharacterOfferMenu));
         Window(canvas, "settingsWindowEvent", typeof(SettingWindow_Manager));
         Window(canvas, "OpenDailyBonusWindowEvent", typeof(DailyBonusWindow));
-        Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow));
-        Window(canvas, "OpenChestWindowEvent", typeof(ChestWindow));
+        Wiring.Set(Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow)).GetComponent<AchievementWindow>(), "achievementItemPrefab", AchievementItemPrefab());
+        Window(canvas, "achievementUnlockedPopupEvent", typeof(AchievementUnlockedPopup));
+        GameObject chestWindow = Window(canvas, "OpenChestWindowEvent", typeof(ChestWindow));
+        Button open = Wiring.Make<Button>(chestWindow.transform, "Open");
+        Wiring.Set(chestWindow.GetComponent<ChestWindow>(), "button", open);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(open.onClick, chestWindow.GetComponent<ChestWindow>().OnClick);
+        Listener(chestWindow.transform.parent, "OnChestOpenedEvent", chestWindow.transform.parent.GetComponent<WindowController>().CloseWindow);
         Window(canvas, "OpenCupcakeWindowEvent", typeof(CupcakeWindow));
         Window(canvas, "OpenTaskRewardWindowEvent", typeof(TaskRewardWindow));
-        Window(canvas, "OpenChestRewardWindowEvent", typeof(ChestRewardWindow));
+        CloseButton(Window(canvas, "OnChestOpenedEvent", typeof(ChestRewardWindow)), "Collect");
 
         foreach (Type type in new[]
         {
-            typeof(AdRewardInitializer), typeof(LocalNotificationManager), typeof(AllWindowsManager), typeof(AllForegroundManager),
+            typeof(AdRewardInitializer), typeof(AllWindowsManager), typeof(AllForegroundManager),
             typeof(AllOtherManager), typeof(BackButton), typeof(FlyingCurrenciesController), typeof(TutorialProvider), typeof(MapTutorialManager),
             typeof(ShopButton), typeof(DailyBonusButtonController), typeof(DailyTaskController), typeof(AchievementButtonController),
             typeof(ChestButton), typeof(ChestWindowController), typeof(CupcakeButtonController), typeof(SettingsButton), typeof(EventButton),
             typeof(SpecialOfferButton), typeof(GemAdButtonController), typeof(AdWindowController), typeof(RestaurantBuilding), typeof(OfferManager),
             typeof(CharacterOfferBtn), typeof(RateUs), typeof(UpdateMenu), typeof(GameTimer), typeof(BannerAd), typeof(BGMPlayer),
-            typeof(AchievementListProvider), typeof(WorldItemInfoListProvider), typeof(GameplayBackButton)
+            typeof(WorldItemInfoListProvider), typeof(GameplayBackButton)
         })
         {
             Wiring.Make(type.Name, canvas, type);
         }
+        Wiring.Set(canvas.GetComponentInChildren<WorldItemInfoListProvider>(true), "worldItemInfoList_Remote_Ref", new AssetReferenceWorldItemInfoList("worlds"));
+
+        EventButton(canvas.Find("ChestButton"), "button", "OpenChestWindowEvent");
 
         MapTutorial tutorial = Wiring.Make<MapTutorial>(canvas, "Level 2 tutorial");
         Wiring.With(tutorial, "levelIndex", 1, "openLevelWindow", true);
         Wiring.Set(canvas.Find("MapTutorialManager").GetComponent<MapTutorialManager>(), "newMapTutorials", new[] { tutorial });
 
+        // The parts that outlive the scene are root objects, as DontDestroyOnLoad needs.
+        if (UnityEngine.Object.FindObjectOfType<AchievementListProvider>() == null)
+        {
+            AchievementListProvider achievements = Wiring.Make<AchievementListProvider>(null);
+            Wiring.Set(achievements, "achievementList_Remote_Ref", new AssetReferenceAchievementList("achievements"));
+            Wiring.Fill(achievements.gameObject);
+        }
+        Transform achievementButtonController = canvas.Find("AchievementButtonController");
+        GameObject achievementButton = Wiring.Make("AchievementButton", achievementButtonController, typeof(AchievementButton));
+        Wiring.Set(achievementButtonController.GetComponent<AchievementButtonController>(), "achievementButton", achievementButton);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(achievementButton.transform, "button").onClick, achievementButton.GetComponent<AchievementButton>().OnClick);
+        Wiring.Fill(achievementButton);
+        if (UnityEngine.Object.FindObjectOfType<LocalNotificationManager>() == null)
+        {
+            Wiring.Fill(Wiring.Set(Wiring.Make<LocalNotificationManager>(null), "channelName", "Cooking").gameObject);
+        }
+        ShopAdsAndDailyParts(canvas);
+        MenuParts(canvas);
         Wiring.Fill(canvas.gameObject);
+    }
+
+    /// <summary>
+    /// The shop's tabs and pages (a booster, gem packs made from their prefab), the ad button's video and its listener, the
+    /// daily bonus days, the daily task window and buttons, and the special offer's manager; windows' own controllers.
+    /// </summary>
+    private static void ShopAdsAndDailyParts(Transform canvas)
+    {
+        ShopWindow shop = canvas.GetComponentInChildren<ShopWindow>(true);
+        GameObject[] pages = Enum.GetNames(typeof(ShopOpener.ShopPage)).Select(name => Wiring.Make(name, shop.transform)).ToArray();
+        Wiring.With(shop, "pages", pages, "tabs", pages.Select(page => Wiring.Make(page.name + " tab", shop.transform).transform).ToArray());
+        Wiring.With(Wiring.Make<ShopBooster>(pages[1].transform, "noBurnBooster"), "booster", GameAssets.Get<ToggleableBooster>("noBurnBooster"), "shopWindowController", shop);
+        GameObject pack = EngineLoop.CreatePrefab("ShopGemPack");
+        Wiring.Fill(pack.AddComponent<ShopGemPack>().gameObject);
+        ShopGemPackManager gemPacks = Wiring.Make<ShopGemPackManager>(pages[2].transform, "GemPacks");
+        Wiring.With(gemPacks, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gemPacks.gameObject.AddComponent<ScrollRect>(),
+            "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
+
+        VideoAd video = Wiring.Make<VideoAd>(canvas, "VideoAd");
+        video.zoneId = "video";
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(video.showEvent, Wiring.Set(video.gameObject.AddComponent<AdEventListener>(), "videoAd", video).VideoCallback);
+        AdReward gemAd = GameAssets.Get<AdReward>("gemAd");
+        GemAdButton gemAdButton = Wiring.Set(Wiring.Make<GemAdButton>(canvas.Find("GemAdButtonController"), "button"), "adReward", gemAd);
+        Wiring.With(canvas.GetComponentInChildren<GemAdButtonController>(), "button", gemAdButton.gameObject, "adReward", gemAd);
+        EnergyWindow energyWindow = canvas.GetComponentInChildren<EnergyWindow>(true);
+        Wiring.With(energyWindow, "windowController", Controller(energyWindow), "adReward", GameAssets.Get<AdReward>("energyAd"));
+        Wiring.Set(canvas.GetComponentInChildren<AdWindow>(true), "windowController", Controller(canvas.GetComponentInChildren<AdWindow>(true)));
+
+        DailyBonusWindow bonusWindow = canvas.GetComponentInChildren<DailyBonusWindow>(true);
+        DailyBonusBase days = Wiring.Make<DailyBonusBase>(bonusWindow.transform, "Days");
+        Wiring.With(days, "windowController", Controller(bonusWindow), "currencies", new[] { GameAssets.Get<Currency>("coin"), GameAssets.Get<Currency>("gem") },
+            "dailyBonusItems", Enumerable.Range(1, 7).Select(day => Wiring.Make<DailyBonusItemBase>(days.transform, "Day " + day)).ToArray());
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(bonusWindow.transform, "Claim").onClick, days.OnClick);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(bonusWindow.transform, "Ad").onClick, bonusWindow.ShowAd);
+        Wiring.Make<DailyBonusButton>(canvas);
+
+        TaskWindowReward taskWindow = Window(canvas, "openTaskWindowEvent", typeof(TaskWindowReward)).GetComponent<TaskWindowReward>();
+        taskWindow.windowController = Controller(taskWindow);
+        Transform tasks = Wiring.Make("Tasks", taskWindow.transform).transform;
+        foreach (DailyTask task in GameAssets.Get<DailyTaskManager>().dailyTasks)
+        {
+            Wiring.Make<DailyTaskItem>(tasks, "Task " + task.index).task = task;
+        }
+        Wiring.Make<DailyTaskButton>(canvas);
+
+        // The offer's button waits hidden for the manager, which shows it when an offer runs.
+        canvas.GetComponentInChildren<SpecialOfferButton>().gameObject.SetActive(false);
+        SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
+        Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
+            "specialOfferWindow", Controller(canvas.GetComponentInChildren<SpecialOfferWindow>(true)));
+    }
+
+    private static WindowController Controller(Component window)
+    {
+        return window.transform.parent.GetComponent<WindowController>();
+    }
+
+    /// <summary>The menu's cupcake button and the cupcake windows' buttons and texts.</summary>
+    private static void MenuParts(Transform canvas)
+    {
+        MainMenuCupcake cupcake = GameAssets.Get<MainMenuCupcake>();
+        Transform cupcakeController = canvas.Find("CupcakeButtonController");
+        CupcakeButton cupcakeButton = Wiring.Make<CupcakeButton>(cupcakeController);
+        Wiring.With(cupcakeController.GetComponent<CupcakeButtonController>(), "cupcakeButton", cupcakeButton.gameObject, "cupcake", GameAssets.Get<ConsumableBooster>("cupcakeBooster"));
+        Wiring.Set(cupcakeButton, "collectLocalizedString", new I2.Loc.LocalizedString("UI/Collect"));
+        EventButton(cupcakeButton.transform, "button", "OpenCupcakeWindowEvent");
+        Wiring.Fill(cupcakeButton.gameObject);
+        CupcakeWindow cupcakeWindow = canvas.GetComponentInChildren<CupcakeWindow>(true);
+        Button collect = KitchenScene.OnTap(cupcakeWindow.transform, "Collect", cupcake.Collect);
+        Wiring.With(cupcakeWindow, "collectButton", collect, "upgradeButton", KitchenScene.OnTap(cupcakeWindow.transform, "Upgrade", cupcake.UpgradeStorage),
+            "countLocalizationParamsManager", KitchenScene.LocalizedText(cupcakeWindow.transform, "Count", "UI/CupcakeCount").GetComponent<I2.Loc.LocalizationParamsManager>(),
+            "collectButtonLocalizationParamsManager", KitchenScene.LocalizedText(collect.transform, "Text", "UI/CupcakeCollect").GetComponent<I2.Loc.LocalizationParamsManager>(),
+            "upgradeStorageText", new I2.Loc.LocalizedString("UI/UpgradeStorage"), "fullyUpgradedStorageText", new I2.Loc.LocalizedString("UI/StorageFullyUpgraded"));
+        CupcakeCollectingWindow collecting = canvas.GetComponentInChildren<CupcakeCollectingWindow>(true);
+        Wiring.Set(collecting, "descriptionLocalizationParamsManager", KitchenScene.LocalizedText(collecting.transform, "Description", "UI/CupcakeStorage").GetComponent<I2.Loc.LocalizationParamsManager>());
+
+        LevelWindow levelWindow = canvas.GetComponentInChildren<LevelWindow>(true);
+        Wiring.Set(levelWindow, "titleLocalParamsManager", KitchenScene.LocalizedText(levelWindow.transform, "Title", "UI/LevelTitle").GetComponent<I2.Loc.LocalizationParamsManager>());
+        SettingsButton settingsButton = canvas.GetComponentInChildren<SettingsButton>(true);
+        KitchenScene.OnTap(settingsButton.transform, "button", settingsButton.OnClick);
+        SettingWindow_Manager settings = canvas.GetComponentInChildren<SettingWindow_Manager>(true);
+        SettingsWindow_Audio audio = Wiring.Make<SettingsWindow_Audio>(settings.transform, "Audio");
+        Wiring.With(audio, "soundImage", KitchenScene.OnTap(audio.transform, "Sound", audio.ChangeSoundState).GetComponent<Image>(),
+            "musicImage", KitchenScene.OnTap(audio.transform, "Music", audio.ChangeMusicState).GetComponent<Image>());
+        SettingsWindow_Language language = Wiring.Make<SettingsWindow_Language>(settings.transform, "Language");
+        KitchenScene.OnTap(language.transform, "Change", language.ChangeLanguage);
+        Wiring.With(language, "englishString", new I2.Loc.LocalizedString("UI/English"), "persianString", new I2.Loc.LocalizedString("UI/Persian"),
+            "arabicString", new I2.Loc.LocalizedString("UI/Arabic"));
+        Wiring.Fill(settings.gameObject);
+    }
+
+    /// <summary>The prefab of an achievement's row: a cup sprite per star count, three stars, and the claim button.</summary>
+    private static AchievementItem AchievementItemPrefab()
+    {
+        GameObject prefab = EngineLoop.CreatePrefab("AchievementItem");
+        AchievementItem item = prefab.AddComponent<AchievementItem>();
+        Wiring.With(item, "cupSprites", new Sprite[4].Select((x, i) => (Sprite)GameAssets.Placeholder(typeof(Sprite), "Cup" + i)).ToArray(),
+            "stars", new[] { Wiring.Make<Image>(prefab.transform), Wiring.Make<Image>(prefab.transform), Wiring.Make<Image>(prefab.transform) },
+            "starsAnimators", new[] { Wiring.Make<Animator>(prefab.transform), Wiring.Make<Animator>(prefab.transform), Wiring.Make<Animator>(prefab.transform) },
+            "completedText", new I2.Loc.LocalizedString("UI/Completed"));
+        Button take = Wiring.Make<Button>(prefab.transform, "takeRewardButton");
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(take.onClick, item.TakeReward);
+        Wiring.Set(item, "takeRewardButton", take.gameObject);
+        Wiring.Set(item, "progressBar", Wiring.Make<Image>(Wiring.Make("Progress", prefab.transform).transform, "progressBar"));
+        Wiring.Fill(prefab);
+        return item;
+    }
+
+    /// <summary>A GameEventListener: the scene's answer to an event.</summary>
+    public static GameEventListener Listener(Transform parent, string gameEvent, UnityEngine.Events.UnityAction action)
+    {
+        GameEventListener listener = Wiring.Make<GameEventListener>(parent, gameEvent + "Listener");
+        UnityEngine.Events.UnityEvent response = new UnityEngine.Events.UnityEvent();
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(response, action);
+        return Wiring.With(listener, "Event", GameAssets.Get<GameEvent>(gameEvent), "Listener", response);
+    }
+
+    /// <summary>A button of the window that closes it.</summary>
+    public static Button CloseButton(GameObject window, string name)
+    {
+        Button button = Wiring.Make<Button>(window.transform, name);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(button.onClick, window.transform.parent.GetComponent<WindowController>().CloseWindow);
+        return button;
+    }
+
+    /// <summary>A menu button that raises the event its window opens by.</summary>
+    public static Button EventButton(Transform parent, string name, string gameEvent)
+    {
+        Button button = Wiring.Make<Button>(parent, name);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(button.onClick, GameAssets.Get<GameEvent>(gameEvent).Raise);
+        return button;
     }
 
     private static LevelWindow_Booster LevelWindowBooster(Transform parent, string booster)
