@@ -90,6 +90,8 @@ public static class GameData
             cupcakeCoolDown = 60, maxStorageCapacity = 25, baseStorageUpgradeCost = 10, additionalStorageUpgradeCost = 5
         });
         Wiring.Set(GameAssets.Get<MainMenuCupcake>().CoolDown, "name", "Cupcake");
+        Wiring.Set(GameAssets.Get<RateUs_Remote>(), "remoteObject", new RateUs_RemoteData { rateLevels = new[] { 3, 8 } });
+        Wiring.Set(GameAssets.Get<GameLanguageSettings>(), "defaultLanguage", GameLanguageSettings.Language.English);
         Wiring.Set(GameAssets.Get<MainMenuCupcake>(), "cupcakeStorageLimitNotice", new I2.Loc.LocalizedString("UI/CupcakeStorageFull"));
         Wiring.Set(GameAssets.Get<DailyBonus_Remote>(), "remoteObject", new DailyBonus_RemoteData
         {

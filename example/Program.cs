@@ -25,18 +25,12 @@ public static class Program
         Show("World 1 entered");
 
         LevelButton level1 = GameHost.FindAll<LevelButton>()[0];
-        Console.WriteLine("DEBUG buttons {0} active {1} interactable {2} state {3} exc {4}", GameHost.FindAll<LevelButton>().Length, level1.gameObject.activeInHierarchy, Wiring.Get<Button>(level1, "button").interactable, Wiring.Get<object>(level1, "state"), EngineLoop.Exceptions.Count);
-        foreach (var e in EngineLoop.Exceptions) Console.WriteLine("DEBUG " + e);
         GameHost.Tap(Wiring.Get<Button>(level1, "button"));
         EngineLoop.Run(1f);
         LevelWindow window = GameHost.Find<LevelWindow>();
         Console.WriteLine("Level window open: {0}, title: {1}", window.gameObject.activeInHierarchy, window.GetComponentInChildren<TMPro.TextMeshProUGUI>(true)?.text);
 
-        Show("DEBUG before play");
         GameHost.Tap(window.transform.Find("Play").GetComponent<Button>());
-        Show("DEBUG after tap");
-        EngineLoop.Step(0.03f);
-        Show("DEBUG after step");
         GameHost.RunUntilScene(GameScene.Kitchen, 5f);
         Show("Play pressed");
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of Unity's loader: sets serialized fields by reflection, as a scene or prefab file would.
@@ -73,6 +74,10 @@ public static class Wiring
         }
         foreach (Type type in components)
         {
+            if (type == typeof(Button))
+            {
+                gameObject.AddComponent<Image>();
+            }
             gameObject.AddComponent(type);
         }
         return gameObject;
@@ -143,13 +148,15 @@ public static class Wiring
         {
             return GameAssets.Placeholder(type, name);
         }
+        // A part stands in a group of its own, as in a prefab, so that its parent is not its owner.
+        Transform group = Make(name + " group", owner.transform).transform;
         if (type == typeof(GameObject))
         {
-            return Make(name, owner.transform);
+            return Make(name, group);
         }
         if (type == typeof(Transform) || type == typeof(RectTransform))
         {
-            return Make(name, owner.transform).GetComponent(type);
+            return Make(name, group).GetComponent(type);
         }
         if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
         {
@@ -157,7 +164,7 @@ public static class Wiring
         }
         if (type.Assembly == typeof(Component).Assembly || type.Namespace != null && type.Assembly != owner.GetType().Assembly)
         {
-            return Make(name, owner.transform, type).GetComponent(type);
+            return Make(name, group, type).GetComponent(type);
         }
         Component inScene = InParent(owner.transform, type) ?? root.GetComponentInChildren(type, true);
         if (inScene != null)
@@ -172,7 +179,7 @@ public static class Wiring
                 return found;
             }
         }
-        return depth < 4 ? Make(name, owner.transform, type).GetComponent(type) : null;
+        return depth < 8 ? Make(name, group, type).GetComponent(type) : null;
     }
 
     private static IEnumerable<GameObject> SceneObjects()

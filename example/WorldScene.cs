@@ -74,6 +74,14 @@ public static class WorldScene
         Window(canvas, "OpenDailyBonusWindowEvent", typeof(DailyBonusWindow));
         Wiring.Set(Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow)).GetComponent<AchievementWindow>(), "achievementItemPrefab", AchievementItemPrefab());
         Window(canvas, "achievementUnlockedPopupEvent", typeof(AchievementUnlockedPopup));
+        RateUs rateUs = Window(canvas, "OpenRateUsWindowEvent", typeof(RateUs)).GetComponent<RateUs>();
+        rateUs.starImages = new Image[5];
+        for (int i = 0; i < 5; i++)
+        {
+            rateUs.starImages[i] = Wiring.Make("Star " + (i + 1), rateUs.transform, typeof(Image), typeof(RateUsStar)).GetComponent<Image>();
+            Wiring.With(rateUs.starImages[i].GetComponent<RateUsStar>(), "rateUs_script", rateUs, "starNum", i + 1);
+        }
+        KitchenScene.OnTap(rateUs.transform, "Submit", rateUs.Btn_Submit);
         GameObject chestWindow = Window(canvas, "OpenChestWindowEvent", typeof(ChestWindow));
         Button open = Wiring.Make<Button>(chestWindow.transform, "Open");
         Wiring.Set(chestWindow.GetComponent<ChestWindow>(), "button", open);
@@ -90,7 +98,7 @@ public static class WorldScene
             typeof(ShopButton), typeof(DailyBonusButtonController), typeof(DailyTaskController), typeof(AchievementButtonController),
             typeof(ChestButton), typeof(ChestWindowController), typeof(CupcakeButtonController), typeof(SettingsButton), typeof(EventButton),
             typeof(SpecialOfferButton), typeof(GemAdButtonController), typeof(AdWindowController), typeof(RestaurantBuilding), typeof(OfferManager),
-            typeof(CharacterOfferBtn), typeof(RateUs), typeof(UpdateMenu), typeof(GameTimer), typeof(BannerAd), typeof(BGMPlayer),
+            typeof(CharacterOfferBtn), typeof(UpdateMenu), typeof(GameTimer), typeof(BannerAd), typeof(BGMPlayer),
             typeof(WorldItemInfoListProvider), typeof(GameplayBackButton)
         })
         {
@@ -133,10 +141,17 @@ public static class WorldScene
     {
         ShopWindow shop = canvas.GetComponentInChildren<ShopWindow>(true);
         GameObject[] pages = Enum.GetNames(typeof(ShopOpener.ShopPage)).Select(name => Wiring.Make(name, shop.transform)).ToArray();
-        Wiring.With(shop, "pages", pages, "tabs", pages.Select(page => Wiring.Make(page.name + " tab", shop.transform).transform).ToArray());
+        Wiring.With(shop, "pages", pages, "tabs", pages.Select(page => Wiring.Make<Button>(shop.transform, page.name + " tab").transform).ToArray());
+        UnityEngine.Events.UnityAction[] goTo = { shop.GoBundlesPage, shop.GoBoostersPage, shop.GoGemsPage };
+        for (int i = 0; i < pages.Length; i++)
+        {
+            UnityEngine.Events.UnityEventTools.AddPersistentListener(shop.transform.Find(pages[i].name + " tab").GetComponent<Button>().onClick, goTo[i]);
+        }
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(canvas.Find("ShopButton"), "button").onClick, canvas.GetComponentInChildren<ShopButton>().OnClick);
         Wiring.With(Wiring.Make<ShopBooster>(pages[1].transform, "noBurnBooster"), "booster", GameAssets.Get<ToggleableBooster>("noBurnBooster"), "shopWindowController", shop);
         GameObject pack = EngineLoop.CreatePrefab("ShopGemPack");
-        Wiring.Fill(pack.AddComponent<ShopGemPack>().gameObject);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(pack.AddComponent<Button>().onClick, pack.AddComponent<ShopGemPack>().OnClick);
+        Wiring.Fill(pack);
         ShopGemPackManager gemPacks = Wiring.Make<ShopGemPackManager>(pages[2].transform, "GemPacks");
         Wiring.With(gemPacks, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gemPacks.gameObject.AddComponent<ScrollRect>(),
             "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
