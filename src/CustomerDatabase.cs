@@ -78,7 +78,7 @@ public class CustomerDatabase : ScriptableObject
         customerDatas.AddRange(customerList_free.CustomerDatas);
         customerDatas.AddRange(customerList_purchasable.CustomerDatas);
 
-        new Random(UnityEngine.Random.Range(0, int.MaxValue)).Shuffle(System.Runtime.InteropServices.CollectionsMarshal.AsSpan(customerDatas));
+        customerDatas.Shuffle();
 
 
         // At least one available pack is required, or this loop never ends.
