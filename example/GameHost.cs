@@ -37,6 +37,12 @@ public static class GameHost
         GameObject boot = Wiring.Make("Boot", null, typeof(LoadingManager));
         Wiring.Make("SaveFileErrorHandler", null, typeof(SaveFileErrorHandler));
         Wiring.Fill(boot);
+        // The loading screen's animation: its event starts the saved language.
+        AnimationEventListener loading = Wiring.Make<AnimationEventListener>(null, "Loading");
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Get<UnityEngine.Events.UnityEvent>(loading, "Listener"), GameAssets.Get<GameLanguageSettings>().LoadLanguage);
+        AnimationClip clip = new AnimationClip { name = "Loading", length = 0.1f };
+        clip.AddEvent(new AnimationEvent { functionName = "OnAnimationEventInvoked", time = 0f });
+        loading.gameObject.AddComponent<Animation>().clip = clip;
     }
 
     public static bool RunUntilScene(GameScene scene, float maxSeconds)

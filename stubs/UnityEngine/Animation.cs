@@ -239,7 +239,17 @@ namespace UnityEngine
         public bool Play()
         {
             playing = defaultClip == null ? "" : defaultClip.name;
+            AnimationClip.RunEvents(this, defaultClip);
             return true;
+        }
+
+        // As in Unity, the default clip plays when the component comes alive, if playAutomatically is set.
+        private void OnEnable()
+        {
+            if (playAutomatically && defaultClip != null)
+            {
+                Play();
+            }
         }
 
         public bool Play(string animation)
