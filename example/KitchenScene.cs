@@ -72,14 +72,23 @@ public static class KitchenScene
             Level("level3",
                 Sub("3_1", kitchen, SubLevel.LimitType.customerCount, 5, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 50, new[] { 1, 1 }, new[] { 0, 1 }),
                 Sub("3_2", kitchen, SubLevel.LimitType.time, 50, SubLevel.SecondaryLimitType.noUnhappyCustomer, SubLevel.GoalType.dishes, 6, new[] { 1 }, new[] { 0, 0 }),
-                Sub("3_3", kitchen, SubLevel.LimitType.customerCount, 6, SubLevel.SecondaryLimitType.noTrash, SubLevel.GoalType.likes, 5, new[] { 1, 0 }, new[] { 1 }))
+                Sub("3_3", kitchen, SubLevel.LimitType.customerCount, 6, SubLevel.SecondaryLimitType.noTrash, SubLevel.GoalType.likes, 5, new[] { 1, 0 }, new[] { 1 })),
+            Level("level4",
+                Sub("4_1", kitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 15, new[] { 0 }, new[] { 0, 0 }))
         });
+        // The map goes on past the first chests (levels 2, 7, 15) with the same three levels again.
+        for (int i = Levels.Levels.Count; i < WorldScene.LevelButtons; i++)
+        {
+            Levels.Levels.Add(Levels.Levels[i % 3]);
+        }
         EventLevels = GameAssets.Make<LevelList>("eventLevelList", "levels", new List<Level>
         {
             Level("eventLevel1",
                 Sub("e1_1", eventKitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 20, new[] { 1 }, new[] { 0 }),
                 Sub("e1_2", eventKitchen, SubLevel.LimitType.time, 40, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.dishes, 4, new[] { 0, 1 }),
-                Sub("e1_3", eventKitchen, SubLevel.LimitType.customerCount, 4, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.likes, 3, new[] { 1 }))
+                Sub("e1_3", eventKitchen, SubLevel.LimitType.customerCount, 4, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.likes, 3, new[] { 1 })),
+            Level("eventLevel2",
+                Sub("e2_1", eventKitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 20, new[] { 0 }, new[] { 1 }))
         });
 
         // The kitchen's consumable boosters: pudding and cupcake are used up when the level applies them to a customer,
@@ -199,6 +208,7 @@ public static class KitchenScene
     public static void BuildEvent()
     {
         BuildKitchen();
+        TutorialAndEventParts.EventKitchenExit();
     }
 
     private static void BuildKitchen()
@@ -298,6 +308,7 @@ public static class KitchenScene
             new List<PooledMonobehaviour> { Database.GetPrefab(Database.GetIdFromIndex(0)), flyingObject, flyingScore, comboEffect });
 
         Wiring.Fill(root);
+        TutorialAndEventParts.KitchenTutorials();
 
         // The references that the scene leaves empty on purpose.
         Wiring.Set(doughManager, "altParams", null);

@@ -16,6 +16,7 @@ public static class Program
     {
         string folder = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SAVE_FOLDER") ?? Path.Combine(Path.GetTempPath(), "cooking-game-" + Guid.NewGuid().ToString("N"));
         GameHost.Boot(folder);
+        EngineLoop.Run(1f);
         Show("Booted");
 
         // A new player first enters the first restaurant's world: it unlocks its first levels, and the map opens again.

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class WorldScene
 {
-    public const int LevelButtons = 5;
+    public const int LevelButtons = 16;
 
     public static void Build()
     {
@@ -30,6 +30,12 @@ public static class WorldScene
         Wiring.Set(map.GetComponent<LevelButtonsManager>(), "levelButtons", buttons);
         Wiring.Set(map.GetComponent<ScrollManager>(), "speed", AnimationCurve.Constant(0f, 1f, 1000f));
         Wiring.Set(map.GetComponent<ScrollManager>(), "scrollTimePerDistance", AnimationCurve.Constant(0f, 1f, 0.1f));
+        TutorialAndEventParts.Restaurants(map);
+        if (GameAssets.Get<CurrentWorld>().IsEventWorld)
+        {
+            TutorialAndEventParts.EventMap(canvas);
+            map.gameObject.SetActive(false);
+        }
 
         Transform topBar = Wiring.Make("TopBar", canvas).transform;
         Wiring.With(Wiring.Make<TopBarElement>(topBar, "Coins"), "currency", GameAssets.Get<Currency>("coin"), "animationCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
@@ -82,6 +88,7 @@ public static class WorldScene
             Wiring.With(rateUs.starImages[i].GetComponent<RateUsStar>(), "rateUs_script", rateUs, "starNum", i + 1);
         }
         KitchenScene.OnTap(rateUs.transform, "Submit", rateUs.Btn_Submit);
+        rateUs.rateUs_Store_script = Wiring.Make<RateUs_Store>(rateUs.transform.parent);
         GameObject chestWindow = Window(canvas, "OpenChestWindowEvent", typeof(ChestWindow));
         Button open = Wiring.Make<Button>(chestWindow.transform, "Open");
         Wiring.Set(chestWindow.GetComponent<ChestWindow>(), "button", open);
@@ -97,7 +104,7 @@ public static class WorldScene
             typeof(AllOtherManager), typeof(BackButton), typeof(FlyingCurrenciesController), typeof(TutorialProvider), typeof(MapTutorialManager),
             typeof(ShopButton), typeof(DailyBonusButtonController), typeof(DailyTaskController), typeof(AchievementButtonController),
             typeof(ChestButton), typeof(ChestWindowController), typeof(CupcakeButtonController), typeof(SettingsButton), typeof(EventButton),
-            typeof(SpecialOfferButton), typeof(GemAdButtonController), typeof(AdWindowController), typeof(RestaurantBuilding), typeof(OfferManager),
+            typeof(SpecialOfferButton), typeof(GemAdButtonController), typeof(AdWindowController), typeof(OfferManager),
             typeof(CharacterOfferBtn), typeof(UpdateMenu), typeof(GameTimer), typeof(BannerAd), typeof(BGMPlayer),
             typeof(WorldItemInfoListProvider), typeof(GameplayBackButton)
         })
@@ -108,9 +115,7 @@ public static class WorldScene
 
         EventButton(canvas.Find("ChestButton"), "button", "OpenChestWindowEvent");
 
-        MapTutorial tutorial = Wiring.Make<MapTutorial>(canvas, "Level 2 tutorial");
-        Wiring.With(tutorial, "levelIndex", 1, "openLevelWindow", true);
-        Wiring.Set(canvas.Find("MapTutorialManager").GetComponent<MapTutorialManager>(), "newMapTutorials", new[] { tutorial });
+        TutorialAndEventParts.MapTutorials(canvas);
 
         // The parts that outlive the scene are root objects, as DontDestroyOnLoad needs.
         if (UnityEngine.Object.FindObjectOfType<AchievementListProvider>() == null)
@@ -156,12 +161,20 @@ public static class WorldScene
         Wiring.With(gemPacks, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gemPacks.gameObject.AddComponent<ScrollRect>(),
             "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
 
+        // Earned currencies fly from their prefab, an image, to their bar of the top bar.
+        GameObject flying = EngineLoop.CreatePrefab("FlyingCurrency");
+        flying.AddComponent<Image>();
+        Wiring.With(canvas.GetComponentInChildren<FlyingCurrenciesController>(), "flyingObjectPrefab", flying.AddComponent<FlyingObject>(),
+            "gemBarTransform", canvas.Find("TopBar").Find("Gems"), "coinBarTransform", canvas.Find("TopBar").Find("Coins"),
+            "energyBarTransform", canvas.Find("TopBar").GetComponentInChildren<EnergyBar>().transform, "shopButtonTransform", canvas.Find("ShopButton"));
+
         VideoAd video = Wiring.Make<VideoAd>(canvas, "VideoAd");
         video.zoneId = "video";
         UnityEngine.Events.UnityEventTools.AddPersistentListener(video.showEvent, Wiring.Set(video.gameObject.AddComponent<AdEventListener>(), "videoAd", video).VideoCallback);
         AdReward gemAd = GameAssets.Get<AdReward>("gemAd");
         GemAdButton gemAdButton = Wiring.Set(Wiring.Make<GemAdButton>(canvas.Find("GemAdButtonController"), "button"), "adReward", gemAd);
         Wiring.With(canvas.GetComponentInChildren<GemAdButtonController>(), "button", gemAdButton.gameObject, "adReward", gemAd);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(gemAdButton.gameObject.AddComponent<Button>().onClick, gemAdButton.OnClick);
         EnergyWindow energyWindow = canvas.GetComponentInChildren<EnergyWindow>(true);
         Wiring.With(energyWindow, "windowController", Controller(energyWindow), "adReward", GameAssets.Get<AdReward>("energyAd"));
         Wiring.Set(canvas.GetComponentInChildren<AdWindow>(true), "windowController", Controller(canvas.GetComponentInChildren<AdWindow>(true)));
@@ -183,11 +196,25 @@ public static class WorldScene
         }
         Wiring.Make<DailyTaskButton>(canvas);
 
-        // The offer's button waits hidden for the manager, which shows it when an offer runs.
-        canvas.GetComponentInChildren<SpecialOfferButton>().gameObject.SetActive(false);
+        // The offer's button waits hidden for the manager, which shows it when an offer runs; the window shows the offer's
+        // items in a container made from its prefab. Their timer and "off" texts sit in groups of their own.
+        SpecialOfferButton offerButton = canvas.GetComponentInChildren<SpecialOfferButton>();
+        SpecialOfferWindow offerWindow = canvas.GetComponentInChildren<SpecialOfferWindow>(true);
+        foreach (SpecialOfferUI ui in new SpecialOfferUI[] { offerButton, offerWindow })
+        {
+            Wiring.With(ui, "timeText", Wiring.Make<TMPro.TextMeshProUGUI>(Wiring.Make("Timer", ui.transform).transform),
+                "offText", Wiring.Make<TMPro.TextMeshProUGUI>(Wiring.Make("Off", ui.transform).transform));
+        }
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(offerButton.transform, "button").onClick, offerButton.OnClick);
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(offerWindow.transform, "Buy").onClick, offerWindow.OnClick);
+        GameObject container = EngineLoop.CreatePrefab("SpecialContainer");
+        Wiring.Set(container.AddComponent<SpecialContainer>(), "specialItems", new System.Collections.Generic.List<BundleItem> { Wiring.Make<BundleItem>(container.transform, "Item") });
+        Wiring.Fill(container);
+        Wiring.Set(offerWindow, "specialContainers", new[] { container.GetComponent<SpecialContainer>() });
+        offerButton.gameObject.SetActive(false);
         SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
         Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
-            "specialOfferWindow", Controller(canvas.GetComponentInChildren<SpecialOfferWindow>(true)));
+            "specialOfferWindow", Controller(offerWindow));
     }
 
     private static WindowController Controller(Component window)
@@ -227,6 +254,10 @@ public static class WorldScene
         Wiring.With(language, "englishString", new I2.Loc.LocalizedString("UI/English"), "persianString", new I2.Loc.LocalizedString("UI/Persian"),
             "arabicString", new I2.Loc.LocalizedString("UI/Arabic"));
         Wiring.Fill(settings.gameObject);
+
+        EventButton eventButton = canvas.GetComponentInChildren<EventButton>(true);
+        KitchenScene.OnTap(eventButton.transform, "button", eventButton.OnClick);
+        Wiring.Set(eventButton, "noticeText", new I2.Loc.LocalizedString("UI/EventLocked"));
     }
 
     /// <summary>The prefab of an achievement's row: a cup sprite per star count, three stars, and the claim button.</summary>

@@ -20,6 +20,11 @@ public class EventButton : MonoBehaviour
     private bool isEnabled;
     private bool isAvailable;
     
+    private void Start()
+    {
+        SetState();
+    }
+
     public void SetState()
     {
         // Plus one to compare with the remote levels, which count from 1.

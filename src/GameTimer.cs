@@ -72,9 +72,9 @@ public class GameTimer : MonoBehaviour
 
             if (DateTime.Now > NextDay)
             {
-                // Passes only the Hours part of the overrun, so a delay of one day and three hours
-                // reports 3.
-                NewDayEvent?.Invoke((DateTime.Now - NextDay).Hours);
+                // Passes the whole hours of the overrun, so a delay of one day and three hours reports
+                // 27 and a listener can tell a missed day.
+                NewDayEvent?.Invoke((int)(DateTime.Now - NextDay).TotalHours);
                 // The next boundary is the coming midnight, not NextDay plus one day, so missed
                 // days are not replayed.
                 NextDay = DateTime.Today + TimeSpan.FromDays(1);

@@ -23,6 +23,13 @@ public class LevelbuttonsManager_Event : MonoBehaviour
 
     private void Awake()
     {
+        // A new event opens its first level and locks the next, the states that a win passes on.
+        if (levelStateManager.GetEventLevelState(0) == LevelState.Disabled)
+        {
+            levelStateManager.GoNextEventLevelState(0);
+            levelStateManager.GoNextEventLevelState(0);
+            levelStateManager.GoNextEventLevelState(1);
+        }
         UpdateLevelButtonsStates();
     }
 

@@ -13,7 +13,7 @@ public class PreviousSceneLoader : MonoBehaviour
 		// Leaving a kitchen scene spends one energy through Decrease before the scene change.
 		if (LoadingManager.currentScene == GameScene.Kitchen || LoadingManager.currentScene == GameScene.Kitchen_Event_1)
 		{
-			if ((Object)(object)energyRecoveringTime == (Object)null)
+			if (energyRecoveringTime == null)
 			{
 				Debug.LogError((object)"Energy.RecoveringTime is null wtf");
 			}

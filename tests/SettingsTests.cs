@@ -1,0 +1,92 @@
+using I2.Loc;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 17: the settings window: sound and music switches, the language, and the texts it translates.</summary>
+public class SettingsTests
+{
+    private static Transform OpenSettings()
+    {
+        GameHost.Tap(GameHost.Find<SettingsButton>().transform.Find("button").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        SettingWindow_Manager window = GameHost.Find<SettingWindow_Manager>();
+        Assert.True(window.gameObject.activeInHierarchy);
+        return window.transform;
+    }
+
+    private static void Tap(Transform window, string path)
+    {
+        GameHost.Tap(window.Find(path).GetComponent<Button>());
+    }
+
+    [Fact]
+    public void SoundAndMusicSwitchesMuteTheirSourcesAndAreSaved()
+    {
+        TestGame.World();
+        Transform window = OpenSettings();
+        AudioManager audio = AudioManager.Instance;
+        Assert.True(audio.isSound_on);
+
+        Tap(window, "Audio/Sound");
+        Tap(window, "Audio/Music");
+
+        Assert.False(audio.isSound_on);
+        Assert.False(audio.isMusic_on);
+        Assert.True(AudioEvent.audioSources[audio.groupNameSFX].mute);
+        Assert.True(AudioEvent.audioSources[audio.groupNameMusic].mute);
+        Assert.False(PlayerPrefsX.GetBool("isSound_on", true));
+        Assert.Equal("offSprite", window.Find("Audio/Sound").GetComponent<Image>().sprite.name);
+
+        Tap(window, "Audio/Sound");
+        Tap(window, "Audio/Music");
+
+        Assert.True(audio.isSound_on);
+        Assert.False(AudioEvent.audioSources[audio.groupNameMusic].mute);
+        Assert.Equal("onSprite", window.Find("Audio/Music").GetComponent<Image>().sprite.name);
+        Close(window);
+    }
+
+    private static void Close(Component window)
+    {
+        window.transform.parent.GetComponent<WindowController>().CloseWindow();
+        EngineLoop.Run(1f);
+    }
+
+    [Fact]
+    public void TheLanguageButtonGoesThroughTheLanguagesAndTheTextsFollow()
+    {
+        TestGame.World();
+        GameAssets.Get<GameEvent>("OpenLevelWindowEvent").Raise();
+        EngineLoop.Run(0.5f);
+        TextMeshProUGUI title = GameHost.Find<LevelWindow>().transform.Find("Title").GetComponent<TextMeshProUGUI>();
+        CurrentLevelHolder level = GameAssets.Get<CurrentLevelHolder>();
+        string number = (level.LevelIndex + 1) + "-" + (level.SubLevelIndex + 1);
+        Assert.Equal("Level " + number, title.text);
+        Transform window = OpenSettings();
+        TextMeshProUGUI languageText = Wiring.Get<TextMeshProUGUI>(window.Find("Language").GetComponent<SettingsWindow_Language>(), "languageText");
+        Assert.Equal("English", languageText.text);
+
+        Tap(window, "Language/Change");
+        Assert.Equal("Arabic", LocalizationManager.CurrentLanguage);
+        Assert.Equal("العربية", languageText.text);
+
+        Tap(window, "Language/Change");
+        Assert.Equal("Persian", LocalizationManager.CurrentLanguage);
+        Assert.True(LocalizationManager.IsRight2Left);
+        Assert.Equal("فارسی", languageText.text);
+        Assert.Equal("مرحله " + number, title.text);
+
+        // The choice is saved and taken again at the next start.
+        LocalizationManager.CurrentLanguage = "English";
+        GameAssets.Get<GameLanguageSettings>().LoadLanguage();
+        Assert.Equal("Persian", LocalizationManager.CurrentLanguage);
+
+        Tap(window, "Language/Change");
+        Assert.Equal("English", LocalizationManager.CurrentLanguage);
+        Assert.Equal("Level " + number, title.text);
+        Close(window);
+        Close(title.transform.parent);
+    }
+}

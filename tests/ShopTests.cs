@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using Billing;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 8: the shop window, its gem packs bought through Shopping and the store stand-in, and boosters for gems.</summary>
+public class ShopTests : IDisposable
+{
+    private readonly Currency gems;
+    private readonly ShopWindow shop;
+
+    public ShopTests()
+    {
+        TestGame.World();
+        gems = GameAssets.Get<Currency>("gem");
+        shop = GameHost.Find<ShopWindow>();
+    }
+
+    public void Dispose()
+    {
+        Steps.CloseWindows();
+        Store.AnswerPaidForTests(false);
+    }
+
+    private ShopGemPack OpenGemsPage()
+    {
+        GameHost.Tap(GameHost.Find<ShopButton>().GetComponentInChildren<Button>());
+        EngineLoop.Run(0.5f);
+        GameHost.Tap(shop.transform.Find("Gems tab").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        return shop.GetComponentsInChildren<ShopGemPack>()[0];
+    }
+
+    [Fact]
+    public void TheToolkitStartsOnTheSettingsAssetAndShoppingKeepsTheCataloguePricesTheStoreDoesNotKnow()
+    {
+        Assert.True(MonetizationTools.MonetizationToolsManager.Initialized);
+        Assert.Same(GameAssets.Get<MonetizationSettings>(), MonetizationTools.MonetizationToolsManager.settings);
+        Assert.NotNull(MonetizationTools.Shopping.Instance);
+        Assert.Equal("10,000", MonetizationTools.Shopping.itemsByType("gem")[0].priceString());
+        Assert.Same(MonetizationTools.Shopping.items[1], MonetizationTools.Shopping.items["gems_big"]);
+    }
+
+    [Fact]
+    public void TheShopButtonOpensTheBundlesPageAndAGemPackTheStoreDoesNotPayGivesNoGems()
+    {
+        GameHost.Tap(GameHost.Find<ShopButton>().GetComponentInChildren<Button>());
+        EngineLoop.Run(0.5f);
+        Assert.True(shop.gameObject.activeInHierarchy);
+        Assert.Equal(new[] { true, false, false }, Wiring.Get<GameObject[]>(shop, "pages").Select(p => p.activeSelf));
+
+        GameHost.Tap(shop.transform.Find("Gems tab").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        ShopGemPack[] packs = shop.GetComponentsInChildren<ShopGemPack>();
+        Assert.Equal(new[] { "50", "200" }, packs.Select(p => Wiring.Get<TextMeshProUGUI>(p, "countText").text));
+        Assert.Equal("10,000", Wiring.Get<TextMeshProUGUI>(packs[0], "priceText").text);
+
+        int before = gems.Count;
+        string saved = PlayerPrefs.GetString("MTools_ReceivedPurchases", "");
+        GameHost.Tap(packs[0].GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before, gems.Count);
+        Assert.Equal(saved, PlayerPrefs.GetString("MTools_ReceivedPurchases", ""));
+    }
+
+    [Fact]
+    public void AGemPackThePlayerPaidForGivesItsGemsOnceAndSavesThePurchase()
+    {
+        ShopGemPack pack = OpenGemsPage();
+        int before = gems.Count;
+        int saved = PlayerPrefs.GetString("MTools_ReceivedPurchases", "").Split(',', StringSplitOptions.RemoveEmptyEntries).Length;
+        Store.AnswerPaidForTests(true);
+
+        GameHost.Tap(pack.GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before + 50, gems.Count);
+        Assert.Equal(saved + 1, PlayerPrefs.GetString("MTools_ReceivedPurchases", "").Split(',').Length);
+
+        // Back in the app, the store is checked again; nothing is given twice.
+        EngineLoop.SetFocus(true);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before + 50, gems.Count);
+    }
+
+    [Fact]
+    public void ABoosterCostsGemsAndWithTooFewGemsTheShopTurnsToTheGemsPage()
+    {
+        GameHost.Tap(GameHost.Find<ShopButton>().GetComponentInChildren<Button>());
+        GameHost.Tap(shop.transform.Find("Boosters tab").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        ShopBooster shopBooster = shop.GetComponentInChildren<ShopBooster>();
+        Booster noBurn = GameAssets.Get<ToggleableBooster>("noBurnBooster");
+        int owned = noBurn.Count;
+        gems.SetCount(noBurn.Price + 1);
+
+        shopBooster.BuyBooster();
+        Assert.Equal(owned + 3, noBurn.Count);
+        Assert.Equal(1, gems.Count);
+
+        shopBooster.BuyBooster();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(owned + 3, noBurn.Count);
+        Assert.Equal(1, gems.Count);
+        Assert.Equal(new[] { false, false, true }, Wiring.Get<GameObject[]>(shop, "pages").Select(p => p.activeSelf));
+    }
+}
