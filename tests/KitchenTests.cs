@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The kitchen as the player reaches it: from the map, a level's window and its Play button; then taps on the kitchen's
+/// dispensers and places. Leaves the game on the map, unpaused.
+/// </summary>
+public static class Kitchen
+{
+    /// <summary>The map of world 1; a new player enters it first, as Program does.</summary>
+    public static void Map()
+    {
+        TestGame.World();
+        Time.timeScale = 1f;
+        if (!GameHost.FindAll<LevelButton>()[0].gameObject.activeSelf)
+        {
+            GameHost.Tap(GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>());
+            GameHost.RunUntilScene(GameScene.World, 5f);
+            EngineLoop.Run(2f);
+        }
+    }
+
+    /// <summary>A level's window opened on the given sub level, as its button does for a level in that state.</summary>
+    public static LevelWindow Window(int level, int subLevel)
+    {
+        Map();
+        GameAssets.Get<Energy>().RecoveringTime.Finish();
+        GameHost.Find<LevelButtonsManager>().SetLevel(level, subLevel);
+        GameAssets.Get<GameEvent>("OpenLevelWindowEvent").Raise();
+        EngineLoop.Run(1f);
+        return GameHost.Find<LevelWindow>();
+    }
+
+    public static void Play(LevelWindow window)
+    {
+        GameHost.Tap(window.transform.Find("Play").GetComponent<Button>());
+        GameHost.RunUntilScene(GameScene.Kitchen, 5f);
+    }
+
+    /// <summary>The kitchen of a level's sub level, past its goal menu: the level runs.</summary>
+    public static LevelManager Open(int level, int subLevel)
+    {
+        Play(Window(level, subLevel));
+        KitchenPlayer.ShowTarget(false);
+        return LevelManager.Instance;
+    }
+
+    /// <summary>Back to the map, the game unpaused.</summary>
+    public static void Leave()
+    {
+        if (LevelManager.Instance != null)
+        {
+            LevelManager.Instance.ExitScene();
+            GameHost.RunUntilScene(GameScene.World, 5f);
+        }
+        Time.timeScale = 1f;
+        TestGame.World();
+    }
+
+    public static void Tap(IPointerDownHandler target)
+    {
+        target.OnPointerDown(new PointerEventData(EventSystem.current));
+    }
+
+    public static SideDishDispenser Dispenser(string name)
+    {
+        return GameHost.FindAll<SideDishDispenser>().First(d => d.name == name);
+    }
+
+    public static BakePlace[] Oven => GameHost.FindAll<BakePlace>();
+    public static ServePlace[] Tray => GameHost.FindAll<ServePlace>();
+
+    /// <summary>A dough from the dispenser into the oven, baked there: the bake place that holds it.</summary>
+    public static BakePlace BakeDough()
+    {
+        Tap(Dispenser("DoughDispenser"));
+        Assert.True(EngineLoop.RunUntil(() => Oven.Any(p => p.MyState == BakePlace.State.baking), 5f));
+        BakePlace place = Oven.First(p => p.MyState == BakePlace.State.baking);
+        Assert.True(EngineLoop.RunUntil(() => place.MyState == BakePlace.State.baked, 10f));
+        return place;
+    }
+
+    public static Customer[] Waiting => GameHost.FindAll<Customer>().Where(c => c.MyState == Customer.CustomerState.waiting).ToArray();
+}
+
+/// <summary>Job 3: a kitchen level played by taps on its dispensers and places.</summary>
+public class KitchenTests : IDisposable
+{
+    public void Dispose()
+    {
+        Kitchen.Leave();
+    }
+
+    /// <summary>A baked dough taken from the oven to the tray, then tapped to the customer who ordered it.</summary>
+    public static void ServeDough()
+    {
+        Kitchen.Tap(Kitchen.BakeDough());
+        Assert.True(EngineLoop.RunUntil(() => Kitchen.Waiting.Length > 0, 10f));
+        EngineLoop.Run(0.4f);
+        Kitchen.Tap(Kitchen.Tray.First(p => !p.IsEmpty()));
+        EngineLoop.Run(3f);
+    }
+
+    [Fact]
+    public void AnOrderPreparedBakedAndServedPaysItsPriceWithATipAndLeavesALike()
+    {
+        LevelManager level = Kitchen.Open(0, 2);
+        Assert.Equal(SubLevel.GoalType.likes, level.CurrentGoalType);
+        int price = level.KitchenDatabase.GetPrice(level.KitchenDatabase.GetIdFromIndex(0));
+
+        ServeDough();
+
+        Assert.InRange(level.MyScoreManager.CoinsEarned, price, Mathf.RoundToInt(price * 1.2f));
+        Assert.Equal(1, level.MyScoreManager.Score);
+        Assert.All(Kitchen.Tray, p => Assert.True(p.IsEmpty()));
+        Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
+    }
+
+    [Fact]
+    public void ACustomerWhosePatienceRunsOutLeavesUnhappyAndFailsANoUnhappyCustomerLevel()
+    {
+        LevelManager level = Kitchen.Open(0, 2);
+        Assert.True(EngineLoop.RunUntil(() => Kitchen.Waiting.Length > 0, 10f));
+        Customer customer = Kitchen.Waiting[0];
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+
+        EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), level.CurrentSubLevel.CustomerPatience + 2f);
+
+        Assert.NotEqual(Customer.CustomerState.waiting, customer.MyState);
+        Assert.Equal(0, level.MyScoreManager.Score);
+        Assert.True(KitchenPlayer.IsShown(failMenu));
+        Assert.Equal(Wiring.Get<I2.Loc.LocalizedString>(failMenu, "header_unhappyCustomer").ToString(), Wiring.Get<TMPro.TextMeshProUGUI>(failMenu, "headerText").text);
+        Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ThreeServesEachWithinTheComboTimeOfTheLastPayTheX3ComboCoins()
+    {
+        LevelManager level = Kitchen.Open(0, 2);
+        Kitchen.Tap(Kitchen.BakeDough());
+        Kitchen.Tap(Kitchen.BakeDough());
+        BakePlace third = Kitchen.BakeDough();
+        // The first two customers order three doughs between them.
+        Assert.True(EngineLoop.RunUntil(() => Kitchen.Waiting.Length == 2, 10f));
+
+        Kitchen.Tap(Kitchen.Tray[0]);
+        EngineLoop.Run(0.5f);
+        Kitchen.Tap(Kitchen.Tray[1]);
+        EngineLoop.Run(0.5f);
+        Kitchen.Tap(third);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(0, level.MyScoreManager.ComboCoinsEarned);
+        Kitchen.Tap(Kitchen.Tray.First(p => !p.IsEmpty()));
+        EngineLoop.Run(0.5f);
+
+        Assert.Equal(Wiring.Get<int>(level.MyScoreManager, "x3ComboCoin"), level.MyScoreManager.ComboCoinsEarned);
+        Assert.Equal(3, level.MyScoreManager.comboCount);
+    }
+
+    [Fact]
+    public void ADishLeftInTheOvenBurnsAndFailsANoBurnLevel()
+    {
+        LevelManager level = Kitchen.Open(0, 1);
+        Assert.Equal(SubLevel.SecondaryLimitType.noBurn, level.CurrentSubLevel.MySecondaryLimitType);
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+        BakePlace place = Kitchen.BakeDough();
+        float burnTime = Wiring.Get<BakePlaceManager>(place, "myPlaceManager").MyParams.BurnTime;
+        EngineLoop.Run(burnTime - 1f);
+        Assert.Equal(BakePlace.State.baked, place.MyState);
+        Assert.False(KitchenPlayer.IsShown(failMenu));
+
+        EngineLoop.Run(1.5f);
+
+        Assert.Equal(BakePlace.State.burned, place.MyState);
+        Assert.True(KitchenPlayer.IsShown(failMenu));
+        Assert.Equal(Wiring.Get<I2.Loc.LocalizedString>(failMenu, "header_burn").ToString(), Wiring.Get<TMPro.TextMeshProUGUI>(failMenu, "headerText").text);
+        Assert.Equal(LevelManager.LevelState.finished, level.MyLevelState);
+
+        // Declined, the level is lost because of the secondary limit.
+        failMenu.Close();
+        LoseMenu loseMenu = GameHost.Find<LoseMenu>();
+        Assert.True(KitchenPlayer.IsShown(loseMenu));
+        Assert.Same(Wiring.Get<Sprite>(loseMenu, "xmarkSprite"), Wiring.Get<Image>(loseMenu, "secondaryLimitStateImage").sprite);
+        Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
+    }
+}
