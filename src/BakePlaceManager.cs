@@ -18,7 +18,7 @@ public class BakePlaceManager : PlaceManager<BakePlaceManager, BakePlace>
     /// </summary>
     public static UpgradeInfo GetUpgradeInfo(BakePlaceManager current, BakePlaceManager next)
     {
-        return new UpgradeInfo(next.upgradePrice, new UpgradeInfo.Change("BakeTime", current.bakeTime, next.bakeTime));
+        return new UpgradeInfo(next.upgradePrice);
     }
 
     protected override void Awake()

@@ -24,8 +24,6 @@ public class IngredientDispenser
     /// </summary>
     public static UpgradeInfo GetUpgradeInfo(IngredientDispenser current, IngredientDispenser next)
     {
-        return new UpgradeInfo(next.upgradePrice,
-            new UpgradeInfo.Change("UnlockedCount", current.unlockedCount, next.unlockedCount),
-            new UpgradeInfo.Change("CooldownTime", current.cooldownTime, next.cooldownTime));
+        return new UpgradeInfo(next.upgradePrice);
     }
 }

@@ -38,6 +38,6 @@ public class SideDishIngredient
     /// </summary>
     public static UpgradeInfo GetUpgradeInfo(SideDishIngredient current, SideDishIngredient next)
     {
-        return new UpgradeInfo(next.upgradePrice, new UpgradeInfo.Change("IngredientPrice", current.ingredientPrice, next.ingredientPrice));
+        return new UpgradeInfo(next.upgradePrice);
     }
 }
