@@ -48,6 +48,18 @@ public class SettingsTests
         Close(window);
     }
 
+    [Fact]
+    public void TheBackKeyClosesTheNewestOpenWindow()
+    {
+        TestGame.World();
+        Transform window = OpenSettings();
+
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Run(1f);
+
+        Assert.False(window.gameObject.activeInHierarchy);
+    }
+
     private static void Close(Component window)
     {
         window.transform.parent.GetComponent<WindowController>().CloseWindow();

@@ -66,19 +66,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
                 completed += callback;
             }
         }
-
-        internal Task<object> GetTask()
-        {
-            if (task == null)
-            {
-                task = new TaskCompletionSource<object>();
-                if (isDone)
-                {
-                    task.TrySetResult(result);
-                }
-            }
-            return task.Task;
-        }
     }
 
     public struct AsyncOperationHandle : IEnumerator, IEquatable<AsyncOperationHandle>
@@ -88,18 +75,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal AsyncOperationHandle(Operation op)
         {
             this.op = op;
-        }
-
-        private Operation Valid
-        {
-            get
-            {
-                if (!IsValid())
-                {
-                    throw new Exception("Attempting to use an invalid operation handle");
-                }
-                return op;
-            }
         }
 
         public bool IsValid()
@@ -117,48 +92,11 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             get { return IsValid() ? op.status : AsyncOperationStatus.None; }
         }
 
-        public object Result
-        {
-            get { return Valid.result; }
-        }
-
-        public Exception OperationException
-        {
-            get { return IsValid() ? op.exception : null; }
-        }
-
-        public float PercentComplete
-        {
-            get { return IsDone ? 1f : 0f; }
-        }
-
-        public Task<object> Task
-        {
-            get { return Valid.GetTask(); }
-        }
-
         public DownloadStatus GetDownloadStatus()
         {
             bool done = IsDone;
             long total = IsValid() ? op.totalBytes : 0L;
             return new DownloadStatus { TotalBytes = total, DownloadedBytes = done ? total : 0L, IsDone = done };
-        }
-
-        public event Action<AsyncOperationHandle> Completed
-        {
-            add
-            {
-                Operation o = Valid;
-                o.OnCompleted(x => value(new AsyncOperationHandle(o)));
-            }
-            remove
-            {
-            }
-        }
-
-        public AsyncOperationHandle<T> Convert<T>()
-        {
-            return new AsyncOperationHandle<T>(op);
         }
 
         public object Current
@@ -222,28 +160,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             get { return Valid.result is TObject t ? t : default(TObject); }
         }
 
-        public Exception OperationException
-        {
-            get { return IsValid() ? op.exception : null; }
-        }
-
-        public float PercentComplete
-        {
-            get { return IsDone ? 1f : 0f; }
-        }
-
-        public Task<TObject> Task
-        {
-            get { return Valid.GetTask().ContinueWith(t => t.Result is TObject r ? r : default(TObject), TaskContinuationOptions.ExecuteSynchronously); }
-        }
-
-        public DownloadStatus GetDownloadStatus()
-        {
-            bool done = IsDone;
-            long total = IsValid() ? op.totalBytes : 0L;
-            return new DownloadStatus { TotalBytes = total, DownloadedBytes = done ? total : 0L, IsDone = done };
-        }
-
         public event Action<AsyncOperationHandle<TObject>> Completed
         {
             add
@@ -289,16 +205,14 @@ namespace UnityEngine.ResourceManagement.ResourceLocations
         string InternalId { get; }
 
         string PrimaryKey { get; }
-
-        Type ResourceType { get; }
     }
 }
 
 namespace UnityEngine.ResourceManagement.ResourceProviders
 {
+    // Only for the scripts' using directive.
     public struct SceneInstance
     {
-        public SceneManagement.Scene Scene { get; internal set; }
     }
 }
 
@@ -320,34 +234,9 @@ namespace UnityEngine.AddressableAssets
             m_AssetGUID = guid;
         }
 
-        public string AssetGUID
-        {
-            get { return m_AssetGUID; }
-        }
-
         public virtual object RuntimeKey
         {
             get { return m_AssetGUID; }
-        }
-
-        public AsyncOperationHandle OperationHandle
-        {
-            get { return operation; }
-        }
-
-        public bool IsDone
-        {
-            get { return operation.IsDone; }
-        }
-
-        public virtual Object Asset
-        {
-            get { return operation.IsValid() ? operation.Result as Object : null; }
-        }
-
-        public virtual bool RuntimeKeyIsValid()
-        {
-            return !string.IsNullOrEmpty(m_AssetGUID);
         }
 
         public virtual AsyncOperationHandle<TObject> LoadAssetAsync<TObject>()
@@ -360,15 +249,6 @@ namespace UnityEngine.AddressableAssets
             AsyncOperationHandle<TObject> handle = Addressables.LoadAssetAsync<TObject>(RuntimeKey);
             operation = handle;
             return handle;
-        }
-
-        public virtual void ReleaseAsset()
-        {
-            if (operation.IsValid())
-            {
-                Addressables.Release(operation);
-            }
-            operation = default(AsyncOperationHandle);
         }
 
         public override string ToString()
@@ -387,19 +267,6 @@ namespace UnityEngine.AddressableAssets
         public AssetReferenceT(string guid) : base(guid)
         {
         }
-
-        public virtual AsyncOperationHandle<TObject> LoadAssetAsync()
-        {
-            return LoadAssetAsync<TObject>();
-        }
-    }
-
-    [Serializable]
-    public class AssetReferenceSprite : AssetReferenceT<Sprite>
-    {
-        public AssetReferenceSprite(string guid) : base(guid)
-        {
-        }
     }
 
     [Serializable]
@@ -413,11 +280,6 @@ namespace UnityEngine.AddressableAssets
             set { m_LabelString = value; }
         }
 
-        public object RuntimeKey
-        {
-            get { return m_LabelString; }
-        }
-
         public override string ToString()
         {
             return m_LabelString;
@@ -427,8 +289,6 @@ namespace UnityEngine.AddressableAssets
     /// <summary>Addressables over the host's AssetTable; every operation finishes at the end of the next frame.</summary>
     public static class Addressables
     {
-        public static Func<IResourceLocation, string> InternalIdTransformFunc { get; set; }
-
         private static string KeyOf(object key)
         {
             if (key is AssetReference reference)
@@ -501,10 +361,6 @@ namespace UnityEngine.AddressableAssets
             });
             op.totalBytes = size;
             return new AsyncOperationHandle(op);
-        }
-
-        public static void Release<TObject>(TObject obj)
-        {
         }
 
         public static void Release<TObject>(AsyncOperationHandle<TObject> handle)

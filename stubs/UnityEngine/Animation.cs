@@ -7,23 +7,7 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal AnimatorStateInfo(int hash, float normalizedTime)
-        {
-            shortNameHash = hash;
-            fullPathHash = hash;
-            this.normalizedTime = normalizedTime;
-        }
-
         public int shortNameHash { get; }
-
-        public int fullPathHash { get; }
-
-        public float normalizedTime { get; }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == shortNameHash;
-        }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -31,23 +15,16 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
         }
-
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
     }
 
-    /// <summary>Keeps the state it is told (the state played, parameters, triggers); it has no state machine of its own.</summary>
+    /// <summary>Keeps the state played and the parameters and triggers it is told, and runs the played state's clip events; it has no state machine of its own.</summary>
     public class Animator : Behaviour
     {
         [SerializeField] private RuntimeAnimatorController controller;
         [NonSerialized] private Dictionary<string, object> parameters = new Dictionary<string, object>();
-        [NonSerialized] private int stateHash;
-        [NonSerialized] private string stateName;
+
+        /// <summary>The name of the state last played (null before any).</summary>
+        public string CurrentStateName { get; private set; }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -56,12 +33,6 @@ namespace UnityEngine
         }
 
         public float speed { get; set; } = 1f;
-
-        /// <summary>The name of the state last played (null before any).</summary>
-        public string CurrentStateName
-        {
-            get { return stateName; }
-        }
 
         public static int StringToHash(string name)
         {
@@ -89,27 +60,17 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            this.stateName = stateName;
-            stateHash = StringToHash(stateName);
+            CurrentStateName = stateName;
             AnimationClip.RunEvents(this, controller == null ? null : Array.Find(controller.animationClips, c => c != null && c.name == stateName));
         }
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            stateName = null;
-            stateHash = stateNameHash;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(stateHash, 0f);
         }
 
         public void Rebind()
         {
             parameters.Clear();
-            stateHash = 0;
-            stateName = null;
         }
 
         public void SetTrigger(string name)
@@ -127,32 +88,9 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is bool b && b;
-        }
-
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is int i ? i : 0;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            parameters[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) && value is float f ? f : 0f;
         }
     }
 
@@ -169,11 +107,6 @@ namespace UnityEngine
         private readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
 
         public float length { get; set; }
-
-        public AnimationEvent[] events
-        {
-            get { return clipEvents.ToArray(); }
-        }
 
         public void AddEvent(AnimationEvent evt)
         {
@@ -210,11 +143,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The legacy Animation component: keeps which clip was played last.</summary>
+    /// <summary>The legacy Animation component: keeps which clip was played last and runs its events.</summary>
     public class Animation : Behaviour
     {
+        /// <summary>The name of the animation last played (null before any).</summary>
+        public string CurrentAnimation { get; private set; }
+
         [SerializeField] private AnimationClip defaultClip;
-        [NonSerialized] private string playing;
         [NonSerialized] private List<AnimationClip> clips = new List<AnimationClip>();
 
         public AnimationClip clip
@@ -225,20 +160,9 @@ namespace UnityEngine
 
         public bool playAutomatically { get; set; } = true;
 
-        public bool isPlaying
-        {
-            get { return playing != null; }
-        }
-
-        /// <summary>The name of the animation last played (null when stopped).</summary>
-        public string CurrentAnimation
-        {
-            get { return playing; }
-        }
-
         public bool Play()
         {
-            playing = defaultClip == null ? "" : defaultClip.name;
+            CurrentAnimation = defaultClip == null ? "" : defaultClip.name;
             AnimationClip.RunEvents(this, defaultClip);
             return true;
         }
@@ -254,34 +178,9 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            playing = animation;
+            CurrentAnimation = animation;
             AnimationClip.RunEvents(this, clips.Find(c => c.name == animation));
             return true;
-        }
-
-        /// <summary>Adds a clip that Play(name) plays, with its events.</summary>
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            clip.name = newName;
-            clips.Add(clip);
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return playing == name;
-        }
-
-        public void Stop()
-        {
-            playing = null;
-        }
-
-        public void Stop(string name)
-        {
-            if (playing == name)
-            {
-                playing = null;
-            }
         }
     }
 
@@ -325,40 +224,15 @@ namespace UnityEngine
             m_Curve = new Keyframe[0];
         }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Curve.Clone(); }
-            set { m_Curve = value ?? new Keyframe[0]; }
-        }
-
-        public int length
-        {
-            get { return m_Curve.Length; }
-        }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
         }
 
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
         {
             return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
-        }
-
-        public int AddKey(float time, float value)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_Curve);
-            list.Add(new Keyframe(time, value));
-            list.Sort((a, b) => a.time.CompareTo(b.time));
-            m_Curve = list.ToArray();
-            return list.FindIndex(k => k.time == time);
         }
 
         /// <summary>Hermite interpolation between keys with their tangents; clamped outside the keys.</summary>
@@ -395,79 +269,24 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps whether it plays; emits nothing.</summary>
+    /// <summary>Emits nothing.</summary>
+    /// <summary>Keeps whether it plays.</summary>
     public class ParticleSystem : Component
     {
-        [NonSerialized] private bool playing;
-        [NonSerialized] private bool paused;
-
-        public bool isPlaying
-        {
-            get { return playing && !paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !playing; }
-        }
-
-        public bool isPaused
-        {
-            get { return paused; }
-        }
-
-        public int particleCount
-        {
-            get { return 0; }
-        }
+        public bool isPlaying { get; private set; }
 
         public void Play(bool withChildren = true)
         {
-            playing = true;
-            paused = false;
-            if (withChildren)
-            {
-                ForChildren(p => p.Play(true));
-            }
+            isPlaying = true;
         }
 
         public void Stop(bool withChildren = true)
         {
-            playing = false;
-            paused = false;
-            if (withChildren)
-            {
-                ForChildren(p => p.Stop(true));
-            }
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            paused = true;
-            if (withChildren)
-            {
-                ForChildren(p => p.Pause(true));
-            }
+            isPlaying = false;
         }
 
         public void Clear(bool withChildren = true)
         {
-            if (withChildren)
-            {
-                ForChildren(p => p.Clear(true));
-            }
-        }
-
-        private void ForChildren(Action<ParticleSystem> action)
-        {
-            foreach (Transform child in transform.children)
-            {
-                ParticleSystem p = child.GetComponent<ParticleSystem>();
-                if (p != null)
-                {
-                    action(p);
-                }
-            }
         }
     }
 
@@ -478,7 +297,6 @@ namespace UnityEngine
         [SerializeField] private bool m_Loop;
         [SerializeField] private bool m_Mute;
         [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_PlayOnAwake = true;
         [NonSerialized] private bool playing;
         [NonSerialized] private float playStart;
@@ -507,25 +325,10 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
-        }
-
         public float time
         {
             get { return playing ? Time.time - playStart : 0f; }
         }
-
-        /// <summary>The clip last started with PlayOneShot (null before any).</summary>
-        public AudioClip LastOneShot { get; private set; }
 
         public bool isPlaying
         {
@@ -566,7 +369,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            LastOneShot = clip;
         }
 
         public void Stop()
@@ -577,10 +379,6 @@ namespace UnityEngine
         public void Pause()
         {
             playing = false;
-        }
-
-        public void UnPause()
-        {
         }
     }
 }

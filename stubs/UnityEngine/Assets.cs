@@ -22,22 +22,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; set; }
-
-        public int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
-        }
-
-        public static Texture2D whiteTexture
-        {
-            get { return new Texture2D(4, 4) { name = "white" }; }
         }
     }
 
@@ -47,28 +37,17 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture { get; private set; }
-
         public Rect rect { get; private set; }
 
         /// <summary>The pivot in pixels from the rect's bottom left corner.</summary>
         public Vector2 pivot { get; private set; }
 
-        public float pixelsPerUnit { get; private set; } = 100f;
-
-        public Bounds bounds
-        {
-            get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); }
-        }
-
         /// <summary>Makes a sprite; pivot is normalized (0.5, 0.5 is the centre), as in Unity.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             Sprite sprite = new Sprite();
-            sprite.texture = texture;
             sprite.rect = rect;
             sprite.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            sprite.pixelsPerUnit = pixelsPerUnit;
             sprite.name = texture == null ? "" : texture.name;
             return sprite;
         }
@@ -92,43 +71,15 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader == null ? "" : shader.name;
         }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            name = source.name;
-            foreach (KeyValuePair<string, float> pair in source.floats)
-            {
-                floats[pair.Key] = pair.Value;
-            }
-        }
-
-        public Shader shader { get; set; }
 
         public Color color { get; set; } = Color.white;
 
         public void SetFloat(string name, float value)
         {
-            floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            return floats.TryGetValue(name, out value) ? value : 0f;
-        }
-
-        public bool HasProperty(string name)
-        {
-            return floats.ContainsKey(name);
         }
     }
 
@@ -140,19 +91,10 @@ namespace UnityEngine
 
         public float length { get; private set; }
 
-        public int samples { get; private set; }
-
-        public int channels { get; private set; }
-
-        public int frequency { get; private set; }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             AudioClip clip = new AudioClip();
             clip.name = name;
-            clip.samples = lengthSamples;
-            clip.channels = channels;
-            clip.frequency = frequency;
             clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
             return clip;
         }
@@ -161,16 +103,6 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-    }
-
-    public class TextAsset : Object
-    {
-        public TextAsset(string text)
-        {
-            this.text = text;
-        }
-
-        public string text { get; private set; }
     }
 
     public class UnityException : Exception
@@ -220,11 +152,6 @@ namespace UnityEngine
             {
                 downloadSizes.Remove(key);
             }
-        }
-
-        public static bool Contains(string key)
-        {
-            return key != null && assets.ContainsKey(key);
         }
 
         public static Object Find(string key, Type type)
@@ -287,11 +214,6 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -308,10 +230,6 @@ namespace UnityEngine
             Life.Find(typeof(T), true, found);
             return found.ConvertAll(o => (T)o).ToArray();
         }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
     }
 }
 
@@ -320,17 +238,6 @@ namespace UnityEngine.U2D
     public class SpriteAtlas : Object
     {
         private readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
-
-        public int spriteCount
-        {
-            get { return sprites.Count; }
-        }
-
-        /// <summary>Adds a sprite under its name (the host fills atlases).</summary>
-        public void Add(Sprite sprite)
-        {
-            sprites[sprite.name] = sprite;
-        }
 
         /// <summary>The sprite of that name; a missing one comes as a blank placeholder.</summary>
         public Sprite GetSprite(string name)

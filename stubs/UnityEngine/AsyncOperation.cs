@@ -10,35 +10,11 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
 
-        public float progress { get; internal set; }
-
         public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    completedCallbacks += value;
-                }
-            }
-            remove
-            {
-                completedCallbacks -= value;
-            }
-        }
 
         internal void Finish()
         {
             isDone = true;
-            progress = 1f;
             Action<AsyncOperation> callbacks = completedCallbacks;
             completedCallbacks = null;
             if (callbacks != null)

@@ -39,10 +39,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -103,21 +99,6 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
         }
     }
 
@@ -256,17 +237,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in running.ToArray())
-            {
-                if (c.owner == owner && c.routine == routine)
-                {
-                    Finish(c);
-                }
-            }
-        }
-
         internal static void Stop(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine c in running.ToArray())
@@ -327,11 +297,6 @@ namespace UnityEngine
         internal static void Cancel(MonoBehaviour owner, string methodName)
         {
             calls.RemoveAll(c => c.owner == owner && (methodName == null || c.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return calls.Exists(c => c.owner == owner && (methodName == null || c.methodName == methodName));
         }
 
         // Calls what is due (before Update, as Unity does).

@@ -27,8 +27,6 @@ namespace UnityEngine
         /// <summary>The scene that <see cref="Start"/> loads; null or empty loads none.</summary>
         public static string FirstScene { get; set; }
 
-        public static bool Started { get; private set; }
-
         /// <summary>The exceptions that the game's code threw inside messages, coroutines and callbacks since the last Reset.</summary>
         public static IReadOnlyList<Exception> Exceptions
         {
@@ -43,7 +41,6 @@ namespace UnityEngine
 
         public static void Start()
         {
-            Started = true;
             List<KeyValuePair<MethodInfo, RuntimeInitializeLoadType>> methods = FindInitializers();
             foreach (RuntimeInitializeLoadType phase in new[] { RuntimeInitializeLoadType.SubsystemRegistration, RuntimeInitializeLoadType.AfterAssembliesLoaded, RuntimeInitializeLoadType.BeforeSplashScreen, RuntimeInitializeLoadType.BeforeSceneLoad })
             {
@@ -122,7 +119,7 @@ namespace UnityEngine
             Send("LateUpdate");
             Coroutines.Run(true);
             Life.RunPendingDestroys();
-            Input.EndFrame();
+            Input.Reset();
             SceneManager.RunPendingLoad();
             AsyncOperations.Run();
         }
@@ -217,7 +214,6 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
             exceptions.Clear();
             FirstScene = null;
-            Started = false;
         }
     }
 
@@ -253,8 +249,6 @@ namespace UnityEngine
         }
 
         public static int frameCount { get; private set; }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale
         {

@@ -8,7 +8,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     /// <summary>A listener set up as in the Inspector: a target object and a method name; Instantiate re-points the target.</summary>
     [Serializable]
@@ -44,21 +43,6 @@ namespace UnityEngine.Events
         [SerializeField] internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
         [NonSerialized] internal readonly List<Delegate> listeners = new List<Delegate>();
 
-        public int GetPersistentEventCount()
-        {
-            return persistentCalls.Count;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return persistentCalls[index].methodName;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return persistentCalls[index].target;
-        }
-
         public void RemoveAllListeners()
         {
             listeners.Clear();
@@ -76,18 +60,6 @@ namespace UnityEngine.Events
             persistent.methodName = call.Method.Name;
             persistent.argumentCount = argumentCount;
             persistentCalls.Add(persistent);
-        }
-
-        protected void InvokeAll(object[] args)
-        {
-            foreach (PersistentCall call in persistentCalls.ToArray())
-            {
-                call.Invoke(args);
-            }
-            foreach (Delegate listener in listeners.ToArray())
-            {
-                listener.DynamicInvoke(args);
-            }
         }
     }
 
@@ -125,11 +97,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners.Remove(call);
-        }
-
         public void Invoke(T0 arg0)
         {
             object[] args = { arg0 };
@@ -141,25 +108,6 @@ namespace UnityEngine.Events
             {
                 ((UnityAction<T0>)listener)(arg0);
             }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokeAll(new object[] { arg0, arg1 });
         }
     }
 

@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return ownTransform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag { get; set; } = "Untagged";
 
         public int layer { get; set; }
@@ -66,11 +61,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return active && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public SceneManagement.Scene scene
-        {
-            get { return keptOnLoad ? SceneManagement.SceneManager.dontDestroyScene : SceneManagement.SceneManager.GetActiveScene(); }
         }
 
         // Live: in a scene, active in the hierarchy and not destroyed; only live objects get messages.
@@ -93,11 +83,6 @@ namespace UnityEngine
             List<KeyValuePair<GameObject, bool>> before = Life.LiveStates(this);
             active = value;
             Life.SendActivation(before);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -157,12 +142,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
         }
 
         public T[] GetComponents<T>()
@@ -248,39 +227,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        /// <summary>Finds an active object by name, or by a path such as "Canvas/Panel".</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Life.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (name.Contains("/"))
-                {
-                    string path = name.TrimStart('/');
-                    if (go.transform.parent == null)
-                    {
-                        int slash = path.IndexOf('/');
-                        if (path.Substring(0, slash) == go.name)
-                        {
-                            Transform found = go.transform.Find(path.Substring(slash + 1));
-                            if (found != null && found.gameObject.activeInHierarchy)
-                            {
-                                return found.gameObject;
-                            }
-                        }
-                    }
-                }
-                else if (go.name == name)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
         public static GameObject FindWithTag(string tag)
         {
             return FindGameObjectWithTag(tag);
@@ -296,19 +242,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in Life.SceneObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                {
-                    result.Add(go);
-                }
-            }
-            return result.ToArray();
         }
     }
 
@@ -342,30 +275,9 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return attachedObject.tag; }
-            set { attachedObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return attachedObject.tag == tag;
-        }
-
         public T GetComponent<T>()
         {
             return attachedObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return attachedObject.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return attachedObject.TryGetComponent(out component);
         }
 
         public T[] GetComponents<T>()
@@ -433,13 +345,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -470,11 +375,6 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, routine);
-        }
-
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(this, methodName);
@@ -490,29 +390,9 @@ namespace UnityEngine
             Invokes.Add(this, methodName, time, -1f);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invokes.Add(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.Cancel(this, null);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsInvoking(this, methodName);
         }
     }
 }

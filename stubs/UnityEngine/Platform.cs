@@ -9,7 +9,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -17,11 +16,7 @@ namespace UnityEngine
 
     public interface ILogger
     {
-        bool logEnabled { get; set; }
-
         void Log(string tag, object message);
-
-        void LogWarning(string tag, object message);
 
         void LogError(string tag, object message);
     }
@@ -33,11 +28,6 @@ namespace UnityEngine
         public void Log(string tag, object message)
         {
             Debug.Write(LogType.Log, tag + ": " + message);
-        }
-
-        public void LogWarning(string tag, object message)
-        {
-            Debug.Write(LogType.Warning, tag + ": " + message);
         }
 
         public void LogError(string tag, object message)
@@ -57,11 +47,6 @@ namespace UnityEngine
         public static ILogger unityLogger
         {
             get { return logger; }
-        }
-
-        public static bool isDebugBuild
-        {
-            get { return true; }
         }
 
         internal static void Write(LogType type, string text)
@@ -84,32 +69,10 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write(LogType.Log, Text(message)); }
-        public static void Log(object message, Object context) { Write(LogType.Log, Text(message)); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message)); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, Text(message)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, Text(message)); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, Text(message)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.ToString()); }
-        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception.ToString()); }
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, "Assertion failed");
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, Text(message));
-            }
-        }
 
         private static string Text(object message)
         {
@@ -119,20 +82,12 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -140,8 +95,7 @@ namespace UnityEngine
     {
         Arabic = 1,
         English = 10,
-        Persian = 41,
-        Unknown = 42
+        Persian = 41
     }
 
     public static class Application
@@ -151,28 +105,14 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get; private set; } = RuntimePlatform.Android;
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
         public static bool isPlaying
         {
             get { return true; }
         }
 
-        public static bool isMobilePlatform
-        {
-            get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-        }
-
         public static string version { get; private set; } = "1.0";
 
         public static string identifier { get; private set; } = "com.example.cooking";
-
-        public static string productName { get; private set; } = "Cooking";
-
-        public static string companyName { get; private set; } = "Example";
 
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
@@ -197,19 +137,11 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(persistentDataPath, "cache"); }
-        }
-
         /// <summary>The URLs that OpenURL was asked to open, oldest first.</summary>
         public static IReadOnlyList<string> OpenedURLs
         {
             get { return openedUrls; }
         }
-
-        /// <summary>True once Quit was called.</summary>
-        public static bool HasQuit { get; private set; }
 
         /// <summary>Host: where PlayerPrefs and the game's save files go. PlayerPrefs reload from there on next use.</summary>
         public static void SetPersistentDataPath(string path)
@@ -224,16 +156,6 @@ namespace UnityEngine
             version = appVersion;
         }
 
-        public static void SetIdentifier(string appIdentifier)
-        {
-            identifier = appIdentifier;
-        }
-
-        public static void SetPlatform(RuntimePlatform runtimePlatform)
-        {
-            platform = runtimePlatform;
-        }
-
         public static void OpenURL(string url)
         {
             openedUrls.Add(url);
@@ -243,21 +165,14 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every live behaviour and saves PlayerPrefs; the loop can still be stepped.</summary>
         public static void Quit()
         {
-            HasQuit = true;
             EngineLoop.Broadcast("OnApplicationQuit", null);
             PlayerPrefs.Save();
-        }
-
-        public static void Quit(int exitCode)
-        {
-            Quit();
         }
 
         internal static void Reset()
         {
             dataPath = null;
             openedUrls.Clear();
-            HasQuit = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             version = "1.0";
             identifier = "com.example.cooking";
@@ -270,11 +185,7 @@ namespace UnityEngine
 
     public enum ScreenOrientation
     {
-        Unknown = 0,
         Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
         AutoRotation = 5
     }
 
@@ -286,16 +197,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static Rect? safe;
-
         public static int width { get; private set; } = 1080;
 
         public static int height { get; private set; } = 1920;
-
-        public static float dpi
-        {
-            get { return 420f; }
-        }
 
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 
@@ -303,25 +207,11 @@ namespace UnityEngine
 
         public static Rect safeArea
         {
-            get { return safe ?? new Rect(0f, 0f, width, height); }
-        }
-
-        /// <summary>Host: the screen size in pixels (default 1080 x 1920).</summary>
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
-        /// <summary>Host: the safe area (default the whole screen).</summary>
-        public static void SetSafeArea(Rect area)
-        {
-            safe = area;
+            get { return new Rect(0f, 0f, width, height); }
         }
 
         internal static void Reset()
         {
-            safe = null;
             width = 1080;
             height = 1920;
             orientation = ScreenOrientation.Portrait;
@@ -332,13 +222,11 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
         Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
+    // Keys are pressed only by the host or a test (PressKey).
     public static class Input
     {
         private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
@@ -355,31 +243,11 @@ namespace UnityEngine
             return down.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return down.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return false;
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
-
         internal static void BeginFrame()
         {
             down.Clear();
             down.UnionWith(pressed);
             pressed.Clear();
-        }
-
-        internal static void EndFrame()
-        {
-            down.Clear();
         }
 
         internal static void Reset()
@@ -443,33 +311,10 @@ namespace UnityEngine
             Save();
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue)
         {
             int value;
             return Data.Ints.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.Floats[key] = value;
-            Save();
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float value;
-            return Data.Floats.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -501,12 +346,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
-
         public static void Save()
         {
             if (store == null)
@@ -532,10 +371,7 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            ClassName = className;
         }
-
-        internal string ClassName { get; private set; }
 
         // No Java here: calls do nothing; an object answer is an empty object, any other answer its default.
         private static T Answer<T>()
@@ -556,16 +392,7 @@ namespace UnityEngine
             return Answer<T>();
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return Answer<T>();
-        }
-
-        public T Get<T>(string fieldName)
         {
             return Answer<T>();
         }
@@ -573,14 +400,6 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return Answer<T>();
-        }
-
-        public void Set<T>(string fieldName, T value)
-        {
-        }
-
-        public void SetStatic<T>(string fieldName, T value)
-        {
         }
 
         public void Dispose()

@@ -7,46 +7,24 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene : IEquatable<Scene>
     {
-        internal Scene(string name, int buildIndex, int handle)
+        internal Scene(string name, int handle)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
             this.handle = handle;
         }
 
         public string name { get; }
 
-        public int buildIndex { get; }
-
         public int handle { get; }
-
-        public bool isLoaded
-        {
-            get { return handle != 0; }
-        }
 
         public bool IsValid()
         {
             return handle != 0;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in Life.SceneObjects())
-            {
-                if (go.transform.parent == null && go.scene.handle == handle)
-                {
-                    roots.Add(go);
-                }
-            }
-            return roots.ToArray();
         }
 
         public bool Equals(Scene other)
@@ -63,16 +41,6 @@ namespace UnityEngine.SceneManagement
         {
             return handle;
         }
-
-        public static bool operator ==(Scene a, Scene b)
-        {
-            return a.handle == b.handle;
-        }
-
-        public static bool operator !=(Scene a, Scene b)
-        {
-            return a.handle != b.handle;
-        }
     }
 
     /// <summary>
@@ -88,7 +56,6 @@ namespace UnityEngine.SceneManagement
         private static string pendingName;
         private static AsyncOperation pendingOperation;
         internal static float levelLoadTime;
-        internal static readonly Scene dontDestroyScene = new Scene("DontDestroyOnLoad", -1, 1);
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
@@ -108,16 +75,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static int sceneCountInBuildSettings
-        {
-            get { return scenes.Count; }
-        }
-
-        public static int sceneCount
-        {
-            get { return active.IsValid() ? 1 : 0; }
-        }
-
         public static Scene GetActiveScene()
         {
             return active;
@@ -131,48 +88,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             Request(sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            Request(NameOf(sceneBuildIndex));
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            Request(sceneName);
-            pendingOperation = new AsyncOperation();
-            return pendingOperation;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return LoadSceneAsync(NameOf(sceneBuildIndex), mode);
-        }
-
-        private static string NameOf(int buildIndex)
-        {
-            if (buildIndex < 0 || buildIndex >= scenes.Count)
-            {
-                Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded because it has not been added to the build settings.");
-                return null;
-            }
-            return scenes[buildIndex].Key;
         }
 
         private static void Request(string name)
@@ -198,7 +113,6 @@ namespace UnityEngine.SceneManagement
             }
             if (pendingOperation != null && !pendingOperation.allowSceneActivation)
             {
-                pendingOperation.progress = 0.9f;
                 return;
             }
             string name = pendingName;
@@ -226,7 +140,7 @@ namespace UnityEngine.SceneManagement
             {
                 sceneUnloaded(old);
             }
-            active = new Scene(name, index, nextHandle++);
+            active = new Scene(name, nextHandle++);
             levelLoadTime = Time.time;
             Action builder = scenes[index].Value;
             Life.Build(() =>

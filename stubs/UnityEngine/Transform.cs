@@ -72,12 +72,6 @@ namespace UnityEngine
             set { localScaleValue = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotationValue.eulerAngles; }
-            set { localRotationValue = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get { return parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue); }
@@ -90,30 +84,9 @@ namespace UnityEngine
             set { localRotationValue = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
         }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -131,22 +104,6 @@ namespace UnityEngine
         private static float Divide(float value, float by)
         {
             return by == 0f ? 0f : value / by;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += translation;
-        }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -200,14 +157,6 @@ namespace UnityEngine
             parent.children.Add(this);
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in new List<Transform>(children))
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         public Transform Find(string n)
         {
             string[] parts = n.Split('/');
@@ -230,18 +179,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public int GetSiblingIndex()
@@ -304,12 +241,6 @@ namespace UnityEngine
             set { sizeDeltaValue = value; }
         }
 
-        public Vector2 pivot
-        {
-            get { return pivotValue; }
-            set { pivotValue = value; }
-        }
-
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
@@ -329,21 +260,6 @@ namespace UnityEngine
                 Vector2 size = new Vector2(parentSize.x * (anchorMaxValue.x - anchorMinValue.x) + sizeDeltaValue.x, parentSize.y * (anchorMaxValue.y - anchorMinValue.y) + sizeDeltaValue.y);
                 return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Vector2 parentSize = parent is RectTransform p ? p.rect.size : Vector2.zero;
-            int i = (int)axis;
-            Vector2 delta = sizeDeltaValue;
-            delta[i] = size - parentSize[i] * (anchorMaxValue[i] - anchorMinValue[i]);
-            sizeDeltaValue = delta;
-        }
-
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
         }
     }
 }
