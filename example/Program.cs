@@ -29,7 +29,7 @@ public static class Program
         GameHost.Tap(Wiring.Get<Button>(level1, "button"));
         EngineLoop.Run(1f);
         LevelWindow window = GameHost.Find<LevelWindow>();
-        Console.WriteLine("Level window open: {0}, title: {1}", window.gameObject.activeInHierarchy, window.GetComponentInChildren<TMPro.TextMeshProUGUI>(true)?.text);
+        Console.WriteLine("Level window open: {0}, title: {1}", window.gameObject.activeInHierarchy, Wiring.Get<I2.Loc.LocalizationParamsManager>(window, "titleLocalParamsManager").GetComponent<TMPro.TextMeshProUGUI>()?.text);
 
         GameHost.Tap(window.transform.Find("Play").GetComponent<Button>());
         GameHost.RunUntilScene(GameScene.Kitchen, 5f);
