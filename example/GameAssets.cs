@@ -23,7 +23,7 @@ public static class GameAssets
     private static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
     {
         { "coins", "coin" }, { "gems", "gem" }, { "cupcakes", "cupcake" }, { "cupcakebooster", "cupcake" }, { "onlevelbuttonclicked", "openlevelwindowevent" },
-        { "onchestrewardcollectedevent", "onchestrewardcollected" }
+        { "onchestrewardcollectedevent", "onchestrewardcollected" }, { "onsomthingpurchased", "onsomethingpurchased" }
     };
 
     public static void Clear()

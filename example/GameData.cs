@@ -128,6 +128,12 @@ public static class GameData
                 Item("level_pack", "level", "12,000", CurrencyType.Gem, 90)
             }
         });
+        GameAssets.Get<MonetizationTools.Shopping_Remote>().data.items.Find(item => item.type == "character").purchases[0].info = "chef";
+        // A gift that support sent to one player.
+        Wiring.Set(GameAssets.Get<Gift_Remote>(), "remoteObject", new Gift_RemoteData
+        {
+            gifts = new List<GiftRemoteClass> { new GiftRemoteClass { player_id = "player_42", gift_id = "gift_1", shopItem = Item("gift_gems", "gift", "0", CurrencyType.Gem, 25) } }
+        });
     }
 
     /// <summary>

@@ -160,7 +160,11 @@ public static class KitchenScene
         {
             Wiring.With(new CustomerDatabase.CustomerPack(), "name", "neighbours", "customerDatas", new List<CustomerData> { Customer("boy"), Customer("girl") })
         });
-        CustomerList purchasable = GameAssets.Make<CustomerList>("customerList_purchasable");
+        // The character offer's customer, bought in the shop; the special offer info holds the same list.
+        CustomerList purchasable = Wiring.Set(GameAssets.Get<CustomerList>("customerList_purchasable"), "customerDatas", new List<CustomerDatabase.CustomerPack>
+        {
+            Wiring.With(new CustomerDatabase.CustomerPack(), "name", "chef", "isFree", false, "icon", Art("chef"), "customerDatas", new List<CustomerData> { Customer("chef") })
+        });
         GameAssets.Make<CustomerDatabase>("CustomerDatabase", "customerList_free", free, "customerList_purchasable", purchasable);
     }
 

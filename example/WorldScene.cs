@@ -212,6 +212,10 @@ public static class WorldScene
         Wiring.Fill(container);
         Wiring.Set(offerWindow, "specialContainers", new[] { container.GetComponent<SpecialContainer>() });
         offerButton.gameObject.SetActive(false);
+        CharacterOfferBtn characterOffer = canvas.GetComponentInChildren<CharacterOfferBtn>();
+        KitchenScene.OnTap(characterOffer.transform, "button", characterOffer.Button_OpenMenu);
+        CharacterOfferMenu characterMenu = canvas.GetComponentInChildren<CharacterOfferMenu>(true);
+        KitchenScene.OnTap(characterMenu.transform, "Buy", characterMenu.Button_Buy);
         SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
         Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
             "specialOfferWindow", Controller(offerWindow));
@@ -253,6 +257,7 @@ public static class WorldScene
         KitchenScene.OnTap(language.transform, "Change", language.ChangeLanguage);
         Wiring.With(language, "englishString", new I2.Loc.LocalizedString("UI/English"), "persianString", new I2.Loc.LocalizedString("UI/Persian"),
             "arabicString", new I2.Loc.LocalizedString("UI/Arabic"));
+        Wiring.Set(settings, "giftBtn_object", KitchenScene.OnTap(settings.transform, "Gift", settings.Button_Gift).gameObject);
         Wiring.Fill(settings.gameObject);
 
         EventButton eventButton = canvas.GetComponentInChildren<EventButton>(true);

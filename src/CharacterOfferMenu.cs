@@ -51,7 +51,7 @@ public class CharacterOfferMenu : MonoBehaviour
 
         priceText.text = targetInfo.priceString();
 
-        TextClass texts = targetInfo.texts.Find(x => x.key == "title");
+        TextClass texts = targetInfo.texts.Find(x => x.tag == "title");
         // The title entry's key, not a value, is what gets shown; with no "title" entry the
         // localized fallback is used.
         titleText.text = (texts != null) ? texts.key.ToString() : titleEmpty.ToString();

@@ -53,6 +53,8 @@ public class SettingsTests
     {
         TestGame.World();
         Transform window = OpenSettings();
+        // The back key is ignored while a map tutorial runs; an earlier test's level may have started one.
+        MapTutorialManager.IsTutorialRunning = false;
 
         Input.PressKey(KeyCode.Escape);
         EngineLoop.Run(1f);

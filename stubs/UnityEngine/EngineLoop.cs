@@ -12,7 +12,7 @@ namespace UnityEngine
     /// <item>Register scenes with <see cref="SceneManager.RegisterScene(string, Action)"/> and assets with
     /// <see cref="AssetTable.Register(string, Object)"/>, then call <see cref="Start"/>: it runs the
     /// [RuntimeInitializeOnLoadMethod] methods (BeforeSceneLoad, then loads <see cref="FirstScene"/>, then AfterSceneLoad).</item>
-    /// <item><see cref="Step"/> advances one frame of simulated time: Start of new behaviours, due Invokes, Update, coroutines,
+    /// <item><see cref="Step"/> advances one frame of simulated time: Start of new behaviours, due Invokes, FixedUpdate, Update, coroutines,
     /// LateUpdate, end of frame, deferred Destroy, a pending scene load and finished asynchronous operations.</item>
     /// <item><see cref="Build"/> runs code that makes objects and sets their fields before Awake/OnEnable, as a scene load does.</item>
     /// <item><see cref="CreatePrefab"/> makes a prefab asset: an object outside every scene that only Instantiate brings to life.</item>
@@ -114,6 +114,7 @@ namespace UnityEngine
                 }
             }
             Invokes.Run();
+            Send("FixedUpdate");
             Send("Update");
             Coroutines.Run(false);
             Send("LateUpdate");
