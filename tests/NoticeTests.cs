@@ -63,6 +63,7 @@ public class NoticeTests
     public void ANoticeOpensTheNoticeWindowWithItsText()
     {
         TestGame.World();
+        Steps.CloseWindows();
         GameAssets.Get<NoticeTextManager>().ShowNoNetworkNotice();
         EngineLoop.Run(0.5f);
 
