@@ -15,8 +15,8 @@ public class WorldButton : MonoBehaviour
     [SerializeField] private CurrencyProvider currencyProvider = default;
 
     /// <summary>
-    /// Entering needs AllKeys of at least LevelOfEachWorld × current world number, e.g. 60 keys to
-    /// leave world 2 at 30 per world.
+    /// Entering needs AllKeys of at least LevelList.count × current world number, e.g. 240 keys to
+    /// leave world 2 at 120 per world.
     /// </summary>
     public void GoNextWorld()
     {

@@ -36,7 +36,7 @@ public class WorldsWindow : MonoBehaviour
             {
                 // A passed world shows full stars. A world not yet reached shows 0 and is locked
                 // unless LevelIndex is exactly its first level. The current world shows AllKeys
-                // modulo LevelOfEachWorld, e.g. 75 keys at 30 per world gives 15.
+                // modulo LevelList.count, e.g. 135 keys at 120 per world gives 15.
                 if (PlayerInfo.LevelIndex >= (i + 1) * LevelList.count)
                 {
                     worldItems[i].SetUI(worldItemInfoList.WorldItemInfos[i].ItemSprite, LevelList.count, false);

@@ -1,7 +1,6 @@
 // Stands in for the Deema ad SDK (Deema): Show requests a test ad, ready on a later frame; Play plays it to its end.
 // DeemaSDK.FailRequests makes every request fail with a "no internet connection" error, for the error paths.
 using System;
-using System.Collections;
 using UnityEngine;
 
 namespace Deema
@@ -55,7 +54,7 @@ namespace Deema
         public void Show()
         {
             bool fail = DeemaSDK.FailRequests;
-            DeemaLoop.NextFrame(() =>
+            UnityEngine.AsyncOperations.Add(() =>
             {
                 if (fail)
                 {
@@ -73,7 +72,7 @@ namespace Deema
         /// </summary>
         public void Play()
         {
-            DeemaLoop.NextFrame(() => onComplete?.Invoke(true));
+            UnityEngine.AsyncOperations.Add(() => onComplete?.Invoke(true));
         }
 
         public class Builder
@@ -105,32 +104,6 @@ namespace Deema
             {
                 return video;
             }
-        }
-    }
-
-    /// <summary>
-    /// A hidden object kept across scenes whose coroutines run the SDK's answers one frame later.
-    /// </summary>
-    internal sealed class DeemaLoop : MonoBehaviour
-    {
-        private static DeemaLoop instance;
-
-        internal static void NextFrame(Action action)
-        {
-            if (instance == null)
-            {
-                GameObject host = new GameObject("DeemaSDK");
-                host.hideFlags = HideFlags.HideAndDontSave;
-                DontDestroyOnLoad(host);
-                instance = host.AddComponent<DeemaLoop>();
-            }
-            instance.StartCoroutine(Later(action));
-        }
-
-        private static IEnumerator Later(Action action)
-        {
-            yield return null;
-            action();
         }
     }
 }

@@ -61,7 +61,7 @@ namespace TapsellSDK
             Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellAd> onExpiring)
         {
             bool fail = FailRequests;
-            TapsellLoop.NextFrame(() =>
+            UnityEngine.AsyncOperations.Add(() =>
             {
                 if (fail)
                 {
@@ -79,7 +79,7 @@ namespace TapsellSDK
         /// </summary>
         public static void ShowAd(TapsellAd ad, string zoneId, TapsellShowOptions showOptions)
         {
-            TapsellLoop.NextFrame(() =>
+            UnityEngine.AsyncOperations.Add(() =>
             {
                 rewardListener?.Invoke(new TapsellAdFinishedResult
                 {
@@ -94,7 +94,7 @@ namespace TapsellSDK
             Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork)
         {
             bool fail = FailRequests;
-            TapsellLoop.NextFrame(() =>
+            UnityEngine.AsyncOperations.Add(() =>
             {
                 if (fail)
                 {
@@ -110,32 +110,6 @@ namespace TapsellSDK
                     });
                 }
             });
-        }
-    }
-
-    /// <summary>
-    /// A hidden object kept across scenes whose coroutines run the SDK's answers one frame later.
-    /// </summary>
-    internal sealed class TapsellLoop : MonoBehaviour
-    {
-        private static TapsellLoop instance;
-
-        internal static void NextFrame(Action action)
-        {
-            if (instance == null)
-            {
-                GameObject host = new GameObject("TapsellSDK");
-                host.hideFlags = HideFlags.HideAndDontSave;
-                DontDestroyOnLoad(host);
-                instance = host.AddComponent<TapsellLoop>();
-            }
-            instance.StartCoroutine(Later(action));
-        }
-
-        private static System.Collections.IEnumerator Later(Action action)
-        {
-            yield return null;
-            action();
         }
     }
 }

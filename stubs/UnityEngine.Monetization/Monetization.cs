@@ -2,7 +2,6 @@
 // with a test ad; showing it reports it watched to the end. Monetization.FailRequests keeps every placement from ever being
 // ready (no fill), for the error paths.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Monetization
@@ -38,7 +37,7 @@ namespace UnityEngine.Monetization
         public void Show(ShowAdFinishCallback finishCallback)
         {
             Monetization.Consume(placementId);
-            MonetizationLoop.NextFrame(() => finishCallback?.Invoke(ShowResult.Finished));
+            UnityEngine.AsyncOperations.Add(() => finishCallback?.Invoke(ShowResult.Finished));
         }
     }
 
@@ -86,32 +85,6 @@ namespace UnityEngine.Monetization
         internal static void Consume(string placementId)
         {
             requested.Remove(placementId);
-        }
-    }
-
-    /// <summary>
-    /// A hidden object kept across scenes whose coroutines run the SDK's answers one frame later.
-    /// </summary>
-    internal sealed class MonetizationLoop : MonoBehaviour
-    {
-        private static MonetizationLoop instance;
-
-        internal static void NextFrame(Action action)
-        {
-            if (instance == null)
-            {
-                GameObject host = new GameObject("UnityAds");
-                host.hideFlags = HideFlags.HideAndDontSave;
-                DontDestroyOnLoad(host);
-                instance = host.AddComponent<MonetizationLoop>();
-            }
-            instance.StartCoroutine(Later(action));
-        }
-
-        private static IEnumerator Later(Action action)
-        {
-            yield return null;
-            action();
         }
     }
 }
