@@ -19,11 +19,12 @@ public static class GameData
         MakeShopAdsAndDailyParts();
         KitchenScene.MakeData();
         MakeAchievements();
+        DailyAndMenuParts.MakeData();
     }
 
     private static void MakeAchievements()
     {
-        string[] names = { "customerServeAchievement", "likeAchievement", "x3ComboAchievement", "x4ComboAchievement", "x5ComboAchievement", "dayAchievement", "unlockedAchievement", "achievement" };
+        string[] names = { "customerServeAchievement", "likeAchievement", "x3ComboAchievement", "x4ComboAchievement", "x5ComboAchievement", "dayAchievement", "achievement" };
         AchievementList list = GameAssets.Make<AchievementList>("Achievements", "achievements",
             names.Select((name, id) => GameAssets.Make<Achievement>(name, "id", id, "counts", new[] { 3, 10, 30 })).ToArray());
         AssetTable.Register("achievements", list);

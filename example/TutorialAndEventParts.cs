@@ -10,8 +10,8 @@ using UnityEngine.UI;
 public static class TutorialAndEventParts
 {
     /// <summary>
-    /// The overlay of a scene: a tinted background that masks clicks, the message (a text that animates in) and the
-    /// visible areas made from their prefab.
+    /// The overlay of a scene: a tinted background that masks clicks and whose tap moves a step on, the message (a text
+    /// that animates in) and the visible areas made from their prefab.
     /// </summary>
     public static TutorialProvider Provider(TutorialProvider provider)
     {
@@ -21,6 +21,7 @@ public static class TutorialAndEventParts
         GameObject area = EngineLoop.CreatePrefab("TutorialVisibleArea");
         area.AddComponent<TutorialVisibleArea>();
         Wiring.Fill(area);
+        UnityEventTools.AddPersistentListener(content.AddComponent<Button>().onClick, provider.OnBackgroundClicked);
         return Wiring.With(provider, "content", content, "background", content.GetComponent<Image>(), "raycastMask", content.GetComponent<RaycastMask>(),
             "messageHolder", holder, "messageText", text.GetComponent<TMPro.TextMeshProUGUI>(), "messageTextAnimation", text.GetComponent<TextAnimation>(),
             "messageLocalize", text.GetComponent<I2.Loc.Localize>(), "visibleAreaPrefab", area.GetComponent<TutorialVisibleArea>());
@@ -37,12 +38,12 @@ public static class TutorialAndEventParts
         MapTutorial first = Wiring.With(Wiring.Make<MapTutorial>(canvas, "Level 1 tutorial"), "levelIndex", 0, "tutorialActions", new MapTutorial.TutorialAction[0]);
         MapTutorial level4 = Wiring.With(Wiring.Make<MapTutorial>(canvas, "Level 4 tutorial"), "levelIndex", 3, "openLevelWindow", true, "tutorialActions", new[]
         {
-            MapAction("UI/Tutorial_Level4", null, clicked),
-            MapAction("UI/Tutorial_Play", canvas.GetComponentInChildren<LevelWindow>(true).transform.Find("Play"), GameAssets.Get<GameEvent>("GoNextTutorialEvent"))
+            MapAction("Tutorial/Level4", null, clicked),
+            MapAction("Tutorial/Play", canvas.GetComponentInChildren<LevelWindow>(true).transform.Find("Play"), GameAssets.Get<GameEvent>("GoNextTutorialEvent"))
         });
         MapTutorial eventTutorial = Wiring.With(Wiring.Make<MapTutorial>(canvas, "Event tutorial"), "tutorialActions", new[]
         {
-            MapAction("UI/Tutorial_Event", canvas.GetComponentInChildren<EventButton>(true).transform, GameAssets.Get<GameEvent>("eventTutorialEvent"))
+            MapAction("Tutorial/Event", canvas.GetComponentInChildren<EventButton>(true).transform, GameAssets.Get<GameEvent>("eventTutorialEvent"))
         });
         Wiring.With(canvas.GetComponentInChildren<MapTutorialManager>(), "newMapTutorials", new[] { first, level4 }, "eventTutorial", eventTutorial, "delay", 0.5f);
     }
@@ -68,18 +69,18 @@ public static class TutorialAndEventParts
         BurnTutorial burn = Wiring.Make<BurnTutorial>(root.transform);
         Wiring.With(burn, "runOnce", true, "key", "burn", "tutorialActions", new System.Collections.Generic.List<Tutorial.TutorialAction>
         {
-            KitchenAction("UI/Tutorial_Burn", clicked, null), KitchenAction(null, clicked, null)
+            KitchenAction("Tutorial/Burn", clicked, null), KitchenAction(null, clicked, null)
         });
         FailTutorial fail = Wiring.Make<FailTutorial>(root.transform);
         Tutorial.TutorialAction failAction = KitchenAction("", clicked, fail.OnRunFinished);
         failAction.VisibleAreas = new[] { new TutorialVisibleArea.Properties { showCircle = true, showHand = true } };
-        Wiring.With(fail, "runOnce", true, "key", "fail", "burnString", new I2.Loc.LocalizedString("UI/Tutorial_FailBurn"),
-            "trashString", new I2.Loc.LocalizedString("UI/Tutorial_FailTrash"), "unhappyCustomerString", new I2.Loc.LocalizedString("UI/Tutorial_FailUnhappy"),
+        Wiring.With(fail, "runOnce", true, "key", "fail", "burnString", new I2.Loc.LocalizedString("Tutorial/Burn"),
+            "trashString", new I2.Loc.LocalizedString("Tutorial/Trash"), "unhappyCustomerString", new I2.Loc.LocalizedString("Tutorial/UnhappyCustomer"),
             "tutorialActions", new System.Collections.Generic.List<Tutorial.TutorialAction> { failAction });
         Tutorial combo = Wiring.Make<Tutorial>(root.transform, "ComboTutorial");
         Wiring.With(combo, "runOnce", true, "key", "combo", "correspondingSublevel", GameAssets.Get<SubLevel>("subLevel4_1"),
             "GoToNextEvent", GameAssets.Get<GameEvent>("RunComboTutorialEvent"),
-            "tutorialActions", new System.Collections.Generic.List<Tutorial.TutorialAction> { KitchenAction("UI/Tutorial_Combo", clicked, null) });
+            "tutorialActions", new System.Collections.Generic.List<Tutorial.TutorialAction> { KitchenAction("Tutorial/Combo", clicked, null) });
         Wiring.With(Wiring.Make<ComboTutorialInvoker>(root.transform), "combo3Achievement", GameAssets.Get<Achievement>("x3ComboAchievement"),
             "combo4Achievement", GameAssets.Get<Achievement>("x4ComboAchievement"), "combo5Achievement", GameAssets.Get<Achievement>("x5ComboAchievement"),
             "minComboCount", 3, "minCombo4Count", 1);

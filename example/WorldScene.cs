@@ -106,7 +106,7 @@ public static class WorldScene
             typeof(ChestButton), typeof(ChestWindowController), typeof(CupcakeButtonController), typeof(SettingsButton), typeof(EventButton),
             typeof(SpecialOfferButton), typeof(GemAdButtonController), typeof(AdWindowController), typeof(OfferManager),
             typeof(CharacterOfferBtn), typeof(UpdateMenu), typeof(GameTimer), typeof(BannerAd), typeof(BGMPlayer),
-            typeof(WorldItemInfoListProvider), typeof(GameplayBackButton)
+            typeof(WorldItemInfoListProvider)
         })
         {
             Wiring.Make(type.Name, canvas, type);
@@ -135,6 +135,11 @@ public static class WorldScene
         }
         ShopAdsAndDailyParts(canvas);
         MenuParts(canvas);
+        DailyAndMenuParts.DailyBonus(canvas);
+        DailyAndMenuParts.DailyTasks(canvas);
+        DailyAndMenuParts.Chest(canvas);
+        DailyAndMenuParts.CupcakeCollecting(canvas);
+        DailyAndMenuParts.MusicAndExit(canvas);
         Wiring.Fill(canvas.gameObject);
     }
 
@@ -185,7 +190,6 @@ public static class WorldScene
             "dailyBonusItems", Enumerable.Range(1, 7).Select(day => Wiring.Make<DailyBonusItemBase>(days.transform, "Day " + day)).ToArray());
         UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(bonusWindow.transform, "Claim").onClick, days.OnClick);
         UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(bonusWindow.transform, "Ad").onClick, bonusWindow.ShowAd);
-        Wiring.Make<DailyBonusButton>(canvas);
 
         TaskWindowReward taskWindow = Window(canvas, "openTaskWindowEvent", typeof(TaskWindowReward)).GetComponent<TaskWindowReward>();
         taskWindow.windowController = Controller(taskWindow);

@@ -1,14 +1,19 @@
 using System;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 11: the daily bonus window, its seven days, the streak and the day change that GameTimer reports.</summary>
+/// <summary>
+/// Job 11: the daily bonus from level 14 on, its seven days, the streak and the day change that GameTimer reports: in
+/// the window of the menu's button (shop type 1), or on the shop's Bundles page (shop type 0).
+/// </summary>
 public class DailyBonusTests : IDisposable
 {
     private readonly DailyBonusInfo info;
-    private readonly DailyBonusWindow window;
+    private readonly int levelBefore;
+    private DailyBonusWindow window;
 
     public DailyBonusTests()
     {
@@ -16,17 +21,31 @@ public class DailyBonusTests : IDisposable
         info = GameAssets.Get<DailyBonusInfo>();
         info.Streak = 0;
         info.HasClaimed = false;
-        window = GameHost.Find<DailyBonusWindow>();
+        levelBefore = AtShopType(1);
     }
 
     public void Dispose()
     {
         Steps.CloseWindows();
+        AtShopType(0);
+        Steps.AtLevel(levelBefore);
+    }
+
+    /// <summary>The remote's shop type, taken while the map is not up (the scene reads it as it starts), at level 14.</summary>
+    private int AtShopType(int shopType)
+    {
+        LoadingManager.LoadScene(GameScene.Upgrade);
+        GameHost.RunUntilScene(GameScene.Upgrade, 5f);
+        GameAssets.Get<MainInfo_RemoteConfigData>().data.shopType = shopType;
+        Steps.EventTutorialSeen();
+        int before = Steps.AtLevel(13);
+        window = GameHost.Find<DailyBonusWindow>();
+        return before;
     }
 
     private void Claim()
     {
-        GameAssets.Get<GameEvent>("OpenDailyBonusWindowEvent").Raise();
+        GameHost.Tap(GameHost.Find<DailyBonusButtonController>().transform.Find("DailyBonusButton/button").GetComponent<Button>());
         EngineLoop.Run(0.5f);
         GameHost.Tap(window.transform.Find("Claim").GetComponent<Button>());
         EngineLoop.Run(0.5f);
@@ -44,7 +63,8 @@ public class DailyBonusTests : IDisposable
         Assert.Equal(1, info.Streak);
         DailyBonusItemBase[] days = window.GetComponentsInChildren<DailyBonusItemBase>();
         Assert.Equal(new[] { true, false, false }, days.Take(3).Select(d => Wiring.Get<Image>(d, "checkSign").enabled));
-        Assert.False(Wiring.Get<GameObject>(GameHost.Find<DailyBonusButton>(), "dailyBonusSign").activeSelf);
+        Assert.False(Wiring.Get<GameObject>(GameHost.Find<DailyBonusButtonController>().GetComponentInChildren<DailyBonusButton>(), "dailyBonusSign").activeSelf);
+        Assert.Equal("OK", window.transform.Find("Claim/Text").GetComponent<TextMeshProUGUI>().text);
 
         GameHost.Tap(window.transform.Find("Claim").GetComponent<Button>());
         EngineLoop.Run(1f);
@@ -56,13 +76,14 @@ public class DailyBonusTests : IDisposable
     public void OnTheNextDayTheStreakGoesOnAndAWatchedAdDoublesTheDaysGems()
     {
         Claim();
+        Assert.True(EngineLoop.RunUntil(() => GameAssets.Get<AdEvent>().IsAdReady, 10f));
         Steps.NextDayAfter(2);
         Assert.False(info.HasClaimed);
         Assert.Equal(1, info.Streak);
+        Assert.Equal("Watch an ad for x2", window.transform.Find("Ad/Text").GetComponent<TextMeshProUGUI>().text);
 
         Currency gems = GameAssets.Get<Currency>("gem");
         int before = gems.Count;
-        Assert.True(EngineLoop.RunUntil(() => GameAssets.Get<AdEvent>().IsAdReady, 10f));
         GameHost.Tap(window.transform.Find("Ad").GetComponent<Button>());
         EngineLoop.Run(0.5f);
         Assert.Equal(before + 2 * 2, gems.Count);
@@ -84,11 +105,21 @@ public class DailyBonusTests : IDisposable
     }
 
     [Fact]
-    public void AfterTheSeventhDayTheWeekStartsOver()
+    public void InTheShopTheSeventhDayIsClaimedAndTheNextDayTheWeekStartsOver()
     {
+        AtShopType(0);
         info.Streak = 6;
-        Claim();
+        Currency coins = GameAssets.Get<Currency>("coin");
+        int before = coins.Count;
+        GameHost.Tap(GameHost.Find<ShopButton>().transform.Find("button").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        DailyBonus days = GameHost.Find<DailyBonus>();
+        Assert.True(days.gameObject.activeInHierarchy);
+        GameHost.Tap(days.transform.GetChild(6).Find("Claim").GetComponent<Button>());
+
+        Assert.Equal(before + 700, coins.Count);
         Assert.Equal(7, info.Streak);
+        Assert.False(days.gameObject.activeSelf);
         Steps.NextDayAfter(1);
         Assert.Equal(0, info.Streak);
         Assert.False(info.HasClaimed);

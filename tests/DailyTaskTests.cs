@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 12: daily tasks from level 25 on: their progress, coins, the day's bonus and the new day's tasks.</summary>
@@ -33,13 +34,24 @@ public class DailyTaskTests : IDisposable
         return window.GetComponentsInChildren<DailyTaskItem>()[index];
     }
 
+    private static void Tap(GameObject button)
+    {
+        GameHost.Tap(button.GetComponent<Button>());
+    }
+
+    private static void OpenWindow()
+    {
+        Tap(GameHost.Find<DailyTaskButton>().transform.Find("button").gameObject);
+        EngineLoop.Run(0.5f);
+    }
+
     [Fact]
     public void FinishedTasksGiveTheirCoinsAndTwoCollectedGiveTheDaysBonus()
     {
         Assert.Equal(new[] { "pass", "coin", "boost" }, manager.dailyTasks.Select(t => t.Type));
-        GameAssets.Get<GameEvent>("openTaskWindowEvent").Raise();
-        EngineLoop.Run(0.5f);
+        OpenWindow();
         Assert.Equal("0/2", Item(0).progressCount.text);
+        Assert.Equal("Finish 2 more tasks", window.transform.Find("TasksLeft").GetComponent<TextMeshProUGUI>().text);
 
         manager.SetResult(TaskType.pass, 1);
         manager.SetResult(TaskType.pass, 1);
@@ -55,14 +67,14 @@ public class DailyTaskTests : IDisposable
         Currency gems = GameAssets.Get<Currency>("gem");
         int coinsBefore = coins.Count;
         int gemsBefore = gems.Count;
-        Item(0).CollectReward();
+        Tap(Item(0).collectButton);
         Item(2).SetUI();
-        Item(2).CollectReward();
+        Tap(Item(2).collectButton);
         Assert.Equal(coinsBefore + 40 + 20, coins.Count);
         Assert.True(Item(0).collectedPanel.activeSelf);
         Assert.True(window.collectButton.activeSelf);
 
-        window.CollectReward();
+        Tap(window.collectButton);
         EngineLoop.Run(0.5f);
         Assert.True(GameHost.Find<TaskRewardWindow>().gameObject.activeInHierarchy);
         Assert.Equal(gemsBefore + 7, gems.Count);
@@ -92,11 +104,12 @@ public class DailyTaskTests : IDisposable
         Assert.Equal(0, manager.dailyTasks[1].Count);
         Assert.False(manager.IsRewardCollected);
 
-        GameAssets.Get<GameEvent>("openTaskWindowEvent").Raise();
-        EngineLoop.Run(0.5f);
+        // The day's refresh ads are used up, so a refresh costs gems.
+        manager.WatchCount = 2;
+        OpenWindow();
         Currency gems = GameAssets.Get<Currency>("gem");
         gems.SetCount(6);
-        Item(1).RefreshGem();
+        Tap(Item(1).gemButton);
         Assert.Equal(1, gems.Count);
         Assert.Equal("boost", manager.dailyTasks[1].Type);
         Assert.Equal("0/1", Item(1).progressCount.text);

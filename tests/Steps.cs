@@ -38,6 +38,12 @@ public static class Steps
         return before;
     }
 
+    /// <summary>The player has seen the event's map tutorial, which otherwise runs first on a map past the event's start level.</summary>
+    public static void EventTutorialSeen()
+    {
+        FileBasedPrefs.SetBool("IsEventTutorialFinished", true);
+    }
+
     /// <summary>Closes every open window of the scene, as the player's taps on their close buttons do.</summary>
     public static void CloseWindows()
     {
