@@ -4,12 +4,16 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: achievements counted by play, claimed tier by tier in the achievement window.</summary>
+/// <summary>Job 13: achievements counted by play, claimed tier by tier in the achievement window of the menu's button (from level 6 on).</summary>
 public class AchievementTests
 {
+    private static int levelBefore;
+
     private static AchievementItem OpenWindowAt(Achievement achievement)
     {
-        GameAssets.Get<GameEvent>("OpenAchievementWindowEvent").Raise();
+        Steps.EventTutorialSeen();
+        levelBefore = Steps.AtLevel(System.Math.Max(PlayerInfo.LevelIndex, 5));
+        GameHost.Tap(GameHost.Find<AchievementButton>().transform.Find("button").GetComponent<Button>());
         EngineLoop.Run(0.5f);
         return GameHost.FindAll<AchievementItem>().Single(x => x.gameObject.activeInHierarchy && x.achievement == achievement);
     }
@@ -18,6 +22,7 @@ public class AchievementTests
     {
         GameHost.Find<AchievementWindow>().transform.parent.GetComponent<WindowController>().CloseWindow();
         EngineLoop.Run(1f);
+        Steps.AtLevel(levelBefore);
     }
 
     [Fact]
@@ -74,6 +79,7 @@ public class AchievementTests
 
         AchievementItem item = OpenWindowAt(combo);
 
+        Assert.Equal("Combo Master", item._name.text);
         Assert.Equal("Completed", item.count.text);
         Assert.Equal(1f, item.progressBar.fillAmount);
         Assert.False(item.takeRewardButton.activeSelf);

@@ -85,7 +85,7 @@ public class CharacterOfferTests : IDisposable
 
     private static Transform OpenSettings()
     {
-        GameAssets.Get<GameEvent>("settingsWindowEvent").Raise();
+        GameHost.Tap(GameHost.Find<SettingsButton>().transform.Find("button").GetComponent<Button>());
         EngineLoop.Run(0.5f);
         return GameHost.Find<SettingWindow_Manager>().transform;
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: the chest on the map, opened with the keys of the levels before it.</summary>
+/// <summary>Job 14: the chest on the map of world 1, opened with the keys of the levels before it.</summary>
 public class ChestTests
 {
     private static PlayerInfo Player => GameAssets.Get<PlayerInfo>();
@@ -20,6 +20,8 @@ public class ChestTests
         Assert.True(GameHost.Find<ChestWindow>().gameObject.activeInHierarchy);
     }
 
+    private static string OpenButtonText => GameHost.Find<ChestWindow>().transform.Find("Open/Text").GetComponent<TextMeshProUGUI>().text;
+
     /// <summary>Opens the chest as the player does, once its keys are all held.</summary>
     private static int OpenChest()
     {
@@ -28,6 +30,7 @@ public class ChestTests
             Player.AddKeyCard();
         }
         OpenChestWindow();
+        Assert.Equal("Open", OpenButtonText);
         GameHost.Tap(ButtonOf(GameHost.Find<ChestWindow>(), "Open"));
         EngineLoop.Run(1.5f);
         ChestRewardWindow rewardWindow = GameHost.Find<ChestRewardWindow>();
@@ -43,7 +46,7 @@ public class ChestTests
     [Fact]
     public void OpeningTheChestGivesItsGemsAndUnlocksTheLevelsUpToTheNextChest()
     {
-        TestGame.World();
+        Kitchen.Map();
         Currency gem = GameAssets.Get<Currency>("gem");
         int gems = gem.Count;
         int chestLevel = Player.ChestLevelIndex;
@@ -60,7 +63,7 @@ public class ChestTests
     [Fact]
     public void WithTooFewKeysTheChestSendsThePlayerToFindThem()
     {
-        TestGame.World();
+        Kitchen.Map();
         if (Player.Keys >= Player.RequiredKeys)
         {
             OpenChest();
@@ -72,6 +75,7 @@ public class ChestTests
         Assert.False(Wiring.Get<Animator>(GameHost.Find<ChestButton>(), "animator").enabled);
 
         OpenChestWindow();
+        Assert.Equal("Find", OpenButtonText);
         GameHost.Tap(ButtonOf(GameHost.Find<ChestWindow>(), "Open"));
         EngineLoop.Run(1.5f);
 

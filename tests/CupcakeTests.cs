@@ -57,24 +57,28 @@ public class CupcakeTests : IDisposable
         Assert.StartsWith("59:", Wiring.Get<TextMeshProUGUI>(GameHost.Find<CupcakeButton>(), "timeText").text);
 
         // During the cool-down a collect gives nothing.
-        cupcake.Collect();
+        GameHost.Tap(ButtonOf(window, "Collect"));
         Assert.Equal(5, cupcake.Cupcake.Count);
     }
 
     [Fact]
-    public void ACollectThatWouldOverflowOpensTheCollectingWindowAndAFullStoreShowsANotice()
+    public void ACollectThatWouldOverflowOpensTheCollectingWindowWhichFillsTheStoreAndAFullStoreShowsANotice()
     {
         cupcake.Cupcake.SetCount(12);
-        cupcake.Collect();
+        CupcakeWindow window = OpenWindow();
+        GameHost.Tap(ButtonOf(window, "Collect"));
         EngineLoop.Run(0.5f);
         CupcakeCollectingWindow collecting = GameHost.Find<CupcakeCollectingWindow>();
         Assert.True(collecting.gameObject.activeInHierarchy);
         Assert.Equal("Storage 15, 3 empty", collecting.transform.Find("Description").GetComponent<TextMeshProUGUI>().text);
         Assert.Equal(0.8f, Wiring.Get<Image>(collecting, "fillAmountImage").fillAmount, 3);
-        collecting.transform.parent.GetComponent<WindowController>().CloseWindow();
+        Assert.Equal("Collect 3", ButtonOf(collecting, "Collect").GetComponentInChildren<TextMeshProUGUI>().text);
+        GameHost.Tap(ButtonOf(collecting, "Collect"));
+        EngineLoop.Run(1f);
+        Assert.Equal(15, cupcake.Cupcake.Count);
+        Assert.False(collecting.gameObject.activeInHierarchy);
 
-        cupcake.Cupcake.SetCount(15);
-        cupcake.Collect();
+        GameHost.Tap(ButtonOf(window, "Collect"));
         EngineLoop.Run(0.5f);
 
         Assert.Equal("The cupcake storage is full", GameAssets.Get<NoticeTextManager>().Text);

@@ -21,32 +21,33 @@ public class DailyBonusTests : IDisposable
         info = GameAssets.Get<DailyBonusInfo>();
         info.Streak = 0;
         info.HasClaimed = false;
-        levelBefore = AtShopType(1);
+        levelBefore = AtShopType(1, 13);
     }
 
     public void Dispose()
     {
-        Steps.CloseWindows();
-        AtShopType(0);
-        Steps.AtLevel(levelBefore);
+        AtShopType(0, levelBefore);
     }
 
-    /// <summary>The remote's shop type, taken while the map is not up (the scene reads it as it starts), at level 14.</summary>
-    private int AtShopType(int shopType)
+    /// <summary>The remote's shop type, taken while the map is not up (the scene reads it as it starts), and the player's level.</summary>
+    private int AtShopType(int shopType, int level)
     {
         LoadingManager.LoadScene(GameScene.Upgrade);
         GameHost.RunUntilScene(GameScene.Upgrade, 5f);
         GameAssets.Get<MainInfo_RemoteConfigData>().data.shopType = shopType;
         Steps.EventTutorialSeen();
-        int before = Steps.AtLevel(13);
+        int before = Steps.AtLevel(level);
         window = GameHost.Find<DailyBonusWindow>();
         return before;
     }
 
     private void Claim()
     {
-        GameHost.Tap(GameHost.Find<DailyBonusButtonController>().transform.Find("DailyBonusButton/button").GetComponent<Button>());
-        EngineLoop.Run(0.5f);
+        if (!window.gameObject.activeInHierarchy)
+        {
+            GameHost.Tap(GameHost.Find<DailyBonusButtonController>().transform.Find("DailyBonusButton/button").GetComponent<Button>());
+            EngineLoop.Run(0.5f);
+        }
         GameHost.Tap(window.transform.Find("Claim").GetComponent<Button>());
         EngineLoop.Run(0.5f);
     }
@@ -107,7 +108,7 @@ public class DailyBonusTests : IDisposable
     [Fact]
     public void InTheShopTheSeventhDayIsClaimedAndTheNextDayTheWeekStartsOver()
     {
-        AtShopType(0);
+        AtShopType(0, 13);
         info.Streak = 6;
         Currency coins = GameAssets.Get<Currency>("coin");
         int before = coins.Count;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 17: the settings window: sound and music switches, the language, and the texts it translates.</summary>
+/// <summary>Job 17: the settings window: sound and music switches, the language, and the texts it translates; the back key and the exit window.</summary>
 public class SettingsTests
 {
     private static Transform OpenSettings()
@@ -28,6 +28,9 @@ public class SettingsTests
         Transform window = OpenSettings();
         AudioManager audio = AudioManager.Instance;
         Assert.True(audio.isSound_on);
+        AudioSource music = AudioEvent.audioSources[audio.groupNameMusic];
+        Assert.True(music.isPlaying && music.loop);
+        Assert.Same(((SimpleAudioEvent)GameAssets.Get<AudioEvent>("worldMusic")).clip, music.clip);
 
         Tap(window, "Audio/Sound");
         Tap(window, "Audio/Music");
@@ -49,9 +52,10 @@ public class SettingsTests
     }
 
     [Fact]
-    public void TheBackKeyClosesTheNewestOpenWindow()
+    public void TheBackKeyClosesTheNewestOpenWindowAndWithNoneOpenAsksToExit()
     {
         TestGame.World();
+        Steps.CloseWindows();
         Transform window = OpenSettings();
         // The back key is ignored while a map tutorial runs; an earlier test's level may have started one.
         MapTutorialManager.IsTutorialRunning = false;
@@ -60,6 +64,13 @@ public class SettingsTests
         EngineLoop.Run(1f);
 
         Assert.False(window.gameObject.activeInHierarchy);
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Run(0.5f);
+        Transform exit = GameHost.Find<ExitWindowController>().transform.Find("ExitWindow");
+        Assert.True(exit.gameObject.activeInHierarchy);
+        Tap(exit, "No");
+        EngineLoop.Run(1f);
+        Assert.False(exit.gameObject.activeInHierarchy);
     }
 
     private static void Close(Component window)

@@ -11,6 +11,12 @@ public class TutorialTests : System.IDisposable
         Steps.AtLevel(0);
     }
 
+    /// <summary>A tap on the overlay's background, which moves a step that waits for one.</summary>
+    private static void TapBackground(TutorialProvider provider)
+    {
+        GameHost.Tap(Wiring.Get<GameObject>(provider, "content").GetComponent<Button>());
+    }
+
     private static string Message(TutorialProvider provider)
     {
         return Wiring.Get<GameObject>(provider, "messageHolder").activeInHierarchy ? Wiring.Get<TMPro.TextMeshProUGUI>(provider, "messageText").text : null;
@@ -39,10 +45,10 @@ public class TutorialTests : System.IDisposable
         Assert.True(MapTutorialManager.IsTutorialRunning);
         Assert.True(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
         Assert.Equal(3, GameAssets.Get<CurrentLevelHolder>().LevelIndex);
-        Assert.Equal(tutorial.TutorialActions[0].LocalizedMessageContent.ToString(), Message(provider));
+        Assert.Equal("A new level is ready for you!", Message(provider));
 
         // A tap on the background goes on to the Play button, the only place that takes taps.
-        provider.OnBackgroundClicked();
+        TapBackground(provider);
         Assert.Equal(tutorial.TutorialActions[1].LocalizedMessageContent.ToString(), Message(provider));
         Button play = GameHost.Find<LevelWindow>().transform.Find("Play").GetComponent<Button>();
         RaycastMask mask = Wiring.Get<RaycastMask>(provider, "raycastMask");
@@ -75,7 +81,7 @@ public class TutorialTests : System.IDisposable
         Assert.Same(place.transform, Wiring.Get<System.Collections.Generic.List<Tutorial.TutorialAction>>(fail, "tutorialActions")[0].VisibleAreas[0].target);
         Assert.True(KitchenPlayer.IsShown(GameHost.Find<FailMenu>()));
         EngineLoop.Run(1f);
-        provider.OnBackgroundClicked();
+        TapBackground(provider);
         Assert.Null(Message(provider));
 
         // The next time, the fail menu comes alone.
@@ -99,7 +105,7 @@ public class TutorialTests : System.IDisposable
         System.Collections.Generic.List<Tutorial.TutorialAction> actions = Wiring.Get<System.Collections.Generic.List<Tutorial.TutorialAction>>(burn, "tutorialActions");
         Assert.Equal(actions[0].LocalizedMessageContent.ToString(), Message(provider));
         EngineLoop.Run(1f);
-        provider.OnBackgroundClicked();
+        TapBackground(provider);
         Assert.Null(Message(provider));
         TutorialVisibleArea area = provider.GetComponentsInChildren<TutorialVisibleArea>()[0];
         Assert.Equal(place.transform.position.x, area.transform.position.x);
