@@ -20,10 +20,14 @@ public static class Program
         Show("Booted");
 
         // A new player first enters the first restaurant's world: it unlocks its first levels, and the map opens again.
-        GameHost.Tap(GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>());
-        GameHost.RunUntilScene(GameScene.World, 5f);
-        EngineLoop.Run(2f);
-        Show("World 1 entered");
+        // A returning player's world is back from the save.
+        if (GameAssets.Get<CurrentWorld>().CurrentWorldNumber == 0)
+        {
+            GameHost.Tap(GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>());
+            GameHost.RunUntilScene(GameScene.World, 5f);
+            EngineLoop.Run(2f);
+            Show("World 1 entered");
+        }
 
         LevelButton level1 = GameHost.FindAll<LevelButton>()[0];
         GameHost.Tap(Wiring.Get<Button>(level1, "button"));
@@ -51,7 +55,8 @@ public static class Program
 
     private static void Show(string step)
     {
-        Console.WriteLine("[{0}] scene {1} | coins {2} | gems {3} | energy {4} | level reached {5}", step, SceneManager.GetActiveScene().name,
-            GameAssets.Get<Currency>("coin").Count, GameAssets.Get<Currency>("gem").Count, GameAssets.Get<Energy>().GetCountText, PlayerInfo.LevelIndex + 1);
+        Console.WriteLine("[{0}] scene {1} | coins {2} | gems {3} | energy {4} | level reached {5} | world {6} | keys {7}", step, SceneManager.GetActiveScene().name,
+            GameAssets.Get<Currency>("coin").Count, GameAssets.Get<Currency>("gem").Count, GameAssets.Get<Energy>().GetCountText, PlayerInfo.LevelIndex + 1,
+            GameAssets.Get<CurrentWorld>().CurrentWorldNumber, GameAssets.Get<PlayerInfo>().Keys);
     }
 }

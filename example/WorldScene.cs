@@ -64,7 +64,7 @@ public static class WorldScene
         Window(canvas, "OpenLockedWindowEvent", typeof(BoosterLockedWindow));
         Window(canvas, "OpenRestaurantWindowEvent", typeof(RestaurantWindow));
         GameObject worlds = Window(canvas, "OpenNewWindowEvent", typeof(WorldsWindow));
-        WorldItem worldItem = EngineLoop.CreatePrefab("WorldItem").AddComponent<WorldItem>();
+        WorldItem worldItem = EngineLoop.CreatePrefab("WorldItem").AddComponent<Image>().gameObject.AddComponent<WorldItem>();
         Button enter = Wiring.Make<Button>(worldItem.transform, "enterButton");
         Wiring.Set(worldItem, "enterButton", enter.gameObject);
         UnityEngine.Events.UnityEventTools.AddPersistentListener(enter.onClick, worldItem.OnClick);

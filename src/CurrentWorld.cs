@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Runtime world selection; values live in memory only and reset each session.
+/// Runtime world selection; LoadingManager sets it at each start from the saved level states.
 /// </summary>
 [CreateAssetMenu(menuName = ("MainMenu/CurrentWorld"))]
 public class CurrentWorld : ScriptableObject

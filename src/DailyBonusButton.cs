@@ -38,10 +38,12 @@ public class DailyBonusButton : MonoBehaviour
 
     private void NewDay(int hours)
     {
-        // A missed day, or a gap of 24 hours or more, resets the streak to zero.
+        // A missed day, or a gap of 24 hours or more, resets the streak to zero; the day can be
+        // claimed.
         if (!dailyBonusInfo.HasClaimed || hours >= 24)
         {
             dailyBonusInfo.Streak = 0;
+            dailyBonusInfo.HasClaimed = false;
         }
         else
         {

@@ -14,9 +14,23 @@ public class LoadingManager : MonoBehaviour
 
     public static GameScene previousScene { get; private set; }
 
+    [SerializeField] private PlayerInfo playerInfo;
+
+    [SerializeField] private CurrentWorld currentWorld;
+
+    /// <summary>
+    /// Reads the player's progress from the save before the World loads: the player info, and the
+    /// worlds unlocked, each one once its first level is no longer Disabled; the last of them is shown.
+    /// </summary>
     private void Start()
     {
         currentScene = GameScene.Boot;
+        playerInfo.Init();
+        int worlds = 0;
+        while (LevelStateManager.GetState_Static(worlds * LevelList.count) != LevelState.Disabled)
+            worlds++;
+        currentWorld.LastUnlockedWorld = worlds;
+        currentWorld.CurrentWorldNumber = worlds;
         LoadScene(GameScene.World);
     }
 
@@ -26,6 +40,7 @@ public class LoadingManager : MonoBehaviour
     /// </summary>
     public static void LoadScene(GameScene scene)
     {
+        Time.timeScale = 1f;
         previousScene = currentScene;
         currentScene = scene;
 

@@ -222,8 +222,9 @@ public class ScrollManager : MonoBehaviour
     private void SetDefaultPosition()
     {
         // When the player is past this world (e.g. level 250 viewing world 2), it shows the
-        // world's last level, 239.
-        if (PlayerInfo.LevelIndex / 120 > currentWorld.CurrentWorldNumber - 1)
+        // world's last level, 239. World 0, before the first is entered, has none: as uint its
+        // bound wraps to the largest, so the player's level is shown.
+        if (PlayerInfo.LevelIndex / 120 > (uint)currentWorld.CurrentWorldNumber - 1)
         {
             SetPosition(currentWorld.CurrentWorldNumber * 120 - 1);
         }

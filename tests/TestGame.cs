@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -19,7 +20,7 @@ public static class TestGame
         if (!booted)
         {
             booted = true;
-            GameHost.Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            Start(NewSave());
         }
         else if (SceneManager.GetActiveScene().name != GameScene.World.ToString())
         {
@@ -27,5 +28,33 @@ public static class TestGame
             GameHost.RunUntilScene(GameScene.World, 5f);
         }
         EngineLoop.Run(0.5f);
+    }
+
+    public static string NewSave()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>
+    /// A start on a save folder as a new process makes it: the last run's objects go, the game's statics that they
+    /// leave set are as a new process holds them, and the host's part and the game's start run again.
+    /// </summary>
+    public static void Start(string saveFolder)
+    {
+        EngineLoop.Reset();
+        Unset(typeof(PlayerInfo), "<LevelIndex>k__BackingField");
+        Unset(typeof(MonetizationTools.MonetizationToolsManager), "applicationIsQuitting", "initStarted");
+        AudioEvent.audioSources.Clear();
+        GameHost.Boot(saveFolder);
+        EngineLoop.Run(0.5f);
+    }
+
+    private static void Unset(Type type, params string[] fields)
+    {
+        foreach (string field in fields)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
+            info.SetValue(null, Activator.CreateInstance(info.FieldType));
+        }
     }
 }
