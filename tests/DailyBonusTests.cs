@@ -70,13 +70,18 @@ public class DailyBonusTests : IDisposable
     }
 
     [Fact]
-    public void AMissedDayStartsTheStreakAgain()
+    public void AMissedDayStartsTheStreakAgainAndTheDayOfTheReturnIsClaimed()
     {
         Claim();
         Steps.NextDayAfter(27);
         Assert.Equal(0, info.Streak);
 
+        Currency coins = GameAssets.Get<Currency>("coin");
+        int before = coins.Count;
         Claim();
+        Assert.Equal(before + 100, coins.Count);
+        Assert.Equal(1, info.Streak);
+
         Steps.NextDayAfter(1);
         Steps.NextDayAfter(1);
         Assert.Equal(0, info.Streak);

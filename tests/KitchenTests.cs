@@ -122,7 +122,7 @@ public class KitchenTests : IDisposable
     }
 
     [Fact]
-    public void ACustomerWhosePatienceRunsOutLeavesUnhappyAndFailsANoUnhappyCustomerLevel()
+    public void ACustomerWhosePatienceRunsOutLeavesUnhappyAndFailsANoUnhappyCustomerLevelWhoseMapRunsOn()
     {
         LevelManager level = Kitchen.Open(0, 2);
         Assert.True(EngineLoop.RunUntil(() => Kitchen.Waiting.Length > 0, 10f));
@@ -137,6 +137,11 @@ public class KitchenTests : IDisposable
         Assert.Equal(Wiring.Get<I2.Loc.LocalizedString>(failMenu, "header_unhappyCustomer").ToString(), Wiring.Get<TMPro.TextMeshProUGUI>(failMenu, "headerText").text);
         Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
         Assert.Equal(0f, Time.timeScale);
+
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
+        KitchenPlayer.Continue();
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
