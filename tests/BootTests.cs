@@ -1,8 +1,8 @@
 using System.Linq;
-using UnityEngine.UI;
 using MonetizationTools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class BootTests
@@ -31,8 +31,7 @@ public class BootTests
         {
             // A new player's first start: the first map, then the world button enters world 1.
             TestGame.Start(save);
-            Button worldButton = GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>();
-            GameHost.Tap(worldButton);
+            GameHost.Tap(GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>());
             GameHost.RunUntilScene(GameScene.World, 5f);
             EngineLoop.Run(1f);
             Assert.Empty(EngineLoop.Exceptions);

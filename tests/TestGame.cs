@@ -9,7 +9,8 @@ using Xunit;
 
 /// <summary>
 /// The game as the start joins it (the example's host, scenes and assets, on the engine stand-in's loop): booted once
-/// per test run on a fresh save folder, and brought back to the World scene before each test.
+/// per test run on a fresh save folder, and brought back to the World scene before each test. Start starts it again on a
+/// save, as a new process does.
 /// </summary>
 public static class TestGame
 {
