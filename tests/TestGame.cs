@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -8,7 +9,8 @@ using Xunit;
 
 /// <summary>
 /// The game as the start joins it (the example's host, scenes and assets, on the engine stand-in's loop): booted once
-/// per test run on a fresh save folder, and brought back to the World scene before each test.
+/// per test run on a fresh save folder, and brought back to the World scene before each test. Start starts it again on a
+/// save, as a new process does.
 /// </summary>
 public static class TestGame
 {
@@ -19,7 +21,7 @@ public static class TestGame
         if (!booted)
         {
             booted = true;
-            GameHost.Boot(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+            Start(NewSave());
         }
         else if (SceneManager.GetActiveScene().name != GameScene.World.ToString())
         {
@@ -27,5 +29,33 @@ public static class TestGame
             GameHost.RunUntilScene(GameScene.World, 5f);
         }
         EngineLoop.Run(0.5f);
+    }
+
+    public static string NewSave()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+    }
+
+    /// <summary>
+    /// A start on a save folder as a new process makes it: the last run's objects go, the game's statics that they
+    /// leave set are as a new process holds them, and the host's part and the game's start run again.
+    /// </summary>
+    public static void Start(string saveFolder)
+    {
+        EngineLoop.Reset();
+        Unset(typeof(PlayerInfo), "<LevelIndex>k__BackingField");
+        Unset(typeof(MonetizationTools.MonetizationToolsManager), "applicationIsQuitting", "initStarted");
+        AudioEvent.audioSources.Clear();
+        GameHost.Boot(saveFolder);
+        EngineLoop.Run(0.5f);
+    }
+
+    private static void Unset(Type type, params string[] fields)
+    {
+        foreach (string field in fields)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
+            info.SetValue(null, Activator.CreateInstance(info.FieldType));
+        }
     }
 }
