@@ -19,6 +19,7 @@ public static class GameData
         MakeShopAdsAndDailyParts();
         KitchenScene.MakeData();
         MakeAchievements();
+        WorldSceneParts.MakeData();
     }
 
     private static void MakeAchievements()
@@ -108,7 +109,7 @@ public static class GameData
         });
         Wiring.Set(GameAssets.Get<Boosters_Remote>(), "remoteObject", new Boosters_RemoteData
         {
-            boosters = Enum.GetValues(typeof(CurrencyType)).Cast<CurrencyType>().Where(t => t > CurrencyType.Cupcake && t < CurrencyType.Character)
+            boosters = Enum.GetValues(typeof(CurrencyType)).Cast<CurrencyType>().Where(t => t >= CurrencyType.Cupcake && t < CurrencyType.Character)
                 .Select(t => new Booster_RemoteInfo { type = t, purchaseCost = 5 }).ToList()
         });
         Wiring.Set(GameAssets.Get<MonetizationTools.Shopping_Remote>(), "remoteObject", new MonetizationTools.ShoppingItemsWrapper
@@ -184,7 +185,7 @@ public static class GameData
         {
             itemId = id, uniqueId = id, type = type, price = price, duration = 48, startDate = new DateTime(2026, 1, 1),
             purchases = new List<PurchaseClass>(),
-            texts = new List<TextClass> { new TextClass { tag = "title", key = "Shop/" + id }, new TextClass { tag = "level", key = "3" } }
+            texts = new List<TextClass> { new TextClass { tag = "title", key = id }, new TextClass { tag = "level", key = "3" } }
         };
         for (int i = 0; i < gives.Length; i += 2)
         {

@@ -46,8 +46,8 @@ public static class WorldScene
         Transform boosters = Wiring.Make("Boosters", levelWindow.transform, typeof(LevelWindow_BoostersManager)).transform;
         Wiring.Set(boosters.GetComponent<LevelWindow_BoostersManager>(), "boosters", new[]
         {
-            LevelWindowBooster(boosters, "doubleProfitBooster"), LevelWindowBooster(boosters, "instantCookBooster"),
-            LevelWindowBooster(boosters, "noBurnBooster"), LevelWindowBooster(boosters, "waiterBooster")
+            LevelWindowBooster(boosters, "noBurnBooster"), LevelWindowBooster(boosters, "doubleProfitBooster"),
+            LevelWindowBooster(boosters, "instantCookBooster"), LevelWindowBooster(boosters, "waiterBooster")
         });
         Transform stars = Wiring.Make("Stars", levelWindow.transform, typeof(LevelWindow_StarsManager)).transform;
         Wiring.Set(stars.GetComponent<LevelWindow_StarsManager>(), "stars", new[] { Wiring.Make<LevelWindow_Star>(stars), Wiring.Make<LevelWindow_Star>(stars), Wiring.Make<LevelWindow_Star>(stars) });
@@ -56,7 +56,6 @@ public static class WorldScene
 
         Window(canvas, "OpenEnergyWindowEvent", typeof(EnergyWindow));
         Window(canvas, "OpenShopEvent", typeof(ShopWindow));
-        Window(canvas, "OpenShopEvent_Panel", typeof(ShopPanel));
         Window(canvas, "OpenAdWindowEvent", typeof(AdWindow));
         Window(canvas, "OpenCollectingWindowEvent", typeof(CupcakeCollectingWindow));
         Window(canvas, "OpenDescriptionWindowEvent", typeof(BoosterDescriptionWindow));
@@ -135,6 +134,15 @@ public static class WorldScene
         }
         ShopAdsAndDailyParts(canvas);
         MenuParts(canvas);
+        WorldSceneParts.Map(canvas);
+        WorldSceneParts.LevelResult(canvas);
+        WorldSceneParts.Boosters(canvas);
+        WorldSceneParts.Energy(canvas);
+        WorldSceneParts.Shop(canvas);
+        WorldSceneParts.Offers(canvas);
+        WorldSceneParts.Ads(canvas);
+        WorldSceneParts.UpdatePrompts(canvas);
+        WorldSceneParts.Events(canvas);
         Wiring.Fill(canvas.gameObject);
     }
 

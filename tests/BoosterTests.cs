@@ -39,7 +39,8 @@ public class BoosterTests : IDisposable
         ToggleableBooster booster = GameAssets.Get<ToggleableBooster>(name);
         booster.IsLocked = false;
         booster.SetCount(1);
-        window.GetComponentsInChildren<LevelWindow_Booster>(true).First(b => Wiring.Get<ToggleableBooster>(b, "booster") == booster).OnClick();
+        GameHost.Tap(window.GetComponentsInChildren<LevelWindow_Booster>(true).First(b => Wiring.Get<ToggleableBooster>(b, "booster") == booster)
+            .transform.Find("Button").GetComponent<UnityEngine.UI.Button>());
         return booster;
     }
 

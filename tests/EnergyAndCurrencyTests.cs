@@ -30,6 +30,12 @@ public class EnergyAndCurrencyTests : IDisposable
         return Wiring.Get<TextMeshProUGUI>(component, field).text;
     }
 
+    /// <summary>The energy window's Refill button tapped.</summary>
+    private static void Refill()
+    {
+        GameHost.Tap(GameHost.Find<EnergyWindow>().transform.Find("Refill").GetComponent<UnityEngine.UI.Button>());
+    }
+
     [Fact]
     public void PlaysSpendEnergyShownOnTheBarThenAnEmptyStoreOpensTheWindowAndGemsRefillIt()
     {
@@ -50,7 +56,7 @@ public class EnergyAndCurrencyTests : IDisposable
         Assert.True(GameHost.Find<EnergyWindow>().gameObject.activeInHierarchy);
 
         gems.SetCount(25);
-        energy.Refill();
+        Refill();
         EngineLoop.Run(0.5f);
         Assert.Equal(15, gems.Count);
         Assert.Equal(5, energy.Count);
@@ -86,14 +92,16 @@ public class EnergyAndCurrencyTests : IDisposable
     public void RefillIsRefusedWhenFullAndWithTooFewGemsOpensTheGemsPage()
     {
         gems.SetCount(25);
-        energy.Refill();
+        GameHost.Tap(GameHost.Find<EnergyBar>().transform.Find("button").GetComponent<UnityEngine.UI.Button>());
+        EngineLoop.Run(0.5f);
+        Refill();
         EngineLoop.Run(0.5f);
         Assert.Equal(25, gems.Count);
         Assert.True(GameHost.Find<NoticeWindow>().gameObject.activeInHierarchy);
 
         energy.Use();
         gems.SetCount(9);
-        energy.Refill();
+        Refill();
         EngineLoop.Run(0.5f);
         Assert.Equal(9, gems.Count);
         Assert.Equal(4, energy.Count);

@@ -29,7 +29,7 @@ public class NoticeTests
             menu = WorldWithVersions("2.0", "1.1");
             Assert.True(menu.updateMain_menu.activeSelf);
             Assert.False(menu.updateMini_Btn.activeSelf);
-            menu.Button_Update();
+            GameHost.Tap(menu.updateMain_menu.transform.Find("Update").GetComponent<UnityEngine.UI.Button>());
             Assert.Equal("https://example.com/update", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
         }
         finally

@@ -91,16 +91,16 @@ public class ShopTests : IDisposable
         GameHost.Tap(GameHost.Find<ShopButton>().GetComponentInChildren<Button>());
         GameHost.Tap(shop.transform.Find("Boosters tab").GetComponent<Button>());
         EngineLoop.Run(0.5f);
-        ShopBooster shopBooster = shop.GetComponentInChildren<ShopBooster>();
+        Button buy = shop.GetComponentInChildren<ShopBooster>().transform.Find("Buy").GetComponent<Button>();
         Booster noBurn = GameAssets.Get<ToggleableBooster>("noBurnBooster");
         int owned = noBurn.Count;
         gems.SetCount(noBurn.Price + 1);
 
-        shopBooster.BuyBooster();
+        GameHost.Tap(buy);
         Assert.Equal(owned + 3, noBurn.Count);
         Assert.Equal(1, gems.Count);
 
-        shopBooster.BuyBooster();
+        GameHost.Tap(buy);
         EngineLoop.Run(0.5f);
         Assert.Equal(owned + 3, noBurn.Count);
         Assert.Equal(1, gems.Count);
