@@ -93,6 +93,9 @@ public static class WorldSceneParts
         Wiring.With(bundles, "specialBundlePrefab", Bundle<ShopBundle_Special>("SpecialBundle", 3), "normal5BundlePrefab", Bundle<ShopBundle>("Bundle5", 5),
             "normal7BundlePrefab", Bundle<ShopBundle>("Bundle7", 7), "bannerSprites", Art("banner"), "specialBannerSprites", Art("specialBanner"));
         BundleArt(bundles);
+        // The bundles' daily bonus stands before the daily bonus window's days: the window is linked to its own.
+        DailyBonusWindow bonusWindow = canvas.GetComponentInChildren<DailyBonusWindow>(true);
+        Wiring.Set(bonusWindow, "dailyBonusBase", bonusWindow.transform.Find("Days").GetComponent<DailyBonusBase>());
         ShopBoosters(pages[1].transform, shopBoosters.Skip(1));
         WorldScene.CloseButton(shop.gameObject, "Close");
 
