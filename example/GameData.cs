@@ -161,6 +161,9 @@ public static class GameData
             new AdZone { engine = GameAssets.Make<TapsellEngine>("TapsellEngine", "engineName", "Tapsell"), zone = "tapsell_video" },
             new AdZone { engine = GameAssets.Make<UnityAdsEngine>("UnityAdsEngine", "engineName", "UnityAds"), zone = "unityads_video" }
         } });
+        // Deema waits last in the zone, off until the settings switch it on.
+        settings.deema_videoAds.Add("deema_video");
+        settings.VideoZones[0]._engineZones.Add(new AdZone { engine = GameAssets.Make<DeemaEngine>("DeemaEngine", "engineName", "Deema"), zone = "deema_video" });
 
         Wiring.Set(GameAssets.Get<MainInfo_RemoteConfigData>(), "remoteObject", new MainInfo_Remote { specialStartLevel = 1, earlyLimit_RD = 3, earlyLimit_SC = 100 });
         Wiring.Set(GameAssets.Get<DailyTask_Remote>(), "remoteObject", new DailyTasks_RemoteData

@@ -135,7 +135,27 @@ public static class WorldScene
         }
         ShopAdsAndDailyParts(canvas);
         MenuParts(canvas);
+        RecoverPurchasesAndBanner(canvas);
         Wiring.Fill(canvas.gameObject);
+    }
+
+    /// <summary>
+    /// The settings window's recover purchases part (the last payment code, and its button that checks the store again on the
+    /// settings' shopping engine); the banner on the Tapsell engine, its zone and the engine's native banner prefab.
+    /// </summary>
+    private static void RecoverPurchasesAndBanner(Transform canvas)
+    {
+        SettingsWindow_RecoverPurchases recover = Wiring.Make<SettingsWindow_RecoverPurchases>(canvas.GetComponentInChildren<SettingWindow_Manager>(true).transform, "RecoverPurchases");
+        Wiring.Set(recover, "shoppingEngine", GameAssets.Get<MonetizationSettings>().shoppingEngine);
+        KitchenScene.OnTap(recover.transform, "Recover", recover.OnRecoverBtn);
+        TapsellEngine tapsell = GameAssets.Get<TapsellEngine>();
+        if (Wiring.Get<TapsellNativeBannerPrefab>(tapsell, "tapsellNativeBannerPrefab") == null)
+        {
+            GameObject banner = EngineLoop.CreatePrefab("TapsellNativeBanner");
+            Wiring.Set(tapsell, "tapsellNativeBannerPrefab", banner.AddComponent<TapsellNativeBannerPrefab>());
+            Wiring.Fill(banner);
+        }
+        Wiring.With(canvas.GetComponentInChildren<BannerAd>(), "adEngine", tapsell, "zoneId", "tapsell_banner");
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ public class ScrollManager : MonoBehaviour
     {
         // Fresh entries, tutorials and pending rate-us prompts snap to the player's level rather
         // than animating.
-        if (LoadingManager.previousScene == GameScene.None || LoadingManager.previousScene == GameScene.World || MapTutorialManager.IsTutorialRunning || rateUs.RateUs_Availability(PlayerInfo.LevelIndex + 1))
+        if (LoadingManager.previousScene == GameScene.None || LoadingManager.previousScene == GameScene.World || MapTutorialManager.IsTutorialRunning || rateUs.RateUs_IsRateTime(PlayerInfo.LevelIndex + 1))
         {
             SetDefaultPosition();
         }

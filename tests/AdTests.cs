@@ -33,6 +33,8 @@ public class AdTests : IDisposable
         Steps.CloseWindows();
         Tapsell.FailRequests = false;
         GameAssets.Get<MonetizationSettings>().unityAdsEngine = false;
+        GameAssets.Get<MonetizationSettings>().deemaEngine = false;
+        GameAssets.Get<MonetizationSettings>().tapsellEngine = true;
         Steps.AtLevel(levelBefore);
         EngineLoop.Run(6f);
         gemAd.ResetWatchCount();
@@ -78,7 +80,7 @@ public class AdTests : IDisposable
     {
         MonetizationSettings settings = GameAssets.Get<MonetizationSettings>();
         AdZoneArray zone = settings.VideoZones.Find(z => z.zoneName == "video");
-        Assert.Equal(2, zone._engineZones.Count);
+        Assert.Equal(3, zone._engineZones.Count);
         Assert.IsType<TapsellEngine>(Assert.Single(zone.engineZones).engine);
 
         // The Tapsell ad loaded before is watched; then a new start with Unity Ads on, where Tapsell has no ad.
@@ -96,6 +98,24 @@ public class AdTests : IDisposable
         GameHost.Tap(GemAdButton);
         EngineLoop.Run(0.5f);
         Assert.Equal(before + 5, gems.Count);
+    }
+
+    [Fact]
+    public void DeemaReadiesItsNextAdAfterOneIsWatched()
+    {
+        MonetizationSettings settings = GameAssets.Get<MonetizationSettings>();
+        settings.tapsellEngine = false;
+        settings.deemaEngine = true;
+        Steps.AtLevel(2);
+        int before = gems.Count;
+
+        for (int watched = 1; watched <= 2; watched++)
+        {
+            Assert.True(EngineLoop.RunUntil(() => GemAdButton.gameObject.activeSelf, 12f));
+            GameHost.Tap(GemAdButton);
+            EngineLoop.Run(0.5f);
+            Assert.Equal(before + 5 * watched, gems.Count);
+        }
     }
 
     [Fact]

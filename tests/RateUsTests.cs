@@ -4,8 +4,21 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 18: the rate-us prompt at the remote's levels: five stars send the player to the store.</summary>
-public class RateUsTests
+public class RateUsTests : System.IDisposable
 {
+    private readonly int[] rateLevels;
+
+    public RateUsTests()
+    {
+        TestGame.World();
+        rateLevels = GameAssets.Get<RateUs_Remote>().RateLevels;
+    }
+
+    public void Dispose()
+    {
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = rateLevels;
+    }
+
     private static void Star(RateUs rateUs, int star)
     {
         rateUs.transform.Find("Star " + star).GetComponent<RateUsStar>().OnPointerDown(null);
@@ -18,14 +31,22 @@ public class RateUsTests
     }
 
     [Fact]
-    public void FiveStarsAtARateLevelOpenTheStoreAndThePromptComesNoMore()
+    public void TheMapBackAtARateLevelOpensThePromptAndFiveStarsOpenTheStoreAndThePromptComesNoMore()
     {
-        TestGame.World();
-        RateUs rateUs = GameHost.Find<RateUs>();
+        // The remote makes the level after the player's newest a rate level: winning the newest brings the map back there.
+        Kitchen.Map();
+        int current = PlayerInfo.LevelIndex;
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { current + 2 };
         PlayerPrefsX.SetBool("isRateDone", false);
-        Assert.False(rateUs.RateUs_IsRateTime(4));
-        Assert.True(rateUs.RateUs_IsRateTime(3));
+        GameAssets.Get<Energy>().RecoveringTime.Finish();
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[current], "button"));
+        EngineLoop.Run(1f);
+        Kitchen.Play(GameHost.Find<LevelWindow>());
+        Assert.Equal("WinMenu", KitchenPlayer.Play(300f, false).Menu);
+        KitchenPlayer.Continue();
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
         EngineLoop.Run(0.5f);
+        RateUs rateUs = GameHost.Find<RateUs>();
         Assert.True(rateUs.gameObject.activeInHierarchy);
 
         Star(rateUs, 5);

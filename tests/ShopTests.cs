@@ -23,6 +23,7 @@ public class ShopTests : IDisposable
     {
         Steps.CloseWindows();
         Store.AnswerPaidForTests(false);
+        GameAssets.Get<MonetizationTools.Shopping_Remote>().items.remoteData.isNative = true;
     }
 
     private ShopGemPack OpenGemsPage()
@@ -80,6 +81,54 @@ public class ShopTests : IDisposable
         Assert.Equal(saved + 1, PlayerPrefs.GetString("MTools_ReceivedPurchases", "").Split(',').Length);
 
         // Back in the app, the store is checked again; nothing is given twice.
+        EngineLoop.SetFocus(true);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before + 50, gems.Count);
+    }
+
+    [Fact]
+    public void TheNativeFlagSendsPurchasesAndChecksToCafeBazaarAndOtherwiseToZarinpal()
+    {
+        ShopGemPack pack = OpenGemsPage();
+        Store.AnswerPaidForTests(true);
+        // A payment on Zarinpal whose answer never reached the game.
+        Store.Purchase("ZarinEngine", "gems_small___gem", delegate { });
+        int before = gems.Count;
+
+        GameHost.Tap(pack.GetComponent<Button>());
+        EngineLoop.SetFocus(true);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before + 50, gems.Count);
+        Assert.Single(Store.FindPurchases("ZarinEngine"));
+
+        GameAssets.Get<MonetizationTools.Shopping_Remote>().items.remoteData.isNative = false;
+        EngineLoop.SetFocus(true);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(before + 100, gems.Count);
+        Assert.Empty(Store.FindPurchases("ZarinEngine"));
+    }
+
+    [Fact]
+    public void TheSettingsRecoverButtonGivesAPaymentTheGameMissedOnceAndShowsItsCode()
+    {
+        // The store takes the payment for the tapped pack, but answers the game "not paid".
+        GameHost.Tap(OpenGemsPage().GetComponent<Button>());
+        Store.AnswerPaidForTests(true);
+        uint code = 0;
+        Store.Purchase("CafeBazaarEngine", "gems_small___gem", (paid, id) => code = id);
+        Steps.CloseWindows();
+        int before = gems.Count;
+
+        GameHost.Tap(GameHost.Find<SettingsButton>().transform.Find("button").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        SettingsWindow_RecoverPurchases recover = GameHost.Find<SettingsWindow_RecoverPurchases>();
+        Assert.NotEqual(code.ToString(), recover.lastPaymentCode.text);
+        Button recoverButton = recover.transform.Find("Recover").GetComponent<Button>();
+        GameHost.Tap(recoverButton);
+        Assert.Equal(before + 50, gems.Count);
+        Assert.Equal(code.ToString(), recover.lastPaymentCode.text);
+
+        GameHost.Tap(recoverButton);
         EngineLoop.SetFocus(true);
         EngineLoop.Run(0.5f);
         Assert.Equal(before + 50, gems.Count);

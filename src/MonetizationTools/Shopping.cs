@@ -15,6 +15,8 @@ namespace MonetizationTools
         /// </summary>
         public static bool isNative => Instance.monetizationSettings.remoteShoppingData.items.remoteData.isNative;
         public static bool mixedShopping => Instance.monetizationSettings.remoteShoppingData.items.remoteData.mixedShopping;
+        // The last purchase's result path, which a check on return also gives its findings through.
+        static System.Action<ShoppingResultClass> purchaseCallback;
         protected override void init()
         {
             if (Instance.monetizationSettings.remoteShoppingData != null)
@@ -43,6 +45,7 @@ namespace MonetizationTools
         public static void doPurchase(string packageId, string type, System.Action<ShoppingResultClass> resultCallback)
         {
             // Id and type are joined with "___", e.g. "gems" and "pack" give "gems___pack".
+            purchaseCallback = resultCallback;
             Instance.monetizationSettings.shoppingEngine.doPurchase(packageId + "___" + type, resultCallback);
         }
 
@@ -68,7 +71,7 @@ namespace MonetizationTools
             // Skipped until shopping data exists.
             if (pause && Instance.monetizationSettings.remoteShoppingData != null)
             {
-                Instance.monetizationSettings.shoppingEngine.VerifyPurchases(null);
+                Instance.monetizationSettings.shoppingEngine.VerifyPurchases(purchaseCallback);
             }
         }
 

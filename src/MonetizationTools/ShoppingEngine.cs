@@ -64,6 +64,11 @@ namespace MonetizationTools
             }
         }
 
+        /// <summary>
+        /// The id of the last purchase whose items were given; empty before any.
+        /// </summary>
+        public string LastReceivedPurchase => ReceivedPurchases.LastOrDefault() ?? "";
+
         List<string> ReceivedPurchases => PlayerPrefs.GetString(receivedPurchasesKey, "")
             .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 

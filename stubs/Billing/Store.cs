@@ -1,6 +1,6 @@
 // Stands in for the app stores behind the shopping engines (CafeBazaar, Zarinpal and the global store), which cannot be had here:
-// every purchase answers "not paid", no earlier purchase is found and no store price is known. Only a test's own call to
-// AnswerPaidForTests makes purchases answer paid.
+// every purchase answers "not paid" and no store price is known. Only a test's own call to AnswerPaidForTests makes purchases
+// answer paid; a store keeps each paid purchase until it is consumed, so a later check finds it.
 using System;
 using System.Collections.Generic;
 
@@ -22,6 +22,7 @@ namespace Billing
     {
         private static bool answerPaid;
         private static uint lastPurchaseId;
+        private static readonly List<KeyValuePair<string, StorePurchase>> held = new List<KeyValuePair<string, StorePurchase>>();
 
         /// <summary>
         /// For tests only: from now on purchases answer paid (true) or not paid (false).
@@ -39,6 +40,10 @@ namespace Billing
             bool paid = answerPaid;
             uint purchaseId = paid ? ++lastPurchaseId : 0;
             Console.WriteLine("[Store " + store + "] purchase " + productId + ": " + (paid ? "paid, id " + purchaseId : "not paid"));
+            if (paid)
+            {
+                held.Add(new KeyValuePair<string, StorePurchase>(store, new StorePurchase(productId, purchaseId)));
+            }
             onResult(paid, purchaseId);
         }
 
@@ -51,15 +56,16 @@ namespace Billing
         }
 
         /// <summary>
-        /// No earlier purchase is found.
+        /// The store's paid purchases not consumed yet.
         /// </summary>
         public static List<StorePurchase> FindPurchases(string store)
         {
-            return new List<StorePurchase>();
+            return held.FindAll(p => p.Key == store).ConvertAll(p => p.Value);
         }
 
         public static void Consume(string store, uint purchaseId)
         {
+            held.RemoveAll(p => p.Key == store && p.Value.PurchaseId == purchaseId);
             Console.WriteLine("[Store " + store + "] purchase " + purchaseId + " consumed");
         }
     }

@@ -1,4 +1,5 @@
-// Stands in for the Deema ad SDK (Deema): Show requests a test ad, ready on a later frame; Play plays it to its end.
+// Stands in for the Deema ad SDK (Deema): Show requests a test ad, ready on a later frame; Play plays it to its end, then the
+// SDK requests the next ad itself.
 // DeemaSDK.FailRequests makes every request fail with a "no internet connection" error, for the error paths.
 using System;
 using UnityEngine;
@@ -68,11 +69,15 @@ namespace Deema
         }
 
         /// <summary>
-        /// Plays the loaded ad to its end; completion is reported on a later frame.
+        /// Plays the loaded ad to its end; completion is reported on a later frame, and the next ad is requested.
         /// </summary>
         public void Play()
         {
-            UnityEngine.AsyncOperations.Add(() => onComplete?.Invoke(true));
+            UnityEngine.AsyncOperations.Add(() =>
+            {
+                onComplete?.Invoke(true);
+                Show();
+            });
         }
 
         public class Builder
