@@ -33,16 +33,18 @@ public class RateUsTests : System.IDisposable
     [Fact]
     public void TheMapBackAtARateLevelOpensThePromptAndFiveStarsOpenTheStoreAndThePromptComesNoMore()
     {
-        // The remote makes the level after the player's newest a rate level: winning the newest brings the map back there.
+        // The remote makes the player's newest level a rate level; the map comes back there after the level is lost.
         Kitchen.Map();
-        int current = PlayerInfo.LevelIndex;
-        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { current + 2 };
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { PlayerInfo.LevelIndex + 1 };
         PlayerPrefsX.SetBool("isRateDone", false);
         GameAssets.Get<Energy>().RecoveringTime.Finish();
-        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[current], "button"));
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[PlayerInfo.LevelIndex], "button"));
         EngineLoop.Run(1f);
         Kitchen.Play(GameHost.Find<LevelWindow>());
-        Assert.Equal("WinMenu", KitchenPlayer.Play(300f, false).Menu);
+        KitchenPlayer.ShowTarget(false);
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+        Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), 300f));
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
         KitchenPlayer.Continue();
         Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
         EngineLoop.Run(0.5f);
