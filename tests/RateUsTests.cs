@@ -4,8 +4,21 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 18: the rate-us prompt at the remote's levels: five stars send the player to the store.</summary>
-public class RateUsTests
+public class RateUsTests : System.IDisposable
 {
+    private readonly int[] rateLevels;
+
+    public RateUsTests()
+    {
+        TestGame.World();
+        rateLevels = GameAssets.Get<RateUs_Remote>().RateLevels;
+    }
+
+    public void Dispose()
+    {
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = rateLevels;
+    }
+
     private static void Star(RateUs rateUs, int star)
     {
         rateUs.transform.Find("Star " + star).GetComponent<RateUsStar>().OnPointerDown(null);
@@ -18,14 +31,24 @@ public class RateUsTests
     }
 
     [Fact]
-    public void FiveStarsAtARateLevelOpenTheStoreAndThePromptComesNoMore()
+    public void TheMapBackAtARateLevelOpensThePromptAndFiveStarsOpenTheStoreAndThePromptComesNoMore()
     {
-        TestGame.World();
-        RateUs rateUs = GameHost.Find<RateUs>();
+        // The remote makes the player's newest level a rate level; the map comes back there after the level is lost.
+        Kitchen.Map();
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { PlayerInfo.LevelIndex + 1 };
         PlayerPrefsX.SetBool("isRateDone", false);
-        Assert.False(rateUs.RateUs_IsRateTime(4));
-        Assert.True(rateUs.RateUs_IsRateTime(3));
+        GameAssets.Get<Energy>().RecoveringTime.Finish();
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[PlayerInfo.LevelIndex], "button"));
+        EngineLoop.Run(1f);
+        Kitchen.Play(GameHost.Find<LevelWindow>());
+        KitchenPlayer.ShowTarget(false);
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+        Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), 300f));
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
+        KitchenPlayer.Continue();
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
         EngineLoop.Run(0.5f);
+        RateUs rateUs = GameHost.Find<RateUs>();
         Assert.True(rateUs.gameObject.activeInHierarchy);
 
         Star(rateUs, 5);
