@@ -104,11 +104,11 @@ public static class KitchenPlayer
 
     /// <summary>
     /// The goal menu: its opening animation ends with an animation event that calls TargetDisplayer.OnMenuOpened,
-    /// which flies the goal icon to the HUD and starts the level. The host plays the animation's part.
+    /// which flies the goal icon to the HUD and starts the level. The player reads it while it opens.
     /// </summary>
     public static void ShowTarget(bool log = true)
     {
-        EngineLoop.Run(1f, Frame);
+        EngineLoop.Run(0.1f, Frame);
         if (LevelManager.Instance == null)
         {
             return;
@@ -123,7 +123,6 @@ public static class KitchenPlayer
                 Console.WriteLine("  target: " + Text(target, "goalText") + ", " + subLevel.MyLimitType + " " + Text(target, "limitText")
                     + (subLevel.MySecondaryLimitType == SubLevel.SecondaryLimitType.none ? "" : ", " + Text(target, "secondaryLimitText")));
             }
-            target.OnMenuOpened();
             EngineLoop.RunUntil(() => Time.timeScale > 0f, 5f, Frame);
         }
     }

@@ -100,6 +100,10 @@ public static class KitchenScene
             Wiring.With(GameAssets.Get<ConsumableBooster>(booster), "consumeOnEnable", true, "consumeEvent", null);
         }
 
+        // The kitchen's music, looped on the music group.
+        GameAssets.Make<SimpleAudioEvent>("kitchenMusic", "clip", GameAssets.Placeholder(typeof(AudioClip), "kitchenMusic"),
+            "playType", AudioEvent.PlayTypes.Loop, "groupName", "MUSIC");
+
         // A customer tips up to a fifth of the price, by the patience left.
         Wiring.Set(GameAssets.Get<Tip_Remote>(), "remoteObject", new Tip_RemoteData { tip = 0.2f });
 
@@ -239,9 +243,13 @@ public static class KitchenScene
         }
         Wiring.With(scoreDisplay, "myScoreManager", scoreManager, "goalTypeImage", goalIcon, "secondaryLimitImage", secondaryLimitIcon,
             "comboBarFills", comboBarFills, "comboEffectPrefab", comboEffect, "timeToUpdateScore", 0.5f);
-        TargetDisplayer targetDisplayer = Wiring.Make<TargetDisplayer>(hud);
+        // The goal menu opens on unscaled time, the level paused, and its clip's event starts the level.
+        TargetDisplayer targetDisplayer = Wiring.Make("TargetDisplayer", hud, typeof(Animator), typeof(TargetDisplayer)).GetComponent<TargetDisplayer>();
+        Animator goalAnimator = targetDisplayer.GetComponent<Animator>();
+        goalAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
+        Wiring.ClipEvent(goalAnimator, "Open", "OnMenuOpened");
         GameObject goalText = LocalizedText(targetDisplayer.transform, "GoalText", "");
-        Wiring.With(targetDisplayer, "flyingObjectPrefab", flyingObject, "goalText", goalText.GetComponent<Localize>(),
+        Wiring.With(targetDisplayer, "animator", goalAnimator, "flyingObjectPrefab", flyingObject, "goalText", goalText.GetComponent<Localize>(),
             "goalAmountLocalizationParamsManager", goalText.GetComponent<LocalizationParamsManager>(),
             "coinText", new LocalizedString("UI/Goal_Coins"), "dishText", new LocalizedString("UI/Goal_Dishes"), "likeText", new LocalizedString("UI/Goal_Likes"),
             "noBurnText", new LocalizedString("UI/NoBurn"), "noTrashText", new LocalizedString("UI/NoTrash"),
@@ -307,7 +315,11 @@ public static class KitchenScene
             Wiring.Set(button, "myBooster", GameAssets.Get<ConsumableBooster>(booster));
             OnTap(button.transform, "Button", button.OnClick);
         }
-        Wiring.Make<GameplayBackButton>(hud);
+        PauseMenu(hud, levelManager);
+        // The music plays with the scene and when the level goes on, and stops when the level ends and with the scene.
+        Wiring.With(Wiring.Make<BGMPlayer>(root.transform), "musics", new List<AudioEvent> { GameAssets.Get<AudioEvent>("kitchenMusic") },
+            "playOnEnable", true, "stopOnDisable", true, "eventsToPlayOn", new[] { GameAssets.Get<GameEvent>("playBgmEvent") },
+            "eventsToStopOn", new[] { GameAssets.Get<GameEvent>("stopBgmEvent") });
         Wiring.Set(Wiring.Make<PoolInitializer>(root.transform), "poolPrefabs",
             new List<PooledMonobehaviour> { Database.GetPrefab(Database.GetIdFromIndex(0)), flyingObject, flyingScore, comboEffect });
 
@@ -317,12 +329,47 @@ public static class KitchenScene
         // The references that the scene leaves empty on purpose.
         Wiring.Set(doughManager, "altParams", null);
         Wiring.Set(creamManager, "altParams", null);
-        foreach (PopupMenu menu in new PopupMenu[] { winMenu, loseMenu, failMenu })
+        foreach (PopupMenu menu in hud.GetComponentsInChildren<PopupMenu>(true))
         {
             Wiring.Set(menu, "ShowEvent", null);
             Wiring.Set(menu, "HideEvent", null);
         }
         Wiring.Get<GameObject>(levelManager, "banner").SetActive(false);
+    }
+
+    /// <summary>
+    /// The back key and the pause menu: with no window open the back key pauses the level and opens the menu; closing it
+    /// (its resume or the back key) goes on with the level and applies the boosters toggled in it. Its exit leaves the level,
+    /// at once with unlimited energy, else after a warning that the level's energy is lost.
+    /// </summary>
+    private static void PauseMenu(Transform hud, LevelManager levelManager)
+    {
+        Wiring.Make<BackButton>(hud);
+        PopupMenu pauseMenu = Wiring.Make("PauseMenu", hud, typeof(Animator), typeof(PopupMenu)).GetComponent<PopupMenu>();
+        UnityEvent nothingToClose = Wiring.Get<UnityEvent>(Wiring.Make<GameplayBackButton>(hud), "OnNothingToClose");
+        UnityEventTools.AddBoolPersistentListener(nothingToClose, levelManager.SetPause, true);
+        UnityEventTools.AddPersistentListener(nothingToClose, pauseMenu.Open);
+        UnityEvent onClose = Wiring.Get<UnityEvent>(pauseMenu, "OnClose");
+        UnityEventTools.AddBoolPersistentListener(onClose, levelManager.SetPause, false);
+        UnityEventTools.AddPersistentListener(onClose, GameAssets.Get<GameEvent>("ApplyBoosterEvent").Raise);
+        OnTap(pauseMenu.transform, "ResumeButton", pauseMenu.Close);
+        foreach (string booster in new[] { "doubleProfitBooster", "instantCookBooster", "noBurnBooster", "waiterBooster" })
+        {
+            BoosterToggle toggle = Wiring.Make<BoosterToggle>(pauseMenu.transform, booster + "Toggle");
+            Wiring.With(toggle, "myBooster", GameAssets.Get<ToggleableBooster>(booster), "myImage", OnTap(toggle.transform, "Button", toggle.OnClick).GetComponent<Image>());
+        }
+
+        PopupMenu warning = Wiring.Make("ExitWarning", hud, typeof(Animator), typeof(PopupMenu)).GetComponent<PopupMenu>();
+        LocalizedText(warning.transform, "Text", "UI/ExitLevelWarning");
+        OnTap(warning.transform, "CancelButton", warning.Close);
+        PauseMenuExitButton exit = Wiring.Make<PauseMenuExitButton>(pauseMenu.transform, "ExitButton");
+        OnTap(exit.transform, "Button", exit.OnClick);
+        UnityEventTools.AddPersistentListener(Wiring.Get<UnityEvent>(exit, "OnLimitedEnergy"), warning.Open);
+        foreach (UnityEvent leave in new UnityEvent[] { Wiring.Get<UnityEvent>(exit, "OnUnlimitedEnergy"), Wiring.Make<Button>(warning.transform, "ExitButton").onClick })
+        {
+            UnityEventTools.AddBoolPersistentListener(leave, levelManager.SetPause, false);
+            UnityEventTools.AddPersistentListener(leave, levelManager.ExitScene);
+        }
     }
 
     private static SideDishDispenserManager DispenserStation(Transform parent, string name, SideDishDispenserManagerParameters parameters, BasePlaceManager next)

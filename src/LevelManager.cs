@@ -447,6 +447,7 @@ public class LevelManager : MonoBehaviour
 
     public void LevelLost(bool isBecauseOfSecondaryLimit)
     {
+        MyLevelState = LevelState.finished;
         stopBgmEvent.Raise();
 
         loseMenu.Open(myScoreManager.Score, currentLevelholder.CurrentSubLevel.GoalAmount, isBecauseOfSecondaryLimit);

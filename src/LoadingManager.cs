@@ -26,6 +26,7 @@ public class LoadingManager : MonoBehaviour
     /// </summary>
     public static void LoadScene(GameScene scene)
     {
+        Time.timeScale = 1f;
         previousScene = currentScene;
         currentScene = scene;
 

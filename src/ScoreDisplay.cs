@@ -225,8 +225,9 @@ public class ScoreDisplay : MonoBehaviour
         int goalAmount = LevelManager.Instance.CurrentSubLevel.GoalAmount;
 
         // Rate is fixed at the start so the whole change takes timeToUpdateScore seconds. E.g. 0
-        // to 50 over 0.5 s moves 100 per second.
-        float changePerSecond = (finalScore - displayedScore) / timeToUpdateScore;
+        // to 50 over 0.5 s moves 100 per second. A change of less than one point moves at one
+        // point's rate, so a count-up restarted just short of the score still arrives.
+        float changePerSecond = Mathf.Max(finalScore - displayedScore, 1f) / timeToUpdateScore;
 
         while (displayedScore != finalScore)
         {

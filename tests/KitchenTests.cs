@@ -137,6 +137,13 @@ public class KitchenTests : IDisposable
         Assert.Equal(Wiring.Get<I2.Loc.LocalizedString>(failMenu, "header_unhappyCustomer").ToString(), Wiring.Get<TMPro.TextMeshProUGUI>(failMenu, "headerText").text);
         Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
         Assert.Equal(0f, Time.timeScale);
+
+        // Declined, the level is lost and finished, so the lose menu's exit records no second loss; the map runs.
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
+        Assert.Equal(LevelManager.LevelState.finished, level.MyLevelState);
+        KitchenPlayer.Continue();
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -188,5 +195,71 @@ public class KitchenTests : IDisposable
         Assert.True(KitchenPlayer.IsShown(loseMenu));
         Assert.Same(Wiring.Get<Sprite>(loseMenu, "xmarkSprite"), Wiring.Get<Image>(loseMenu, "secondaryLimitStateImage").sprite);
         Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
+    }
+
+    private static void BackKey()
+    {
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Run(0.5f);
+    }
+
+    private static Button Part(PopupMenu menu, string path)
+    {
+        return menu.transform.Find(path).GetComponent<Button>();
+    }
+
+    [Fact]
+    public void TheBackKeyPausesAndResumesApplyingTheBoostersToggledInThePauseMenuWhoseExitWarnsThenLeavesForARunningMap()
+    {
+        LevelManager level = Kitchen.Open(0, 2);
+        PopupMenu pauseMenu = GameHost.FindAll<PopupMenu>().Single(m => m.name == "PauseMenu");
+        ToggleableBooster instantCook = GameAssets.Get<ToggleableBooster>("instantCookBooster");
+        instantCook.IsLocked = false;
+        instantCook.SetCount(1);
+
+        BackKey();
+        Assert.True(KitchenPlayer.IsShown(pauseMenu));
+        Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
+        Assert.Equal(0f, Time.timeScale);
+        GameHost.Tap(Part(pauseMenu, "instantCookBoosterToggle/Button"));
+        Assert.False(instantCook.IsEnabled);
+        BackKey();
+
+        Assert.False(KitchenPlayer.IsShown(pauseMenu));
+        Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, instantCook.Count);
+        Kitchen.Tap(Kitchen.Dispenser("DoughDispenser"));
+        Assert.True(EngineLoop.RunUntil(() => Kitchen.Oven.Any(p => !p.IsEmpty()), 5f));
+        Assert.Equal(BakePlace.State.baked, Kitchen.Oven.First(p => !p.IsEmpty()).MyState);
+
+        // The level's energy is spent, so the exit warns before it leaves.
+        BackKey();
+        GameHost.Tap(Part(pauseMenu, "ExitButton/Button"));
+        PopupMenu warning = GameHost.FindAll<PopupMenu>().Single(m => m.name == "ExitWarning");
+        Assert.True(KitchenPlayer.IsShown(warning));
+        Assert.Equal(SceneManager.GetActiveScene().name, GameScene.Kitchen.ToString());
+        GameHost.Tap(Part(warning, "ExitButton"));
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
+    }
+
+    [Fact]
+    public void TheMusicPlaysWithTheLevelStopsWhenItsTimeIsUpAndPlaysAgainWhenABoosterAddsTime()
+    {
+        LevelManager level = Kitchen.Open(0, 1);
+        GameAssets.Get<ConsumableBooster>("addTimeBooster").SetCount(1);
+        AudioSource music = AudioEvent.audioSources[GameAssets.Get<AudioEvent>("kitchenMusic").groupName];
+        Assert.True(music.isPlaying);
+        Assert.Equal("kitchenMusic", music.clip.name);
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+
+        Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), level.CurrentSubLevel.TimeLimit + 5f));
+        Assert.False(music.isPlaying);
+
+        GameHost.Tap(failMenu.transform.Find("UseBoosterButton").GetComponent<Button>());
+        Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
+        Assert.True(music.isPlaying);
     }
 }

@@ -17,7 +17,17 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps the state played and the parameters and triggers it is told, and runs the played state's clip events; it has no state machine of its own.</summary>
+    public enum AnimatorUpdateMode
+    {
+        Normal,
+        AnimatePhysics,
+        UnscaledTime
+    }
+
+    /// <summary>
+    /// Keeps the state played and the parameters and triggers it is told, and runs the played state's clip events; it has no
+    /// state machine of its own: a trigger goes to the state of the trigger's name when the controller holds its clip.
+    /// </summary>
     public class Animator : Behaviour
     {
         [SerializeField] private RuntimeAnimatorController controller;
@@ -33,6 +43,9 @@ namespace UnityEngine
         }
 
         public float speed { get; set; } = 1f;
+
+        /// <summary>UnscaledTime runs the clips on unscaled time, while the game is paused too.</summary>
+        public AnimatorUpdateMode updateMode { get; set; }
 
         public static int StringToHash(string name)
         {
@@ -76,6 +89,10 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             parameters[name] = true;
+            if (controller != null && Array.Exists(controller.animationClips, c => c != null && c.name == name))
+            {
+                Play(name);
+            }
         }
 
         public void ResetTrigger(string name)
@@ -119,16 +136,16 @@ namespace UnityEngine
             MonoBehaviour runner = clip == null || clip.clipEvents.Count == 0 ? null : animated.GetComponent<MonoBehaviour>();
             if (runner != null)
             {
-                Coroutines.Start(runner, clip.Run(animated.gameObject), null);
+                Coroutines.Start(runner, clip.Run(animated.gameObject, animated is Animator animator && animator.updateMode == AnimatorUpdateMode.UnscaledTime), null);
             }
         }
 
-        private System.Collections.IEnumerator Run(GameObject animated)
+        private System.Collections.IEnumerator Run(GameObject animated, bool unscaled)
         {
-            float start = Time.time;
+            float start = unscaled ? Time.unscaledTime : Time.time;
             foreach (AnimationEvent evt in clipEvents)
             {
-                while (Time.time - start < evt.time)
+                while ((unscaled ? Time.unscaledTime : Time.time) - start < evt.time)
                 {
                     yield return null;
                 }

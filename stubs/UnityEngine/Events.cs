@@ -16,9 +16,16 @@ namespace UnityEngine.Events
         [SerializeField] internal Object target;
         [SerializeField] internal string methodName;
         [SerializeField] internal int argumentCount;
+        // The argument set in the Inspector for a method of one bool called by an event without arguments.
+        [SerializeField] internal bool boolArgument;
+        [SerializeField] internal bool hasBoolArgument;
 
         internal void Invoke(object[] args)
         {
+            if (hasBoolArgument)
+            {
+                args = new object[] { boolArgument };
+            }
             if (target == null)
             {
                 return;
@@ -48,7 +55,7 @@ namespace UnityEngine.Events
             listeners.Clear();
         }
 
-        internal void AddPersistent(Delegate call, int argumentCount)
+        internal PersistentCall AddPersistent(Delegate call, int argumentCount)
         {
             Object target = call.Target as Object;
             if (target == null)
@@ -60,6 +67,7 @@ namespace UnityEngine.Events
             persistent.methodName = call.Method.Name;
             persistent.argumentCount = argumentCount;
             persistentCalls.Add(persistent);
+            return persistent;
         }
     }
 
@@ -125,6 +133,14 @@ namespace UnityEngine.Events
         public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call)
         {
             unityEvent.AddPersistent(call, 1);
+        }
+
+        /// <summary>Adds a listener that calls a method of one bool with the argument set in the Inspector.</summary>
+        public static void AddBoolPersistentListener(UnityEventBase unityEvent, UnityAction<bool> call, bool argument)
+        {
+            PersistentCall persistent = unityEvent.AddPersistent(call, 1);
+            persistent.boolArgument = argument;
+            persistent.hasBoolArgument = true;
         }
     }
 }

@@ -296,6 +296,7 @@ namespace UnityEngine
 
         public static float Tan(float f) => (float)Math.Tan(f);
         public static int Max(int a, int b) => a > b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(params int[] values)
         {
             int m = values.Length > 0 ? values[0] : 0;
