@@ -42,10 +42,15 @@ public static class Kitchen
         GameHost.RunUntilScene(GameScene.Kitchen, 5f);
     }
 
-    /// <summary>The kitchen of a level's sub level, past its goal menu: the level runs.</summary>
+    /// <summary>
+    /// The kitchen of a level's sub level, past its goal menu: the level runs, from the same random draws (the customers'
+    /// kind, place, side and arrival) whatever ran before.
+    /// </summary>
     public static LevelManager Open(int level, int subLevel)
     {
-        Play(Window(level, subLevel));
+        LevelWindow window = Window(level, subLevel);
+        UnityEngine.Random.InitState(0);
+        Play(window);
         KitchenPlayer.ShowTarget(false);
         return LevelManager.Instance;
     }
@@ -147,9 +152,9 @@ public class KitchenTests : IDisposable
     }
 
     [Fact]
-    public void ThreeServesEachWithinTheComboTimeOfTheLastPayTheX3ComboCoins()
+    public void ThreeServesEachWithinTheComboTimeOfTheLastPayTheX3ComboCoinsAndTheScoreShowsTheDishes()
     {
-        LevelManager level = Kitchen.Open(0, 2);
+        LevelManager level = Kitchen.Open(0, 1);
         Kitchen.Tap(Kitchen.BakeDough());
         Kitchen.Tap(Kitchen.BakeDough());
         BakePlace third = Kitchen.BakeDough();
@@ -168,6 +173,8 @@ public class KitchenTests : IDisposable
 
         Assert.Equal(Wiring.Get<int>(level.MyScoreManager, "x3ComboCoin"), level.MyScoreManager.ComboCoinsEarned);
         Assert.Equal(3, level.MyScoreManager.comboCount);
+        EngineLoop.Run(2f);
+        Assert.Equal("3/" + level.CurrentSubLevel.GoalAmount, Wiring.Get<TMPro.TextMeshProUGUI>(GameHost.Find<ScoreDisplay>(), "scoreText").text);
     }
 
     [Fact]
