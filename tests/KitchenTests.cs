@@ -42,10 +42,15 @@ public static class Kitchen
         GameHost.RunUntilScene(GameScene.Kitchen, 5f);
     }
 
-    /// <summary>The kitchen of a level's sub level, past its goal menu: the level runs.</summary>
+    /// <summary>
+    /// The kitchen of a level's sub level, past its goal menu: the level runs, from the same random draws (the customers'
+    /// kind, place, side and arrival) whatever ran before.
+    /// </summary>
     public static LevelManager Open(int level, int subLevel)
     {
-        Play(Window(level, subLevel));
+        LevelWindow window = Window(level, subLevel);
+        UnityEngine.Random.InitState(0);
+        Play(window);
         KitchenPlayer.ShowTarget(false);
         return LevelManager.Instance;
     }
@@ -138,16 +143,18 @@ public class KitchenTests : IDisposable
         Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
         Assert.Equal(0f, Time.timeScale);
 
+        // Declined, the level is lost and finished, so the lose menu's exit records no second loss; the map runs.
         GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
+        Assert.Equal(LevelManager.LevelState.finished, level.MyLevelState);
         KitchenPlayer.Continue();
         Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
         Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
-    public void ThreeServesEachWithinTheComboTimeOfTheLastPayTheX3ComboCoins()
+    public void ThreeServesEachWithinTheComboTimeOfTheLastPayTheX3ComboCoinsAndTheScoreShowsTheDishes()
     {
-        LevelManager level = Kitchen.Open(0, 2);
+        LevelManager level = Kitchen.Open(0, 1);
         Kitchen.Tap(Kitchen.BakeDough());
         Kitchen.Tap(Kitchen.BakeDough());
         BakePlace third = Kitchen.BakeDough();
@@ -166,6 +173,8 @@ public class KitchenTests : IDisposable
 
         Assert.Equal(Wiring.Get<int>(level.MyScoreManager, "x3ComboCoin"), level.MyScoreManager.ComboCoinsEarned);
         Assert.Equal(3, level.MyScoreManager.comboCount);
+        EngineLoop.Run(2f);
+        Assert.Equal("3/" + level.CurrentSubLevel.GoalAmount, Wiring.Get<TMPro.TextMeshProUGUI>(GameHost.Find<ScoreDisplay>(), "scoreText").text);
     }
 
     [Fact]
@@ -193,5 +202,71 @@ public class KitchenTests : IDisposable
         Assert.True(KitchenPlayer.IsShown(loseMenu));
         Assert.Same(Wiring.Get<Sprite>(loseMenu, "xmarkSprite"), Wiring.Get<Image>(loseMenu, "secondaryLimitStateImage").sprite);
         Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
+    }
+
+    private static void BackKey()
+    {
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Run(0.5f);
+    }
+
+    private static Button Part(PopupMenu menu, string path)
+    {
+        return menu.transform.Find(path).GetComponent<Button>();
+    }
+
+    [Fact]
+    public void TheBackKeyPausesAndResumesApplyingTheBoostersToggledInThePauseMenuWhoseExitWarnsThenLeavesForARunningMap()
+    {
+        LevelManager level = Kitchen.Open(0, 2);
+        PopupMenu pauseMenu = GameHost.FindAll<PopupMenu>().Single(m => m.name == "PauseMenu");
+        ToggleableBooster instantCook = GameAssets.Get<ToggleableBooster>("instantCookBooster");
+        instantCook.IsLocked = false;
+        instantCook.SetCount(1);
+
+        BackKey();
+        Assert.True(KitchenPlayer.IsShown(pauseMenu));
+        Assert.Equal(LevelManager.LevelState.paused, level.MyLevelState);
+        Assert.Equal(0f, Time.timeScale);
+        GameHost.Tap(Part(pauseMenu, "instantCookBoosterToggle/Button"));
+        Assert.False(instantCook.IsEnabled);
+        BackKey();
+
+        Assert.False(KitchenPlayer.IsShown(pauseMenu));
+        Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, instantCook.Count);
+        Kitchen.Tap(Kitchen.Dispenser("DoughDispenser"));
+        Assert.True(EngineLoop.RunUntil(() => Kitchen.Oven.Any(p => !p.IsEmpty()), 5f));
+        Assert.Equal(BakePlace.State.baked, Kitchen.Oven.First(p => !p.IsEmpty()).MyState);
+
+        // The level's energy is spent, so the exit warns before it leaves.
+        BackKey();
+        GameHost.Tap(Part(pauseMenu, "ExitButton/Button"));
+        PopupMenu warning = GameHost.FindAll<PopupMenu>().Single(m => m.name == "ExitWarning");
+        Assert.True(KitchenPlayer.IsShown(warning));
+        Assert.Equal(SceneManager.GetActiveScene().name, GameScene.Kitchen.ToString());
+        GameHost.Tap(Part(warning, "ExitButton"));
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
+    }
+
+    [Fact]
+    public void TheMusicPlaysWithTheLevelStopsWhenItsTimeIsUpAndPlaysAgainWhenABoosterAddsTime()
+    {
+        LevelManager level = Kitchen.Open(0, 1);
+        GameAssets.Get<ConsumableBooster>("addTimeBooster").SetCount(1);
+        AudioSource music = AudioEvent.audioSources[GameAssets.Get<AudioEvent>("kitchenMusic").groupName];
+        Assert.True(music.isPlaying);
+        Assert.Equal("kitchenMusic", music.clip.name);
+        FailMenu failMenu = GameHost.Find<FailMenu>();
+
+        Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), level.CurrentSubLevel.TimeLimit + 5f));
+        Assert.False(music.isPlaying);
+
+        GameHost.Tap(failMenu.transform.Find("UseBoosterButton").GetComponent<Button>());
+        Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
+        Assert.True(music.isPlaying);
     }
 }
