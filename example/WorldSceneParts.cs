@@ -32,10 +32,9 @@ public static class WorldSceneParts
         }
     }
 
-    /// <summary>The world item's picture, and the level window's targets: the goal's text with its amount, and the limits.</summary>
+    /// <summary>The level window's targets: the goal's text with its amount, and the limits.</summary>
     public static void Map(Transform canvas)
     {
-        Wiring.Get<WorldItem>(canvas.GetComponentInChildren<WorldsWindow>(true), "worldItemPrefab").gameObject.AddComponent<Image>();
         LevelWindow_TargetsManager targets = Wiring.Make<LevelWindow_TargetsManager>(canvas.GetComponentInChildren<LevelWindow>(true).transform, "Targets");
         GameObject goal = KitchenScene.LocalizedText(targets.transform, "Goal", "");
         Wiring.With(targets, "goalText", goal.GetComponent<Localize>(), "goalAmountLocalizationParamsManager", goal.GetComponent<LocalizationParamsManager>(),
