@@ -76,7 +76,7 @@ public static class KitchenScene
             Level("level4",
                 Sub("4_1", kitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 15, new[] { 0 }, new[] { 0, 0 }))
         });
-        // The map goes on past the first chests (levels 2, 7, 15) with the same three levels again.
+        // The map goes on past the first chests (levels 2, 7, 15) and the daily tasks (level 25) with the same three levels again.
         for (int i = Levels.Levels.Count; i < WorldScene.LevelButtons; i++)
         {
             Levels.Levels.Add(Levels.Levels[i % 3]);

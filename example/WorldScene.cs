@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class WorldScene
 {
-    public const int LevelButtons = 16;
+    public const int LevelButtons = 25;
 
     public static void Build()
     {
