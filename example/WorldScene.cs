@@ -53,6 +53,7 @@ public static class WorldScene
         Wiring.Set(stars.GetComponent<LevelWindow_StarsManager>(), "stars", new[] { Wiring.Make<LevelWindow_Star>(stars), Wiring.Make<LevelWindow_Star>(stars), Wiring.Make<LevelWindow_Star>(stars) });
         Button play = Wiring.Make<Button>(levelWindow.transform, "Play");
         UnityEngine.Events.UnityEventTools.AddPersistentListener(play.onClick, levelWindow.GetComponent<LevelWindow>().LaunchLevel);
+        KitchenScene.OnTap(levelWindow.transform, "Upgrade", levelWindow.GetComponent<LevelWindow>().LoadUpgradeScene);
 
         Window(canvas, "OpenEnergyWindowEvent", typeof(EnergyWindow));
         Window(canvas, "OpenShopEvent", typeof(ShopWindow));

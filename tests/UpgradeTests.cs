@@ -30,7 +30,9 @@ public class UpgradeTests : IDisposable
     /// <summary>The Upgrade scene, as the level window's upgrade button opens it: the display of each upgradable.</summary>
     private static UpgradeDisplay[] Displays()
     {
-        GameHost.Find<LevelWindow>().LoadUpgradeScene();
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[0], "button"));
+        EngineLoop.Run(1f);
+        GameHost.Tap(GameHost.Find<LevelWindow>().transform.Find("Upgrade").GetComponent<Button>());
         Assert.True(GameHost.RunUntilScene(GameScene.Upgrade, 5f));
         EngineLoop.Run(0.5f);
         return GameHost.Find<UpgradePopulator>().UpgradeDisplays.ToArray();
