@@ -35,6 +35,7 @@ public static class Steps
         EngineLoop.Run(0.5f);
         GameHost.RunUntilScene(GameScene.World, 5f);
         EngineLoop.Run(0.5f);
+        TestGame.DropListenersOfGoneObjects();
         return before;
     }
 

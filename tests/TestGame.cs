@@ -29,6 +29,27 @@ public static class TestGame
             GameHost.RunUntilScene(GameScene.World, 5f);
         }
         EngineLoop.Run(0.5f);
+        DropListenersOfGoneObjects();
+    }
+
+    /// <summary>
+    /// A test may leave a scene mid-tutorial, as no player can: the listeners that the scene's objects left on the shared
+    /// events are dropped, as a new start has none.
+    /// </summary>
+    public static void DropListenersOfGoneObjects()
+    {
+        FieldInfo listeners = typeof(GameEvent).GetField("Event", BindingFlags.Instance | BindingFlags.NonPublic);
+        var assets = (System.Collections.Generic.Dictionary<string, ScriptableObject>)typeof(GameAssets).GetField("assets", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        foreach (GameEvent gameEvent in System.Linq.Enumerable.OfType<GameEvent>(assets.Values))
+        {
+            foreach (Delegate listener in ((Delegate)listeners.GetValue(gameEvent))?.GetInvocationList() ?? new Delegate[0])
+            {
+                if (listener.Target is UnityEngine.Object owner && owner == null)
+                {
+                    gameEvent.UnRegister((Action)listener);
+                }
+            }
+        }
     }
 
     public static string NewSave()
