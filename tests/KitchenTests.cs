@@ -197,7 +197,7 @@ public class KitchenTests : IDisposable
         Assert.Equal(LevelManager.LevelState.finished, level.MyLevelState);
 
         // Declined, the level is lost because of the secondary limit.
-        failMenu.Close();
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
         LoseMenu loseMenu = GameHost.Find<LoseMenu>();
         Assert.True(KitchenPlayer.IsShown(loseMenu));
         Assert.Same(Wiring.Get<Sprite>(loseMenu, "xmarkSprite"), Wiring.Get<Image>(loseMenu, "secondaryLimitStateImage").sprite);

@@ -66,7 +66,7 @@ public class LevelResultTests : IDisposable
 
         Assert.Equal(Wiring.Get<I2.Loc.LocalizedString>(failMenu, "header_noTime").ToString(), Wiring.Get<TextMeshProUGUI>(failMenu, "headerText").text);
         Assert.Equal(LevelManager.LevelState.finished, level.MyLevelState);
-        failMenu.Close();
+        GameHost.Tap(failMenu.transform.Find("CloseButton").GetComponent<Button>());
         Assert.True(KitchenPlayer.IsShown(GameHost.Find<LoseMenu>()));
         Assert.Equal(LevelResultManager.ResultState.Lose, LevelResultManager.resultState);
         Assert.Equal(coinsBefore, coins.Count);

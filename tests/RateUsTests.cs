@@ -67,26 +67,31 @@ public class RateUsTests : System.IDisposable
     [Fact]
     public void FewerStarsRateWithoutTheStoreAndNoStarsKeepThePromptOpen()
     {
-        TestGame.World();
-        LoadingManager.LoadScene(GameScene.World);
-        EngineLoop.Run(2f);
-        RateUs rateUs = GameHost.Find<RateUs>();
+        // The map comes back from the Upgrade scene at a rate level.
+        Kitchen.Map();
+        int rateLevel = PlayerInfo.LevelIndex + 1;
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { rateLevel };
         PlayerPrefsX.SetBool("isRateDone", false);
         int urls = Application.OpenedURLs.Count;
-        Assert.True(rateUs.RateUs_Availability(5, true));
-        rateUs.GetComponentInParent<WindowController>().OpenWindow();
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[PlayerInfo.LevelIndex], "button"));
+        EngineLoop.Run(1f);
+        GameHost.Tap(GameHost.Find<LevelWindow>().transform.Find("Upgrade").GetComponent<Button>());
+        Assert.True(GameHost.RunUntilScene(GameScene.Upgrade, 5f));
+        GameHost.Tap(GameHost.Find<PreviousSceneLoader>().transform.Find("Button").GetComponent<Button>());
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
         EngineLoop.Run(0.5f);
+        RateUs rateUs = GameHost.Find<RateUs>();
 
         Submit(rateUs);
         Assert.True(rateUs.gameObject.activeInHierarchy);
-        Assert.True(rateUs.RateUs_Availability(8));
+        Assert.True(rateUs.RateUs_Availability(rateLevel));
 
         Star(rateUs, 2);
         Assert.Equal(new[] { true, true, false, false, false }, rateUs.starImages.Select(x => x.color == rateUs.color_selectd));
         Submit(rateUs);
 
         Assert.False(rateUs.gameObject.activeInHierarchy);
-        Assert.False(rateUs.RateUs_Availability(8));
+        Assert.False(rateUs.RateUs_Availability(rateLevel));
         Assert.Equal(urls, Application.OpenedURLs.Count);
     }
 }
