@@ -54,7 +54,9 @@ public class SettingsTests
     [Fact]
     public void TheBackKeyClosesTheNewestOpenWindowAndWithNoneOpenAsksToExit()
     {
+        // A new map: a window that an earlier test opened twice, or hid without its close, is counted open no more.
         TestGame.World();
+        Steps.AtLevel(PlayerInfo.LevelIndex);
         Steps.CloseWindows();
         Transform window = OpenSettings();
         // The back key is ignored while a map tutorial runs; an earlier test's level may have started one.
