@@ -64,8 +64,8 @@ public class ScrollManager : MonoBehaviour
 
     private void Start()
     {
-        // Fresh entries, tutorials and pending rate-us prompts snap to the player's level rather
-        // than animating.
+        // Fresh entries, tutorials and rate-us prompts (opened here at a rate level) snap to the
+        // player's level rather than animating.
         if (LoadingManager.previousScene == GameScene.None || LoadingManager.previousScene == GameScene.World || MapTutorialManager.IsTutorialRunning || rateUs.RateUs_IsRateTime(PlayerInfo.LevelIndex + 1))
         {
             SetDefaultPosition();

@@ -16,7 +16,6 @@ public static class Kitchen
     public static void Map()
     {
         TestGame.World();
-        Time.timeScale = 1f;
         if (!GameHost.FindAll<LevelButton>()[0].gameObject.activeSelf)
         {
             GameHost.Tap(GameHost.Find<WorldButton>().transform.Find("button").GetComponent<Button>());
@@ -63,7 +62,6 @@ public static class Kitchen
             LevelManager.Instance.ExitScene();
             GameHost.RunUntilScene(GameScene.World, 5f);
         }
-        Time.timeScale = 1f;
         TestGame.World();
     }
 
