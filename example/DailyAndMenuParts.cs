@@ -20,8 +20,7 @@ public static class DailyAndMenuParts
 
     /// <summary>
     /// Shop type 1: the menu's daily bonus button (its sign; its tap opens the window) and the window's claim and ad
-    /// labels. Shop type 0: the seven days on the shop's Bundles page, each with its claim button, and the sign on the
-    /// shop button. The sign of the shop type in use rolls the streak over at day change.
+    /// labels. Shop type 0: the sign on the shop button (the days are on the shop's Bundles page). The sign of the shop type in use rolls the streak over at day change.
     /// </summary>
     public static void DailyBonus(Transform canvas)
     {
@@ -39,14 +38,8 @@ public static class DailyAndMenuParts
             "okString", new LocalizedString("UI/Ok"), "claimString", new LocalizedString("UI/Claim"));
         Wiring.With(window, "dailyBonusWindowButtonController", buttons, "timeString", new LocalizedString("UI/DailyBonusTime"));
         WorldScene.CloseButton(window.gameObject, "Close");
-
-        DailyBonus days = Wiring.Make<DailyBonus>(canvas.GetComponentInChildren<ShopWindow>(true).transform.Find("Bundles"), "DailyBonus");
-        DailyBonusItem[] items = Enumerable.Range(1, 7).Select(day => Wiring.Make<DailyBonusItem>(days.transform, "Day " + day)).ToArray();
-        foreach (DailyBonusItem item in items)
-        {
-            Wiring.Set(item, "claimButton", KitchenScene.OnTap(item.transform, "Claim", item.ClaimReward));
-        }
-        Wiring.With(days, "dailyBonusItems", items, "currencies", new[] { GameAssets.Get<Currency>("coin"), GameAssets.Get<Currency>("gem") });
+        // The shop's daily bonus stands before the window's days: the window is linked to its own.
+        Wiring.Set(window, "dailyBonusBase", window.transform.Find("Days").GetComponent<DailyBonusBase>());
     }
 
     /// <summary>
@@ -60,7 +53,8 @@ public static class DailyAndMenuParts
         KitchenScene.OnTap(button.transform, "button", button.OnClick);
         DailyTaskPopup popup = Wiring.Make("TaskPopup", controller.transform, typeof(Animator), typeof(DailyTaskPopup)).GetComponent<DailyTaskPopup>();
         popup.animator = popup.GetComponent<Animator>();
-        Wiring.ClipEvent(popup.animator, "TaskPopup_Close", "OnAnimationEnded");
+        // The close clip ends before the next popup, 2.2 s after this one, starts.
+        Wiring.ClipEvent(popup.animator, "TaskPopup_Close", "OnAnimationEnded", 0.3f);
         popup.gameObject.SetActive(false);
         controller.taskButton = button.gameObject;
         controller.taskPopup = popup;

@@ -316,6 +316,8 @@ public static class KitchenScene
             OnTap(button.transform, "Button", button.OnClick);
         }
         PauseMenu(hud, levelManager);
+        // The store's windows, which the pause menu's boosters and the fail menu's gem revive open.
+        WorldSceneParts.Shop(hud);
         // The music plays with the scene and when the level goes on, and stops when the level ends and with the scene.
         Wiring.With(Wiring.Make<BGMPlayer>(root.transform), "musics", new List<AudioEvent> { GameAssets.Get<AudioEvent>("kitchenMusic") },
             "playOnEnable", true, "stopOnDisable", true, "eventsToPlayOn", new[] { GameAssets.Get<GameEvent>("playBgmEvent") },

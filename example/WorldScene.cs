@@ -54,15 +54,15 @@ public static class WorldScene
         Button play = Wiring.Make<Button>(levelWindow.transform, "Play");
         UnityEngine.Events.UnityEventTools.AddPersistentListener(play.onClick, levelWindow.GetComponent<LevelWindow>().LaunchLevel);
         KitchenScene.OnTap(levelWindow.transform, "Upgrade", levelWindow.GetComponent<LevelWindow>().LoadUpgradeScene);
+        CloseButton(levelWindow, "Close");
+        // The window also opens on the level that the level finder scrolled to.
+        Listener(levelWindow.transform.parent, "OnLevelFound", levelWindow.transform.parent.GetComponent<WindowController>().OpenWindow);
 
         Window(canvas, "OpenEnergyWindowEvent", typeof(EnergyWindow));
-        Window(canvas, "OpenShopEvent", typeof(ShopWindow));
+        WorldSceneParts.Shop(canvas);
         Window(canvas, "OpenAdWindowEvent", typeof(AdWindow));
         Window(canvas, "OpenCollectingWindowEvent", typeof(CupcakeCollectingWindow));
-        Window(canvas, "OpenDescriptionWindowEvent", typeof(BoosterDescriptionWindow));
-        Window(canvas, "OpenPurchaseWindowEvent", typeof(BoosterPurchaseWindow));
-        Window(canvas, "OpenLockedWindowEvent", typeof(BoosterLockedWindow));
-        Window(canvas, "OpenRestaurantWindowEvent", typeof(RestaurantWindow));
+        CloseButton(Window(canvas, "OpenRestaurantWindowEvent", typeof(RestaurantWindow)), "Close");
         GameObject worlds = Window(canvas, "OpenNewWindowEvent", typeof(WorldsWindow));
         WorldItem worldItem = EngineLoop.CreatePrefab("WorldItem").AddComponent<Image>().gameObject.AddComponent<WorldItem>();
         Button enter = Wiring.Make<Button>(worldItem.transform, "enterButton");
@@ -78,7 +78,7 @@ public static class WorldScene
         Window(canvas, "OpenCharacterOfferWindow", typeof(CharacterOfferMenu));
         Window(canvas, "settingsWindowEvent", typeof(SettingWindow_Manager));
         Window(canvas, "OpenDailyBonusWindowEvent", typeof(DailyBonusWindow));
-        Wiring.Set(Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow)).GetComponent<AchievementWindow>(), "achievementItemPrefab", AchievementItemPrefab());
+        CloseButton(Wiring.Set(Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow)).GetComponent<AchievementWindow>(), "achievementItemPrefab", AchievementItemPrefab()).gameObject, "Close");
         Window(canvas, "achievementUnlockedPopupEvent", typeof(AchievementUnlockedPopup));
         RateUs rateUs = Window(canvas, "OpenRateUsWindowEvent", typeof(RateUs)).GetComponent<RateUs>();
         rateUs.starImages = new Image[5];
@@ -88,13 +88,14 @@ public static class WorldScene
             Wiring.With(rateUs.starImages[i].GetComponent<RateUsStar>(), "rateUs_script", rateUs, "starNum", i + 1);
         }
         KitchenScene.OnTap(rateUs.transform, "Submit", rateUs.Btn_Submit);
+        UnityEngine.Events.UnityEventTools.AddBoolPersistentListener(Wiring.Make<Button>(rateUs.transform, "Later").onClick, rateUs.RateUs_ActiveMenu, false);
         rateUs.rateUs_Store_script = Wiring.Make<RateUs_Store>(rateUs.transform.parent);
         GameObject chestWindow = Window(canvas, "OpenChestWindowEvent", typeof(ChestWindow));
         Button open = Wiring.Make<Button>(chestWindow.transform, "Open");
         Wiring.Set(chestWindow.GetComponent<ChestWindow>(), "button", open);
         UnityEngine.Events.UnityEventTools.AddPersistentListener(open.onClick, chestWindow.GetComponent<ChestWindow>().OnClick);
         Listener(chestWindow.transform.parent, "OnChestOpenedEvent", chestWindow.transform.parent.GetComponent<WindowController>().CloseWindow);
-        Window(canvas, "OpenCupcakeWindowEvent", typeof(CupcakeWindow));
+        CloseButton(Window(canvas, "OpenCupcakeWindowEvent", typeof(CupcakeWindow)), "Close");
         Window(canvas, "OpenTaskRewardWindowEvent", typeof(TaskRewardWindow));
         CloseButton(Window(canvas, "OnChestOpenedEvent", typeof(ChestRewardWindow)), "Collect");
 
@@ -144,8 +145,6 @@ public static class WorldScene
         WorldSceneParts.LevelResult(canvas);
         WorldSceneParts.Boosters(canvas);
         WorldSceneParts.Energy(canvas);
-        WorldSceneParts.Shop(canvas);
-        WorldSceneParts.Offers(canvas);
         WorldSceneParts.Ads(canvas);
         WorldSceneParts.UpdatePrompts(canvas);
         WorldSceneParts.Events(canvas);
@@ -173,27 +172,12 @@ public static class WorldScene
     }
 
     /// <summary>
-    /// The shop's tabs and pages (a booster, gem packs made from their prefab), the ad button's video and its listener, the
-    /// daily bonus days, the daily task window and buttons, and the special offer's manager; windows' own controllers.
+    /// The shop button, the ad button's video and its listener, the daily bonus days, the daily task window and buttons,
+    /// and the special offer's manager; windows' own controllers.
     /// </summary>
     private static void ShopAdsAndDailyParts(Transform canvas)
     {
-        ShopWindow shop = canvas.GetComponentInChildren<ShopWindow>(true);
-        GameObject[] pages = Enum.GetNames(typeof(ShopOpener.ShopPage)).Select(name => Wiring.Make(name, shop.transform)).ToArray();
-        Wiring.With(shop, "pages", pages, "tabs", pages.Select(page => Wiring.Make<Button>(shop.transform, page.name + " tab").transform).ToArray());
-        UnityEngine.Events.UnityAction[] goTo = { shop.GoBundlesPage, shop.GoBoostersPage, shop.GoGemsPage };
-        for (int i = 0; i < pages.Length; i++)
-        {
-            UnityEngine.Events.UnityEventTools.AddPersistentListener(shop.transform.Find(pages[i].name + " tab").GetComponent<Button>().onClick, goTo[i]);
-        }
         UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(canvas.Find("ShopButton"), "button").onClick, canvas.GetComponentInChildren<ShopButton>().OnClick);
-        Wiring.With(Wiring.Make<ShopBooster>(pages[1].transform, "noBurnBooster"), "booster", GameAssets.Get<ToggleableBooster>("noBurnBooster"), "shopWindowController", shop);
-        GameObject pack = EngineLoop.CreatePrefab("ShopGemPack");
-        UnityEngine.Events.UnityEventTools.AddPersistentListener(pack.AddComponent<Button>().onClick, pack.AddComponent<ShopGemPack>().OnClick);
-        Wiring.Fill(pack);
-        ShopGemPackManager gemPacks = Wiring.Make<ShopGemPackManager>(pages[2].transform, "GemPacks");
-        Wiring.With(gemPacks, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gemPacks.gameObject.AddComponent<ScrollRect>(),
-            "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
 
         // Earned currencies fly from their prefab, an image, to their bar of the top bar.
         GameObject flying = EngineLoop.CreatePrefab("FlyingCurrency");
@@ -351,7 +335,9 @@ public static class WorldScene
         WindowController controller = Wiring.Make<WindowController>(parent, components[0].Name + "Controller");
         GameObject panel = Wiring.Make(components[0].Name, controller.transform, components);
         panel.SetActive(false);
+        // Windows close on unscaled time, as a kitchen's windows open over the paused level.
         Animator animator = controller.gameObject.AddComponent<Animator>();
+        animator.updateMode = AnimatorUpdateMode.UnscaledTime;
         Wiring.ClipEvent(animator, "Window_Close", "OnWindowClosed");
         Wiring.With(controller, "windowPanel", panel, "animator", animator, "OpenWindowEvent", GameAssets.Get<GameEvent>(openEvent));
         return panel;

@@ -48,13 +48,21 @@ public static class WorldSceneParts
         Wiring.Set(Wiring.Make<GameFinishedAnalytic>(canvas), "totalLevelCount", KitchenScene.Levels.Levels.Count);
     }
 
-    /// <summary>The level window's booster buttons, and the booster windows' buttons and texts.</summary>
+    /// <summary>The level window's booster buttons.</summary>
     public static void Boosters(Transform canvas)
     {
         foreach (LevelWindow_Booster booster in canvas.GetComponentInChildren<LevelWindow>(true).GetComponentsInChildren<LevelWindow_Booster>(true))
         {
             KitchenScene.OnTap(booster.transform, "Button", booster.OnClick);
         }
+    }
+
+    /// <summary>The booster windows, with their buttons and texts.</summary>
+    private static void BoosterWindows(Transform canvas)
+    {
+        WorldScene.Window(canvas, "OpenDescriptionWindowEvent", typeof(BoosterDescriptionWindow));
+        WorldScene.Window(canvas, "OpenPurchaseWindowEvent", typeof(BoosterPurchaseWindow));
+        WorldScene.Window(canvas, "OpenLockedWindowEvent", typeof(BoosterLockedWindow));
         BoosterPurchaseWindow purchase = canvas.GetComponentInChildren<BoosterPurchaseWindow>(true);
         KitchenScene.OnTap(purchase.transform, "Buy", purchase.Purchase);
         KitchenScene.OnTap(purchase.transform, "GemBar", purchase.OnGemBarClicked);
@@ -81,20 +89,38 @@ public static class WorldSceneParts
     }
 
     /// <summary>
-    /// The shop's bundles over the catalogue, its boosters with their buttons, and the panel shop (shop type 1): its
-    /// tabs and pages of bundles, boosters and gem packs.
+    /// The store's windows, which the World scene and the kitchens hold alike: the shop (shop type 0), its tabs and pages
+    /// of bundles over the catalogue with the daily bonus days, boosters with their buttons, and gem packs made from their
+    /// prefab; the panel shop (shop type 1) with the same pages; the booster windows; and the low gem offer.
     /// </summary>
     public static void Shop(Transform canvas)
     {
-        ShopWindow shop = canvas.GetComponentInChildren<ShopWindow>(true);
-        GameObject[] pages = Wiring.Get<GameObject[]>(shop, "pages");
+        ShopWindow shop = WorldScene.Window(canvas, "OpenShopEvent", typeof(ShopWindow)).GetComponent<ShopWindow>();
+        GameObject[] pages = Enum.GetNames(typeof(ShopOpener.ShopPage)).Select(name => Wiring.Make(name, shop.transform)).ToArray();
+        Wiring.With(shop, "pages", pages, "tabs", pages.Select(page => Wiring.Make<Button>(shop.transform, page.name + " tab").transform).ToArray());
+        UnityAction[] goToPage = { shop.GoBundlesPage, shop.GoBoostersPage, shop.GoGemsPage };
+        for (int i = 0; i < pages.Length; i++)
+        {
+            UnityEventTools.AddPersistentListener(shop.transform.Find(pages[i].name + " tab").GetComponent<Button>().onClick, goToPage[i]);
+        }
+        Wiring.With(Wiring.Make<ShopBooster>(pages[1].transform, "noBurnBooster"), "booster", GameAssets.Get<ToggleableBooster>("noBurnBooster"), "shopWindowController", shop);
+        GameObject pack = EngineLoop.CreatePrefab("ShopGemPack");
+        UnityEventTools.AddPersistentListener(pack.AddComponent<Button>().onClick, pack.AddComponent<ShopGemPack>().OnClick);
+        Wiring.Fill(pack);
+        ShopGemPackManager gems = Wiring.Make<ShopGemPackManager>(pages[2].transform, "GemPacks");
+        Wiring.With(gems, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gems.gameObject.AddComponent<ScrollRect>(),
+            "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
         ShopBundleManager bundles = Wiring.Make<ShopBundleManager>(pages[0].transform, "Bundles");
         Wiring.With(bundles, "specialBundlePrefab", Bundle<ShopBundle_Special>("SpecialBundle", 3), "normal5BundlePrefab", Bundle<ShopBundle>("Bundle5", 5),
             "normal7BundlePrefab", Bundle<ShopBundle>("Bundle7", 7), "bannerSprites", Art("banner"), "specialBannerSprites", Art("specialBanner"));
         BundleArt(bundles);
-        // The bundles' daily bonus stands before the daily bonus window's days: the window is linked to its own.
-        DailyBonusWindow bonusWindow = canvas.GetComponentInChildren<DailyBonusWindow>(true);
-        Wiring.Set(bonusWindow, "dailyBonusBase", bonusWindow.transform.Find("Days").GetComponent<DailyBonusBase>());
+        DailyBonus days = Wiring.Make<DailyBonus>(pages[0].transform, "DailyBonus");
+        DailyBonusItem[] items = Enumerable.Range(1, 7).Select(day => Wiring.Make<DailyBonusItem>(days.transform, "Day " + day)).ToArray();
+        foreach (DailyBonusItem item in items)
+        {
+            Wiring.Set(item, "claimButton", KitchenScene.OnTap(item.transform, "Claim", item.ClaimReward));
+        }
+        Wiring.With(days, "dailyBonusItems", items, "currencies", new[] { GameAssets.Get<Currency>("coin"), GameAssets.Get<Currency>("gem") });
         ShopBoosters(pages[1].transform, shopBoosters.Skip(1));
         WorldScene.CloseButton(shop.gameObject, "Close");
 
@@ -102,6 +128,7 @@ public static class WorldSceneParts
         ShopPanel panel = Wiring.Make<ShopPanel>(controller.transform);
         panel.gameObject.SetActive(false);
         Animator animator = controller.gameObject.AddComponent<Animator>();
+        animator.updateMode = AnimatorUpdateMode.UnscaledTime;
         Wiring.ClipEvent(animator, "ShopPanel_Close", "OnWindowClosed");
         Wiring.With(controller, "windowPanel", panel.gameObject, "animator", animator, "OpenWindowEvent", GameAssets.Get<GameEvent>("OpenShopEvent_Panel"));
         ShopOpener.ShopPage[] types = (ShopOpener.ShopPage[])Enum.GetValues(typeof(ShopOpener.ShopPage));
@@ -120,7 +147,6 @@ public static class WorldSceneParts
             "normal7BundlePrefab", Bundle<ShopBundleBase>("Pack7", 7));
         BundleArt(packs);
         ShopBoosters(panelPages[1].transform, shopBoosters);
-        ShopGemPackManager gems = canvas.GetComponentInChildren<ShopGemPackManager>(true);
         ShopGemPackManager panelGems = Wiring.Make<ShopGemPackManager>(panelPages[2].transform, "GemPacks");
         Wiring.With(panelGems, "shopGemPackPrefab", Wiring.Get<ShopGemPack>(gems, "shopGemPackPrefab"), "scrollRect", panelGems.gameObject.AddComponent<ScrollRect>(),
             "guidSprites", Wiring.Get<Sprite[]>(gems, "guidSprites"));
@@ -132,6 +158,8 @@ public static class WorldSceneParts
             Wiring.With(item, "freePurchaseButton", KitchenScene.OnTap(item.transform, "Free", item.BuyFreeBooster).gameObject,
                 "ownedCountLocalParams", KitchenScene.LocalizedText(item.transform, "Owned", "UI/OwnedCount").GetComponent<LocalizationParamsManager>());
         }
+        BoosterWindows(canvas);
+        Offers(canvas);
     }
 
     private static void ShopBoosters(Transform page, System.Collections.Generic.IEnumerable<string> boosters)
@@ -168,7 +196,7 @@ public static class WorldSceneParts
     }
 
     /// <summary>The special bundle's window that a purchase short of gems opens when the remote says so, with its buttons and texts.</summary>
-    public static void Offers(Transform canvas)
+    private static void Offers(Transform canvas)
     {
         DefaultSpecialOfferWindow window = WorldScene.Window(canvas, "OnLowGem", typeof(DefaultSpecialOfferWindow)).GetComponent<DefaultSpecialOfferWindow>();
         KitchenScene.OnTap(window.transform, "Buy", window.OnClick);

@@ -49,6 +49,8 @@ public class ShoppingManager : ScriptableObject
                 OnPurchased(result.purchaseId);
             }
         }
+        // The result is handled, so a later one, such as a recovered purchase, is looked up by its package id.
+        shoppingItem = null;
     }
 
     private void OnPurchased(uint purchaseId = 0)

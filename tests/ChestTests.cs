@@ -80,6 +80,7 @@ public class ChestTests
         EngineLoop.Run(1.5f);
 
         Assert.True(findRaised);
+        Assert.True(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
         Assert.False(GameHost.Find<ChestWindow>().gameObject.activeInHierarchy);
         Assert.False(GameHost.Find<ChestRewardWindow>().gameObject.activeInHierarchy);
     }

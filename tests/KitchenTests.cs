@@ -251,6 +251,34 @@ public class KitchenTests : IDisposable
     }
 
     [Fact]
+    public void APauseMenuBoosterAtZeroOpensItsPurchaseWindowWhoseBuyGivesItAndWithTooFewGemsOpensTheGemsPage()
+    {
+        Kitchen.Open(0, 2);
+        PopupMenu pauseMenu = GameHost.FindAll<PopupMenu>().Single(m => m.name == "PauseMenu");
+        ToggleableBooster waiter = GameAssets.Get<ToggleableBooster>("waiterBooster");
+        waiter.IsLocked = false;
+        waiter.SetCount(0);
+        Currency gems = GameAssets.Get<Currency>("gem");
+        gems.SetCount(waiter.Price);
+
+        BackKey();
+        GameHost.Tap(Part(pauseMenu, "waiterBoosterToggle/Button"));
+        EngineLoop.Run(0.5f);
+        BoosterPurchaseWindow purchase = GameHost.Find<BoosterPurchaseWindow>();
+        Assert.True(purchase.gameObject.activeInHierarchy);
+        Button buy = purchase.transform.Find("Buy").GetComponent<Button>();
+        GameHost.Tap(buy);
+        Assert.Equal((3, 0), (waiter.Count, gems.Count));
+
+        GameHost.Tap(buy);
+        EngineLoop.Run(0.5f);
+        Assert.Equal(3, waiter.Count);
+        ShopWindow shop = GameHost.Find<ShopWindow>();
+        Assert.True(shop.gameObject.activeInHierarchy);
+        Assert.Equal(new[] { false, false, true }, Wiring.Get<GameObject[]>(shop, "pages").Select(p => p.activeSelf));
+    }
+
+    [Fact]
     public void TheMusicPlaysWithTheLevelStopsWhenItsTimeIsUpAndPlaysAgainWhenABoosterAddsTime()
     {
         LevelManager level = Kitchen.Open(0, 1);

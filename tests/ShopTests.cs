@@ -111,11 +111,14 @@ public class ShopTests : IDisposable
     [Fact]
     public void TheSettingsRecoverButtonGivesAPaymentTheGameMissedOnceAndShowsItsCode()
     {
-        // The store takes the payment for the tapped pack, but answers the game "not paid".
-        GameHost.Tap(OpenGemsPage().GetComponent<Button>());
+        // The store takes the payment for the small pack, but answers the game "not paid"; then the big pack is tapped and not paid.
+        ShopGemPack small = OpenGemsPage();
+        GameHost.Tap(small.GetComponent<Button>());
         Store.AnswerPaidForTests(true);
         uint code = 0;
         Store.Purchase("CafeBazaarEngine", "gems_small___gem", (paid, id) => code = id);
+        Store.AnswerPaidForTests(false);
+        GameHost.Tap(shop.GetComponentsInChildren<ShopGemPack>()[1].GetComponent<Button>());
         Steps.CloseWindows();
         int before = gems.Count;
 
