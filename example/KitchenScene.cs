@@ -74,7 +74,9 @@ public static class KitchenScene
                 Sub("3_2", kitchen, SubLevel.LimitType.time, 50, SubLevel.SecondaryLimitType.noUnhappyCustomer, SubLevel.GoalType.dishes, 6, new[] { 1 }, new[] { 0, 0 }),
                 Sub("3_3", kitchen, SubLevel.LimitType.customerCount, 6, SubLevel.SecondaryLimitType.noTrash, SubLevel.GoalType.likes, 5, new[] { 1, 0 }, new[] { 1 })),
             Level("level4",
-                Sub("4_1", kitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 15, new[] { 0 }, new[] { 0, 0 }))
+                Sub("4_1", kitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 15, new[] { 0 }, new[] { 0, 0 }),
+                Sub("4_2", kitchen, SubLevel.LimitType.time, 45, SubLevel.SecondaryLimitType.noBurn, SubLevel.GoalType.dishes, 5, new[] { 1 }, new[] { 0, 0 }),
+                Sub("4_3", kitchen, SubLevel.LimitType.customerCount, 5, SubLevel.SecondaryLimitType.noUnhappyCustomer, SubLevel.GoalType.likes, 4, new[] { 0, 1 }, new[] { 1 }))
         });
         // The map goes on past the first chests (levels 2, 7, 15) and the daily tasks (level 25) with the same three levels again.
         for (int i = Levels.Levels.Count; i < WorldScene.LevelButtons; i++)
@@ -88,7 +90,9 @@ public static class KitchenScene
                 Sub("e1_2", eventKitchen, SubLevel.LimitType.time, 40, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.dishes, 4, new[] { 0, 1 }),
                 Sub("e1_3", eventKitchen, SubLevel.LimitType.customerCount, 4, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.likes, 3, new[] { 1 })),
             Level("eventLevel2",
-                Sub("e2_1", eventKitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 20, new[] { 0 }, new[] { 1 }))
+                Sub("e2_1", eventKitchen, SubLevel.LimitType.customerCount, 3, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.coins, 20, new[] { 0 }, new[] { 1 }),
+                Sub("e2_2", eventKitchen, SubLevel.LimitType.time, 40, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.dishes, 4, new[] { 1 }, new[] { 0, 1 }),
+                Sub("e2_3", eventKitchen, SubLevel.LimitType.customerCount, 4, SubLevel.SecondaryLimitType.none, SubLevel.GoalType.likes, 3, new[] { 0, 1 }))
         });
 
         // The kitchen's consumable boosters: pudding and cupcake are used up when the level applies them to a customer,

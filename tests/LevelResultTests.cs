@@ -54,6 +54,41 @@ public class LevelResultTests : IDisposable
     }
 
     [Fact]
+    public void LevelFourIsPlayedThroughItsThreeSubLevelsAndItsThirdWinGivesItsKey()
+    {
+        TestGame.World();
+        string shared = GameHost.SaveFolder;
+        TestGame.Start(TestGame.NewSave());
+        try
+        {
+            Kitchen.Map();
+            GameAssets.Get<LevelStateManager>().SetState(3, (int)LevelState.NewLevel);
+            LoadingManager.LoadScene(GameScene.World);
+            EngineLoop.Run(1f);
+            PlayerInfo player = GameAssets.Get<PlayerInfo>();
+            for (int subLevel = 0; subLevel < 3; subLevel++)
+            {
+                GameAssets.Get<Energy>().RecoveringTime.Finish();
+                GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[3], "button"));
+                EngineLoop.Run(1f);
+                UnityEngine.Random.InitState(0);
+                Kitchen.Play(GameHost.Find<LevelWindow>());
+                int keys = player.Keys;
+
+                Assert.Equal("WinMenu", KitchenPlayer.Play(300f, false).Menu);
+                Assert.Equal(keys + (subLevel == 2 ? 1 : 0), player.Keys);
+                KitchenPlayer.Continue();
+                GameHost.RunUntilScene(GameScene.World, 5f);
+                EngineLoop.Run(1f);
+            }
+        }
+        finally
+        {
+            TestGame.Start(shared);
+        }
+    }
+
+    [Fact]
     public void TimeRunningOutBelowTheGoalOffersARevivalAndDecliningLosesWithNothingGiven()
     {
         LevelManager level = Kitchen.Open(0, 1);
