@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using I2.Loc;
 using TMPro;
 using UnityEngine;
@@ -20,7 +19,8 @@ public static class DailyAndMenuParts
 
     /// <summary>
     /// Shop type 1: the menu's daily bonus button (its sign; its tap opens the window) and the window's claim and ad
-    /// labels. Shop type 0: the sign on the shop button (the days are on the shop's Bundles page). The sign of the shop type in use rolls the streak over at day change.
+    /// labels. Shop type 0: the sign on the shop button (the days are on the shop's Bundles page). The sign of the shop
+    /// type in use rolls the streak over at day change.
     /// </summary>
     public static void DailyBonus(Transform canvas)
     {
