@@ -103,13 +103,10 @@ public static class WorldSceneParts
         {
             UnityEventTools.AddPersistentListener(shop.transform.Find(pages[i].name + " tab").GetComponent<Button>().onClick, goToPage[i]);
         }
-        Wiring.With(Wiring.Make<ShopBooster>(pages[1].transform, "noBurnBooster"), "booster", GameAssets.Get<ToggleableBooster>("noBurnBooster"), "shopWindowController", shop);
         GameObject pack = EngineLoop.CreatePrefab("ShopGemPack");
         UnityEventTools.AddPersistentListener(pack.AddComponent<Button>().onClick, pack.AddComponent<ShopGemPack>().OnClick);
         Wiring.Fill(pack);
-        ShopGemPackManager gems = Wiring.Make<ShopGemPackManager>(pages[2].transform, "GemPacks");
-        Wiring.With(gems, "shopGemPackPrefab", pack.GetComponent<ShopGemPack>(), "scrollRect", gems.gameObject.AddComponent<ScrollRect>(),
-            "guidSprites", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "guid1") });
+        GemPacks(pages[2].transform, pack.GetComponent<ShopGemPack>());
         ShopBundleManager bundles = Wiring.Make<ShopBundleManager>(pages[0].transform, "Bundles");
         Wiring.With(bundles, "specialBundlePrefab", Bundle<ShopBundle_Special>("SpecialBundle", 3), "normal5BundlePrefab", Bundle<ShopBundle>("Bundle5", 5),
             "normal7BundlePrefab", Bundle<ShopBundle>("Bundle7", 7), "bannerSprites", Art("banner"), "specialBannerSprites", Art("specialBanner"));
@@ -121,7 +118,7 @@ public static class WorldSceneParts
             Wiring.Set(item, "claimButton", KitchenScene.OnTap(item.transform, "Claim", item.ClaimReward));
         }
         Wiring.With(days, "dailyBonusItems", items, "currencies", new[] { GameAssets.Get<Currency>("coin"), GameAssets.Get<Currency>("gem") });
-        ShopBoosters(pages[1].transform, shopBoosters.Skip(1));
+        ShopBoosters(pages[1].transform, shopBoosters);
         WorldScene.CloseButton(shop.gameObject, "Close");
 
         shopPanelController controller = Wiring.Make<shopPanelController>(canvas, "ShopPanelController");
@@ -147,9 +144,7 @@ public static class WorldSceneParts
             "normal7BundlePrefab", Bundle<ShopBundleBase>("Pack7", 7));
         BundleArt(packs);
         ShopBoosters(panelPages[1].transform, shopBoosters);
-        ShopGemPackManager panelGems = Wiring.Make<ShopGemPackManager>(panelPages[2].transform, "GemPacks");
-        Wiring.With(panelGems, "shopGemPackPrefab", Wiring.Get<ShopGemPack>(gems, "shopGemPackPrefab"), "scrollRect", panelGems.gameObject.AddComponent<ScrollRect>(),
-            "guidSprites", Wiring.Get<Sprite[]>(gems, "guidSprites"));
+        GemPacks(panelPages[2].transform, pack.GetComponent<ShopGemPack>());
 
         foreach (ShopBooster item in canvas.GetComponentsInChildren<ShopBooster>(true))
         {
@@ -160,6 +155,12 @@ public static class WorldSceneParts
         }
         BoosterWindows(canvas);
         Offers(canvas);
+    }
+
+    private static void GemPacks(Transform page, ShopGemPack prefab)
+    {
+        ShopGemPackManager gems = Wiring.Make<ShopGemPackManager>(page, "GemPacks");
+        Wiring.With(gems, "shopGemPackPrefab", prefab, "scrollRect", gems.gameObject.AddComponent<ScrollRect>(), "guidSprites", Art("guid"));
     }
 
     private static void ShopBoosters(Transform page, System.Collections.Generic.IEnumerable<string> boosters)
