@@ -93,6 +93,7 @@ public static class GameData
         });
         Wiring.Set(GameAssets.Get<MainMenuCupcake>().CoolDown, "name", "Cupcake");
         Wiring.Set(GameAssets.Get<NoticeTextManager>(), "noNetworkString", new I2.Loc.LocalizedString("UI/NoNetwork"));
+        Wiring.Set(GameAssets.Get<ShoppingManager>(), "purchasedNoticeText", new I2.Loc.LocalizedString("UI/Purchased"));
         Wiring.Set(GameAssets.Get<AppInfo_RemoteConfigData>(), "remoteObject", new AppInfo_Remote { updateUrl = "https://example.com/update" });
         // The first level's map tutorial is off: the kitchen teaches that level.
         Wiring.Set(GameAssets.Get<MapTutorial_Remote>(), "remoteObject", new MapTutorial_RemoteData { disabledTutorials = new System.Collections.Generic.List<int> { 0 } });

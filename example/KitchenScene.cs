@@ -346,7 +346,8 @@ public static class KitchenScene
     /// <summary>
     /// The back key and the pause menu: with no window open the back key pauses the level and opens the menu; closing it
     /// (its resume or the back key) goes on with the level and applies the boosters toggled in it. Its exit leaves the level,
-    /// at once with unlimited energy, else after a warning that the level's energy is lost.
+    /// at once with unlimited energy, else after a warning that the level's energy is lost. It holds the music and sound
+    /// settings.
     /// </summary>
     private static void PauseMenu(Transform hud, LevelManager levelManager)
     {
@@ -364,6 +365,13 @@ public static class KitchenScene
             BoosterToggle toggle = Wiring.Make<BoosterToggle>(pauseMenu.transform, booster + "Toggle");
             Wiring.With(toggle, "myBooster", GameAssets.Get<ToggleableBooster>(booster), "myImage", OnTap(toggle.transform, "Button", toggle.OnClick).GetComponent<Image>());
         }
+        // The music and sound toggles (their sprites: 0 off, 1 on) and the links to the game's pages.
+        Setting setting = Wiring.Make<Setting>(pauseMenu.transform);
+        Wiring.With(setting, "musicBtn_image", OnTap(setting.transform, "Music", setting.Music_set).GetComponent<Image>(),
+            "soundBtn_image", OnTap(setting.transform, "Sound", setting.Sound_set).GetComponent<Image>(),
+            "toggleSprite", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "ToggleOff"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "ToggleOn") });
+        OnTap(setting.transform, "Instagram", setting.Button_insta);
+        OnTap(setting.transform, "Home", setting.Button_home);
 
         PopupMenu warning = Wiring.Make("ExitWarning", hud, typeof(Animator), typeof(PopupMenu)).GetComponent<PopupMenu>();
         LocalizedText(warning.transform, "Text", "UI/ExitLevelWarning");

@@ -72,11 +72,13 @@ public static class WorldScene
         Wiring.With(worlds.GetComponent<WorldsWindow>(), "worldItemPrefab", worldItem, "worldItemParent", Wiring.Make("Worlds", worlds.transform).transform);
         WorldButton worldButton = Wiring.Make<WorldButton>(canvas);
         UnityEngine.Events.UnityEventTools.AddPersistentListener(Wiring.Make<Button>(worldButton.transform, "button").onClick, worldButton.GoNextWorld);
-        Window(canvas, "OpenNoticeWindowEvent", typeof(NoticeWindow));
-        Window(canvas, "OpenRewardWindowEvent", typeof(RewardWindow));
-        Window(canvas, "OpenSpecialOfferWindowEvent", typeof(SpecialOfferWindow));
+        CloseButton(worlds, "Close");
+        // The reward window's Collect shows the ad's reward (the top bar, the flying currency), then closes the window.
+        RewardWindow reward = Window(canvas, "OpenRewardWindowEvent", typeof(RewardWindow)).GetComponent<RewardWindow>();
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(KitchenScene.OnTap(reward.transform, "Collect", reward.EarnRewardUI).onClick, Controller(reward).CloseWindow);
+        CloseButton(Window(canvas, "OpenSpecialOfferWindowEvent", typeof(SpecialOfferWindow)), "Close");
         Window(canvas, "OpenCharacterOfferWindow", typeof(CharacterOfferMenu));
-        Window(canvas, "settingsWindowEvent", typeof(SettingWindow_Manager));
+        CloseButton(Window(canvas, "settingsWindowEvent", typeof(SettingWindow_Manager)), "Close");
         Window(canvas, "OpenDailyBonusWindowEvent", typeof(DailyBonusWindow));
         CloseButton(Wiring.Set(Window(canvas, "OpenAchievementWindowEvent", typeof(AchievementWindow)).GetComponent<AchievementWindow>(), "achievementItemPrefab", AchievementItemPrefab()).gameObject, "Close");
         Window(canvas, "achievementUnlockedPopupEvent", typeof(AchievementUnlockedPopup));
@@ -233,6 +235,7 @@ public static class WorldScene
         KitchenScene.OnTap(characterOffer.transform, "button", characterOffer.Button_OpenMenu);
         CharacterOfferMenu characterMenu = canvas.GetComponentInChildren<CharacterOfferMenu>(true);
         KitchenScene.OnTap(characterMenu.transform, "Buy", characterMenu.Button_Buy);
+        KitchenScene.OnTap(characterMenu.transform, "Close", characterMenu.Button_Close);
         SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
         Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
             "specialOfferWindow", Controller(offerWindow));

@@ -91,7 +91,8 @@ public static class WorldSceneParts
     /// <summary>
     /// The store's windows, which the World scene and the kitchens hold alike: the shop (shop type 0), its tabs and pages
     /// of bundles over the catalogue with the daily bonus days, boosters with their buttons, and gem packs made from their
-    /// prefab; the panel shop (shop type 1) with the same pages; the booster windows; and the low gem offer.
+    /// prefab; the panel shop (shop type 1) with the same pages; the booster windows; the low gem offer; and the notice
+    /// window, which tells of a purchase.
     /// </summary>
     public static void Shop(Transform canvas)
     {
@@ -155,6 +156,7 @@ public static class WorldSceneParts
         }
         BoosterWindows(canvas);
         Offers(canvas);
+        WorldScene.CloseButton(WorldScene.Window(canvas, "OpenNoticeWindowEvent", typeof(NoticeWindow)), "Ok");
     }
 
     private static void GemPacks(Transform page, ShopGemPack prefab)
@@ -225,12 +227,13 @@ public static class WorldSceneParts
         menu.updateMini_Btn = KitchenScene.OnTap(menu.transform, "UpdateMini", menu.Button_Update).gameObject;
     }
 
-    /// <summary>The new restaurant's window, whose button takes its rewards and closes it.</summary>
+    /// <summary>The new restaurant's window, whose button takes its rewards, closes it and goes on to the next level.</summary>
     public static void Events(Transform canvas)
     {
         GameObject window = WorldScene.Window(canvas, "OpenNewRestaurantWindowEvent", typeof(Image));
         window.name = "NewRestaurantWindow";
         Button collect = KitchenScene.OnTap(window.transform, "Collect", GameAssets.Get<NewRestaurantWindowManager>().GetRewards);
         UnityEventTools.AddPersistentListener(collect.onClick, window.transform.parent.GetComponent<WindowController>().CloseWindow);
+        UnityEventTools.AddPersistentListener(collect.onClick, GameAssets.Get<GameEvent>("OnNewRestaurantUnlocked").Raise);
     }
 }

@@ -85,7 +85,8 @@ public class LevelResultManager : ScriptableObject
             }
             else// if is event level
             {
-                levelStateManager.GoNextEventLevelState(currentLevel.LevelIndex);
+                if (levelStateManager.GetEventLevelState(currentLevel.LevelIndex) < LevelState.ThreeStars)
+                    levelStateManager.GoNextEventLevelState(currentLevel.LevelIndex);
                 if (currentLevel.LevelIndex == playerInfo.EventLevelIndex)//if you play most recent level
                 {
                     playerInfo.AddEventLevel();

@@ -73,6 +73,7 @@ public class AchievementTests
     {
         TestGame.World();
         Achievement combo = GameAssets.Get<Achievement>("x5ComboAchievement");
+        combo.Count = 0;
         combo.Stars = 3;
         combo.Count++;
         Assert.Equal(0, combo.Count);

@@ -53,8 +53,16 @@ public class AdTests : IDisposable
         Assert.Equal(new[] { AdEventArgs.VideoAdTryingToShow, AdEventArgs.VideoAdDone }, results);
         Assert.Equal(before + 5, gems.Count);
         Assert.Equal(2, gemAd.RemainingAds);
-        Assert.True(GameHost.Find<RewardWindow>().gameObject.activeInHierarchy);
-        Assert.Equal("x 5", Wiring.Get<TextMeshProUGUI>(GameHost.Find<RewardWindow>(), "rewardCountText").text);
+        RewardWindow window = GameHost.Find<RewardWindow>();
+        Assert.True(window.gameObject.activeInHierarchy);
+        Assert.Equal("x 5", Wiring.Get<TextMeshProUGUI>(window, "rewardCountText").text);
+
+        // Collect shows the gems on the top bar and closes the window.
+        TopBarElement gemBar = Array.Find(GameHost.FindAll<TopBarElement>(), e => Wiring.Get<Currency>(e, "currency") == gems);
+        GameHost.Tap(window.transform.Find("Collect").GetComponent<Button>());
+        EngineLoop.Run(3.5f);
+        Assert.Equal((before + 5).ToString(), Wiring.Get<TextMeshProUGUI>(gemBar, "countText").text);
+        Assert.False(window.gameObject.activeInHierarchy);
     }
 
     [Fact]

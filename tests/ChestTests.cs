@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -83,6 +84,44 @@ public class ChestTests
         Assert.True(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
         Assert.False(GameHost.Find<ChestWindow>().gameObject.activeInHierarchy);
         Assert.False(GameHost.Find<ChestRewardWindow>().gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void AtTheSecondRestaurantsLevelTheChestOpensItsWindowWhoseCollectGivesItsRewardsAndGoesOnToTheNextLevel()
+    {
+        TestGame.World();
+        string shared = GameHost.SaveFolder;
+        string save = TestGame.NewSave();
+        TestGame.Start(save);
+        try
+        {
+            // A player who has won the first 15 levels: the chest before level 16 waits, then the second restaurant opens.
+            for (int level = 0; level < 15; level++)
+            {
+                GameAssets.Get<LevelStateManager>().SetState(level, (int)LevelState.ThreeStars);
+            }
+            FileBasedPrefs.SetInt("PlayerLevelIndex", 15);
+            Steps.EventTutorialSeen();
+            TestGame.Start(save);
+            Assert.Equal(15, PlayerInfo.LevelIndex);
+            Currency gem = GameAssets.Get<Currency>("gem");
+            int gems = gem.Count + OpenChest();
+            EngineLoop.Run(1f);
+            GameObject window = GameHost.FindAll<WindowController>().Select(w => w.transform.GetChild(0).gameObject).Single(w => w.name == "NewRestaurantWindow");
+            Assert.True(window.activeInHierarchy);
+            Assert.False(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
+
+            GameHost.Tap(ButtonOf(window.transform, "Collect"));
+            EngineLoop.Run(2f);
+            Assert.Equal(gems + NewRestaurantWindowManager.Reward.gemsCount, gem.Count);
+            Assert.False(window.activeInHierarchy);
+            Assert.True(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
+            Assert.Equal(15, GameAssets.Get<CurrentLevelHolder>().LevelIndex);
+        }
+        finally
+        {
+            TestGame.Start(shared);
+        }
     }
 
     [Fact]

@@ -69,6 +69,29 @@ public class EventLevelTests : System.IDisposable
     }
 
     [Fact]
+    public void AThreeStarEventLevelPlayedAndWonAgainKeepsItsThreeStars()
+    {
+        Kitchen.Map();
+        GameAssets.Get<Energy>().RecoveringTime.Finish();
+        Steps.EventTutorialSeen();
+        FileBasedPrefs.SetInt("eventLevelState2", (int)LevelState.ThreeStars);
+        GameAssets.Get<CurrentWorld>().IsEventWorld = true;
+        LoadingManager.LoadScene(GameScene.World);
+        Assert.True(EngineLoop.RunUntil(() => GameHost.Find<LevelButton_Event>() != null, 5f));
+        EngineLoop.Run(1f);
+
+        GameHost.Tap(Part(GameHost.FindAll<LevelButton_Event>()[2], "button"));
+        EngineLoop.Run(1f);
+        GameHost.Tap(GameHost.Find<LevelWindow>().transform.Find("Play").GetComponent<Button>());
+        Assert.True(GameHost.RunUntilScene(GameScene.Kitchen_Event_1, 5f));
+        Assert.Equal("WinMenu", KitchenPlayer.Play(300f, false).Menu);
+        Back();
+
+        Assert.Equal(LevelState.ThreeStars, GameAssets.Get<LevelStateManager>().GetEventLevelState(2));
+        FileBasedPrefs.SetInt("eventLevelState2", (int)LevelState.Disabled);
+    }
+
+    [Fact]
     public void TheSecondRestaurantOpensItsLockedWindowUntilItsLevelAndTheFirstOneItsKitchensUpgrades()
     {
         Kitchen.Map();

@@ -79,6 +79,7 @@ public class ShopTests : IDisposable
         EngineLoop.Run(0.5f);
         Assert.Equal(before + 50, gems.Count);
         Assert.Equal(saved + 1, PlayerPrefs.GetString("MTools_ReceivedPurchases", "").Split(',').Length);
+        Assert.Equal("Purchase complete", Wiring.Get<TextMeshProUGUI>(GameHost.Find<NoticeWindow>(), "noticeText").text);
 
         // Back in the app, the store is checked again; nothing is given twice.
         EngineLoop.SetFocus(true);

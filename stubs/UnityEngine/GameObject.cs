@@ -11,6 +11,8 @@ namespace UnityEngine
         internal bool active = true;
         // A prefab asset: not in any scene, gets no messages, is not found (see EngineLoop.CreatePrefab).
         internal bool isPrefabAsset;
+        // Made while a scene was loaded: as a prefab asset's part, it goes with that scene (see Life.UnloadScene).
+        internal bool madeInScene;
         internal bool keptOnLoad;
         private Transform ownTransform;
 

@@ -41,6 +41,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
+            go.madeInScene = SceneManagement.SceneManager.GetActiveScene().IsValid();
             gameObjects.Add(go);
         }
 
@@ -363,7 +364,8 @@ namespace UnityEngine
             go.keptOnLoad = true;
         }
 
-        // Destroys every scene root that is not kept across scene loads.
+        // Destroys every scene root that is not kept across scene loads, and lets go of the prefab assets that the scene
+        // made (its build makes them again): what still holds one can instantiate it, but nothing finds or walks it.
         internal static void UnloadScene()
         {
             RunPendingDestroysNow();
@@ -374,6 +376,8 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
+            gameObjects.RemoveAll(go => go.madeInScene && go.IsAsset);
+            behaviours.RemoveAll(mb => mb.gameObject.madeInScene && mb.gameObject.IsAsset);
         }
 
         private static void RunPendingDestroysNow()
