@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     internal static class Life
     {
-        // Every GameObject not yet destroyed (scene objects and prefab assets), in creation order.
+        // Every GameObject not yet destroyed (scene objects, and the prefab assets of the host and of the loaded scene), in creation order.
         internal static readonly List<GameObject> gameObjects = new List<GameObject>();
         // Every MonoBehaviour not yet destroyed, in the order they were added (the Update order).
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
