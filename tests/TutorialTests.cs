@@ -117,6 +117,10 @@ public class TutorialTests : System.IDisposable
     public void TheComboTutorialRunsOnItsLevelForAPlayerOfFewCombosOnce()
     {
         KitchenProvider("combo");
+        // A player of few combos: no four-dish combo yet, whatever the plays before made.
+        Achievement combo4 = GameAssets.Get<Achievement>("x4ComboAchievement");
+        combo4.Stars = 0;
+        combo4.Count = 0;
         Kitchen.Open(3, 0);
         Tutorial combo = GameHost.Find<TutorialProvider>().transform.parent.Find("ComboTutorial").GetComponent<Tutorial>();
         Assert.Equal(Wiring.Get<System.Collections.Generic.List<Tutorial.TutorialAction>>(combo, "tutorialActions")[0].LocalizedMessageContent.ToString(),
