@@ -369,7 +369,7 @@ public static class KitchenScene
         Setting setting = Wiring.Make<Setting>(pauseMenu.transform);
         Wiring.With(setting, "musicBtn_image", OnTap(setting.transform, "Music", setting.Music_set).GetComponent<Image>(),
             "soundBtn_image", OnTap(setting.transform, "Sound", setting.Sound_set).GetComponent<Image>(),
-            "toggleSprite", new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), "ToggleOff"), (Sprite)GameAssets.Placeholder(typeof(Sprite), "ToggleOn") });
+            "toggleSprite", WorldSceneParts.Art("toggle"));
         OnTap(setting.transform, "Instagram", setting.Button_insta);
         OnTap(setting.transform, "Home", setting.Button_home);
 

@@ -193,7 +193,8 @@ public static class WorldSceneParts
         Wiring.With(manager, "normalSprites", Art("bundle"), "specialSprites", Art("specialBundle"), "guidSprites", Art("guid"));
     }
 
-    private static Sprite[] Art(string name)
+    /// <summary>Two placeholder sprites of the name, 0 and 1 (off and on, normal and special).</summary>
+    public static Sprite[] Art(string name)
     {
         return new[] { (Sprite)GameAssets.Placeholder(typeof(Sprite), name + "0"), (Sprite)GameAssets.Placeholder(typeof(Sprite), name + "1") };
     }

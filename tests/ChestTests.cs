@@ -1,4 +1,3 @@
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,6 +68,8 @@ public class ChestTests
         {
             OpenChest();
         }
+        // The player stands in the chest's range of levels, as a save gives it (a chest opened by a test leaves the level before it).
+        Steps.AtLevel(System.Math.Max(PlayerInfo.LevelIndex, Player.PreviousChestLevelIndex));
         bool findRaised = false;
         GameEvent find = GameAssets.Get<GameEvent>("FindKeyCardEvent");
         find.Register(() => findRaised = true);
@@ -107,7 +108,7 @@ public class ChestTests
             Currency gem = GameAssets.Get<Currency>("gem");
             int gems = gem.Count + OpenChest();
             EngineLoop.Run(1f);
-            GameObject window = GameHost.FindAll<WindowController>().Select(w => w.transform.GetChild(0).gameObject).Single(w => w.name == "NewRestaurantWindow");
+            GameObject window = System.Array.Find(GameHost.FindAll<Transform>(), t => t.name == "NewRestaurantWindow").gameObject;
             Assert.True(window.activeInHierarchy);
             Assert.False(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
 
