@@ -6,17 +6,19 @@ using Xunit;
 /// <summary>Job 18: the rate-us prompt at the remote's levels: five stars send the player to the store.</summary>
 public class RateUsTests : System.IDisposable
 {
-    private readonly int[] rateLevels;
+    private readonly string shared;
 
+    /// <summary>Each test starts on a new save, as a new player whose newest level has no map tutorial.</summary>
     public RateUsTests()
     {
         TestGame.World();
-        rateLevels = GameAssets.Get<RateUs_Remote>().RateLevels;
+        shared = GameHost.SaveFolder;
+        TestGame.Start(TestGame.NewSave());
     }
 
     public void Dispose()
     {
-        GameAssets.Get<RateUs_Remote>().data.rateLevels = rateLevels;
+        TestGame.Start(shared);
     }
 
     private static void Star(RateUs rateUs, int star)

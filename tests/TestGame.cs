@@ -4,8 +4,28 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("ByName", "Game.Tests")]
+[assembly: TestCaseOrderer("ByName", "Game.Tests")]
+
+/// <summary>
+/// The tests share one game, so they run in one order on every run and every machine: classes, then their tests, by name.
+/// </summary>
+public class ByName : ITestCollectionOrderer, ITestCaseOrderer
+{
+    public System.Collections.Generic.IEnumerable<ITestCollection> OrderTestCollections(System.Collections.Generic.IEnumerable<ITestCollection> collections)
+    {
+        return System.Linq.Enumerable.OrderBy(collections, c => c.DisplayName, StringComparer.Ordinal);
+    }
+
+    public System.Collections.Generic.IEnumerable<T> OrderTestCases<T>(System.Collections.Generic.IEnumerable<T> testCases) where T : ITestCase
+    {
+        return System.Linq.Enumerable.OrderBy(testCases, t => t.TestMethod.Method.Name, StringComparer.Ordinal);
+    }
+}
 
 /// <summary>
 /// The game as the start joins it (the example's host, scenes and assets, on the engine stand-in's loop): booted once
