@@ -95,8 +95,8 @@ public static class GameData
         Wiring.Set(GameAssets.Get<NoticeTextManager>(), "noNetworkString", new I2.Loc.LocalizedString("UI/NoNetwork"));
         Wiring.Set(GameAssets.Get<ShoppingManager>(), "purchasedNoticeText", new I2.Loc.LocalizedString("UI/Purchased"));
         Wiring.Set(GameAssets.Get<AppInfo_RemoteConfigData>(), "remoteObject", new AppInfo_Remote { updateUrl = "https://example.com/update" });
-        // The first level's map tutorial is off: the kitchen teaches that level.
-        Wiring.Set(GameAssets.Get<MapTutorial_Remote>(), "remoteObject", new MapTutorial_RemoteData { disabledTutorials = new System.Collections.Generic.List<int> { 0 } });
+        // The first level's map tutorial is off: the kitchen teaches that level. The extra job's tutorial is on.
+        Wiring.Set(GameAssets.Get<MapTutorial_Remote>(), "remoteObject", new MapTutorial_RemoteData { isExtraJobTutorialAvailable = true, disabledTutorials = new System.Collections.Generic.List<int> { 0 } });
         Wiring.Set(GameAssets.Get<Event_Remote>(), "remoteObject", new Event_RemoteData { isEnabled = true, noticeLevel = 1, startLevel = 3, endLevel = 40 });
         Wiring.Set(GameAssets.Get<RateUs_Remote>(), "remoteObject", new RateUs_RemoteData { rateLevels = new[] { 3, 8 } });
         Wiring.Set(GameAssets.Get<GameLanguageSettings>(), "defaultLanguage", GameLanguageSettings.Language.English);

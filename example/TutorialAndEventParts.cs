@@ -29,7 +29,8 @@ public static class TutorialAndEventParts
 
     /// <summary>
     /// The map tutorials: the first level's (turned off by the remote, as the kitchen teaches that level), the fourth
-    /// level's (a word, then the level window's Play button) and the event's (the event button).
+    /// level's (a word, then the level window's Play button), the first extra job's (a word over the job's level) and the
+    /// event's (the event button).
     /// </summary>
     public static void MapTutorials(Transform canvas)
     {
@@ -41,11 +42,16 @@ public static class TutorialAndEventParts
             MapAction("Tutorial/Level4", null, clicked),
             MapAction("Tutorial/Play", canvas.GetComponentInChildren<LevelWindow>(true).transform.Find("Play"), GameAssets.Get<GameEvent>("GoNextTutorialEvent"))
         });
+        // The extra job's word shows the job's level: the manager points the area at it.
+        MapTutorial extraJobTutorial = Wiring.With(Wiring.Make<MapTutorial>(canvas, "Extra job tutorial"), "tutorialActions", new[]
+        {
+            MapAction("Tutorial/ExtraJob", canvas.Find("Map"), clicked)
+        });
         MapTutorial eventTutorial = Wiring.With(Wiring.Make<MapTutorial>(canvas, "Event tutorial"), "tutorialActions", new[]
         {
             MapAction("Tutorial/Event", canvas.GetComponentInChildren<EventButton>(true).transform, GameAssets.Get<GameEvent>("eventTutorialEvent"))
         });
-        Wiring.With(canvas.GetComponentInChildren<MapTutorialManager>(), "newMapTutorials", new[] { first, level4 }, "eventTutorial", eventTutorial, "delay", 0.5f);
+        Wiring.With(canvas.GetComponentInChildren<MapTutorialManager>(), "newMapTutorials", new[] { first, level4 }, "extraJobTutorial", extraJobTutorial, "eventTutorial", eventTutorial, "delay", 0.5f);
     }
 
     private static MapTutorial.TutorialAction MapAction(string message, Transform target, GameEvent next)

@@ -235,7 +235,8 @@ public static class WorldScene
         KitchenScene.OnTap(characterOffer.transform, "button", characterOffer.Button_OpenMenu);
         CharacterOfferMenu characterMenu = canvas.GetComponentInChildren<CharacterOfferMenu>(true);
         KitchenScene.OnTap(characterMenu.transform, "Buy", characterMenu.Button_Buy);
-        KitchenScene.OnTap(characterMenu.transform, "Close", characterMenu.Button_Close);
+        // Its Close closes it as a window (while it shows, as its animation plays only then), then as the menu.
+        UnityEngine.Events.UnityEventTools.AddPersistentListener(CloseButton(characterMenu.gameObject, "Close").onClick, characterMenu.Button_Close);
         SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
         Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
             "specialOfferWindow", Controller(offerWindow));

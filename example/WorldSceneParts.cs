@@ -228,13 +228,24 @@ public static class WorldSceneParts
         menu.updateMini_Btn = KitchenScene.OnTap(menu.transform, "UpdateMini", menu.Button_Update).gameObject;
     }
 
-    /// <summary>The new restaurant's window, whose button takes its rewards, closes it and goes on to the next level.</summary>
+    /// <summary>
+    /// The new restaurant's window, which shows the restaurant, and whose button takes its rewards, closes it and goes on
+    /// to the next level; the extra jobs' parts: the job finder, whose Find goes to the kitchen's extra job, and the map's
+    /// Play button, which finds a level to play (the map tutorials hold it).
+    /// </summary>
     public static void Events(Transform canvas)
     {
-        GameObject window = WorldScene.Window(canvas, "OpenNewRestaurantWindowEvent", typeof(Image));
-        window.name = "NewRestaurantWindow";
+        GameObject window = WorldScene.Window(canvas, "OpenNewRestaurantWindowEvent", typeof(NewRestaurantWindow));
         Button collect = KitchenScene.OnTap(window.transform, "Collect", GameAssets.Get<NewRestaurantWindowManager>().GetRewards);
         UnityEventTools.AddPersistentListener(collect.onClick, window.transform.parent.GetComponent<WindowController>().CloseWindow);
         UnityEventTools.AddPersistentListener(collect.onClick, GameAssets.Get<GameEvent>("OnNewRestaurantUnlocked").Raise);
+
+        GameObject jobFinder = WorldScene.Window(canvas, "FindJobWindowEvent", typeof(Image));
+        jobFinder.name = "JobFinderWindow";
+        Button find = WorldScene.EventButton(jobFinder.transform, "Find", "FindExtraJobEvent");
+        KitchenScene.LocalizedText(find.transform, "Text", "UI/Find");
+        UnityEventTools.AddPersistentListener(find.onClick, jobFinder.transform.parent.GetComponent<WindowController>().CloseWindow);
+        WorldScene.CloseButton(jobFinder, "Close");
+        Wiring.Set(canvas.GetComponentInChildren<MapTutorialManager>(), "playButton", WorldScene.EventButton(canvas, "PlayButton", "FindAnyLevelEvent"));
     }
 }

@@ -36,6 +36,12 @@ public class CharacterOfferTests : IDisposable
         Assert.True(button.gameObject.activeSelf);
         Assert.StartsWith("47:", button.timerText.text);
 
+        // Close closes the menu as a window: none stays counted open.
+        GameHost.Tap(button.transform.Find("button").GetComponent<Button>());
+        EngineLoop.Run(0.5f);
+        GameHost.Tap(GameHost.Find<CharacterOfferMenu>().transform.Find("Close").GetComponent<Button>());
+        EngineLoop.Run(1f);
+        Assert.False(WindowController.IsWindowOpen);
         GameHost.Tap(button.transform.Find("button").GetComponent<Button>());
         EngineLoop.Run(0.5f);
         CharacterOfferMenu menu = GameHost.Find<CharacterOfferMenu>();

@@ -90,11 +90,7 @@ public class ChestTests
     [Fact]
     public void AtTheSecondRestaurantsLevelTheChestOpensItsWindowWhoseCollectGivesItsRewardsAndGoesOnToTheNextLevel()
     {
-        TestGame.World();
-        string shared = GameHost.SaveFolder;
-        string save = TestGame.NewSave();
-        TestGame.Start(save);
-        try
+        TestGame.OnNewSave(save =>
         {
             // A player who has won the first 15 levels: the chest before level 16 waits, then the second restaurant opens.
             for (int level = 0; level < 15; level++)
@@ -110,6 +106,7 @@ public class ChestTests
             EngineLoop.Run(1f);
             GameObject window = System.Array.Find(GameHost.FindAll<Transform>(), t => t.name == "NewRestaurantWindow").gameObject;
             Assert.True(window.activeInHierarchy);
+            Assert.Same(Wiring.Get<Sprite>(GameHost.FindAll<RestaurantBuilding>()[1], "sprite"), Wiring.Get<Image>(window.GetComponent<NewRestaurantWindow>(), "restaurantImage").sprite);
             Assert.False(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
 
             GameHost.Tap(ButtonOf(window.transform, "Collect"));
@@ -118,11 +115,7 @@ public class ChestTests
             Assert.False(window.activeInHierarchy);
             Assert.True(GameHost.Find<LevelWindow>().gameObject.activeInHierarchy);
             Assert.Equal(15, GameAssets.Get<CurrentLevelHolder>().LevelIndex);
-        }
-        finally
-        {
-            TestGame.Start(shared);
-        }
+        });
     }
 
     [Fact]

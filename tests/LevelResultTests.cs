@@ -56,10 +56,7 @@ public class LevelResultTests : IDisposable
     [Fact]
     public void LevelFourIsPlayedThroughItsThreeSubLevelsAndItsThirdWinGivesItsKey()
     {
-        TestGame.World();
-        string shared = GameHost.SaveFolder;
-        TestGame.Start(TestGame.NewSave());
-        try
+        TestGame.OnNewSave(save =>
         {
             Kitchen.Map();
             GameAssets.Get<LevelStateManager>().SetState(3, (int)LevelState.NewLevel);
@@ -81,11 +78,7 @@ public class LevelResultTests : IDisposable
                 GameHost.RunUntilScene(GameScene.World, 5f);
                 EngineLoop.Run(1f);
             }
-        }
-        finally
-        {
-            TestGame.Start(shared);
-        }
+        });
     }
 
     [Fact]

@@ -72,6 +72,23 @@ public static class TestGame
         }
     }
 
+    /// <summary>A test on a new save, started as a new process does (the test may start it again); the shared save starts again after it.</summary>
+    public static void OnNewSave(Action<string> test)
+    {
+        World();
+        string shared = GameHost.SaveFolder;
+        string save = NewSave();
+        Start(save);
+        try
+        {
+            test(save);
+        }
+        finally
+        {
+            Start(shared);
+        }
+    }
+
     public static string NewSave()
     {
         return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
