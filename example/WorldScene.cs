@@ -150,6 +150,7 @@ public static class WorldScene
         WorldSceneParts.Ads(canvas);
         WorldSceneParts.UpdatePrompts(canvas);
         WorldSceneParts.Events(canvas);
+        WorldSceneParts.ExtraJobs(canvas);
         RecoverPurchasesAndBanner(canvas);
         Wiring.Fill(canvas.gameObject);
     }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: the World scene's parts of the map, the level result, boosters, energy, the shop, offers, ads, the
-/// update prompt and events, as its scene file holds them, and the data they read.
+/// update prompt, events and extra jobs, as its scene file holds them, and the data they read.
 /// </summary>
 public static class WorldSceneParts
 {
@@ -230,8 +230,7 @@ public static class WorldSceneParts
 
     /// <summary>
     /// The new restaurant's window, which shows the restaurant, and whose button takes its rewards, closes it and goes on
-    /// to the next level; the extra jobs' parts: the job finder, whose Find goes to the kitchen's extra job, and the map's
-    /// Play button, which finds a level to play (the map tutorials hold it).
+    /// to the next level.
     /// </summary>
     public static void Events(Transform canvas)
     {
@@ -239,7 +238,14 @@ public static class WorldSceneParts
         Button collect = KitchenScene.OnTap(window.transform, "Collect", GameAssets.Get<NewRestaurantWindowManager>().GetRewards);
         UnityEventTools.AddPersistentListener(collect.onClick, window.transform.parent.GetComponent<WindowController>().CloseWindow);
         UnityEventTools.AddPersistentListener(collect.onClick, GameAssets.Get<GameEvent>("OnNewRestaurantUnlocked").Raise);
+    }
 
+    /// <summary>
+    /// The extra jobs' parts: the job finder, whose Find goes to the kitchen's extra job, and the map's Play button, which
+    /// finds a level to play (the map tutorials hold it).
+    /// </summary>
+    public static void ExtraJobs(Transform canvas)
+    {
         GameObject jobFinder = WorldScene.Window(canvas, "FindJobWindowEvent", typeof(Image));
         jobFinder.name = "JobFinderWindow";
         Button find = WorldScene.EventButton(jobFinder.transform, "Find", "FindExtraJobEvent");

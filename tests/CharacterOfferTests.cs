@@ -37,12 +37,13 @@ public class CharacterOfferTests : IDisposable
         Assert.StartsWith("47:", button.timerText.text);
 
         // Close closes the menu as a window: none stays counted open.
-        GameHost.Tap(button.transform.Find("button").GetComponent<Button>());
+        Button open = button.transform.Find("button").GetComponent<Button>();
+        GameHost.Tap(open);
         EngineLoop.Run(0.5f);
         GameHost.Tap(GameHost.Find<CharacterOfferMenu>().transform.Find("Close").GetComponent<Button>());
         EngineLoop.Run(1f);
         Assert.False(WindowController.IsWindowOpen);
-        GameHost.Tap(button.transform.Find("button").GetComponent<Button>());
+        GameHost.Tap(open);
         EngineLoop.Run(0.5f);
         CharacterOfferMenu menu = GameHost.Find<CharacterOfferMenu>();
         Assert.True(menu.gameObject.activeInHierarchy);
