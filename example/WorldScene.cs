@@ -238,6 +238,8 @@ public static class WorldScene
         KitchenScene.OnTap(characterMenu.transform, "Buy", characterMenu.Button_Buy);
         // Its Close closes it as a window (while it shows, as its animation plays only then), then as the menu.
         UnityEngine.Events.UnityEventTools.AddPersistentListener(CloseButton(characterMenu.gameObject, "Close").onClick, characterMenu.Button_Close);
+        // Its purchase closes it as a window too: the event comes before the menu hides.
+        Listener(characterMenu.transform.parent, "CloseCharacterOfferButton", Controller(characterMenu).CloseWindow);
         SpecialOfferManager offers = Wiring.Make<SpecialOfferManager>(canvas);
         Wiring.With(offers, "specialOfferButton", canvas.GetComponentInChildren<SpecialOfferButton>(),
             "specialOfferWindow", Controller(offerWindow));

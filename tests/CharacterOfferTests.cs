@@ -65,6 +65,13 @@ public class CharacterOfferTests : IDisposable
         Assert.False(info.CharacterOffer_Purchasable("chef"));
         Assert.False(menu.gameObject.activeInHierarchy);
         Assert.False(button.gameObject.activeSelf);
+        // The purchase closes the menu as a window too: with its notice closed, the back key asks to exit.
+        GameHost.Tap(GameHost.Find<NoticeWindow>().transform.Find("Ok").GetComponent<Button>());
+        EngineLoop.Run(1f);
+        Assert.False(WindowController.IsWindowOpen);
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Run(0.5f);
+        Assert.True(GameHost.Find<ExitWindowController>().transform.Find("ExitWindow").gameObject.activeInHierarchy);
 
         // The offer does not come back on the next start.
         Steps.AtLevel(PlayerInfo.LevelIndex);
