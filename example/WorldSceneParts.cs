@@ -248,9 +248,9 @@ public static class WorldSceneParts
     {
         GameObject jobFinder = WorldScene.Window(canvas, "FindJobWindowEvent", typeof(Image));
         jobFinder.name = "JobFinderWindow";
-        Button find = WorldScene.EventButton(jobFinder.transform, "Find", "FindExtraJobEvent");
+        Button find = WorldScene.CloseButton(jobFinder, "Find");
+        UnityEventTools.AddPersistentListener(find.onClick, GameAssets.Get<GameEvent>("FindExtraJobEvent").Raise);
         KitchenScene.LocalizedText(find.transform, "Text", "UI/Find");
-        UnityEventTools.AddPersistentListener(find.onClick, jobFinder.transform.parent.GetComponent<WindowController>().CloseWindow);
         WorldScene.CloseButton(jobFinder, "Close");
         Wiring.Set(canvas.GetComponentInChildren<MapTutorialManager>(), "playButton", WorldScene.EventButton(canvas, "PlayButton", "FindAnyLevelEvent"));
     }
