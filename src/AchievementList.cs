@@ -9,13 +9,13 @@ public class AchievementList : ScriptableObject
     public Achievement[] Achievements => achievements;
 
     /// <summary>
-    /// Returns achievements whose Count has reached their current tier target.
+    /// Returns achievements with tiers left whose Count has reached their current tier target.
     /// </summary>
     public List<Achievement> GetUnlockedAchievements()
     {
         var unlockedAchievements = new List<Achievement>();
         for (int i = 0; i < achievements.Length; i++)
-            if (achievements[i].Count >= achievements[i].Counts[achievements[i].ClampStars])
+            if (achievements[i].Stars < achievements[i].Counts.Length && achievements[i].Count >= achievements[i].Counts[achievements[i].ClampStars])
                 unlockedAchievements.Add(achievements[i]);
 
         return unlockedAchievements;
@@ -29,7 +29,7 @@ public class AchievementList : ScriptableObject
     {
         var recentlyUnlockedAchievements = new List<Achievement>();
         for (int i = 0; i < achievements.Length; i++)
-            if (achievements[i].IsRecentlyUnlocked && achievements[i].Count >= achievements[i].Counts[achievements[i].ClampStars])
+            if (achievements[i].IsRecentlyUnlocked && achievements[i].Stars < achievements[i].Counts.Length && achievements[i].Count >= achievements[i].Counts[achievements[i].ClampStars])
             {
                 recentlyUnlockedAchievements.Add(achievements[i]);
                 achievements[i].IsRecentlyUnlocked = false;

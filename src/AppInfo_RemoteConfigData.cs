@@ -10,7 +10,7 @@ public class AppInfo_RemoteConfigData : RemoteConfigData<AppInfo_Remote>
     /// Throws a FormatException when Application.version has more than one dot, for example
     /// "1.2.3".
     /// </summary>
-    public float version_current { get { return float.Parse(Application.version); } }
+    public float version_current { get { return float.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture); } }
     public bool isMainUpdate { get { return IsBigger(data.versionString_main); } }
     public bool isMiniUpdate { get { return IsBigger(data.versionString_mini); } }
 

@@ -14,6 +14,11 @@ public class BGMPlayer : MonoBehaviour
     /// </summary>
     private static int counter = -1;
 
+    /// <summary>
+    /// The track this player started, which Stop stops.
+    /// </summary>
+    private int playingIndex = -1;
+
     private void Awake()
     {
         if (musics == null || musics.Count == 0)
@@ -58,19 +63,18 @@ public class BGMPlayer : MonoBehaviour
              // Moves to the next track on every Play. For example, with 3 musics the indices go 0,
              // 1, 2, 0.
              counter++;
-            musics[counter%musics.Count]?.Play();
+            playingIndex = counter % musics.Count;
+            musics[playingIndex]?.Play();
         }
     }
      
     void Stop()
     {
         // Nothing to stop before the first Play.
-        if (counter < 0)
+        if (playingIndex < 0)
             return;
 
-        // Uses the list of the current player with the shared counter, so the index can differ
-        // from what another player started.
-        musics[counter % musics.Count]?.Stop();
+        musics[playingIndex]?.Stop();
     }
 
 

@@ -52,9 +52,9 @@ public class CharacterOfferMenu : MonoBehaviour
         priceText.text = targetInfo.priceString();
 
         TextClass texts = targetInfo.texts.Find(x => x.tag == "title");
-        // The title entry's key, not a value, is what gets shown; with no "title" entry the
-        // localized fallback is used.
-        titleText.text = (texts != null) ? texts.key.ToString() : titleEmpty.ToString();
+        // The title entry's key is looked up under "Shop/"; with no "title" entry the localized
+        // fallback is used.
+        titleText.text = (texts != null) ? new LocalizedString("Shop/" + texts.key).ToString() : titleEmpty.ToString();
 
         // The character model is spawned only once; later offers reuse whatever is already under
         // characterPlace.

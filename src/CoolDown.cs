@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +50,7 @@ public class CoolDown
             if (!isEndTimeLoaded)
             {
                 // With nothing saved, the end time is now, so the timer reads as finished.
-                endTime = DateTime.Parse(FileBasedPrefs.GetString(name + "EndTime", DateTime.Now.ToString()));
+                endTime = DateTime.Parse(FileBasedPrefs.GetString(name + "EndTime", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
                 isEndTimeLoaded = true;
             }
             
@@ -58,7 +59,7 @@ public class CoolDown
         set
         {
             endTime = value;
-            FileBasedPrefs.SetString(name + "EndTime", value.ToString());
+            FileBasedPrefs.SetString(name + "EndTime", value.ToString(CultureInfo.InvariantCulture));
         }
     }
     

@@ -35,6 +35,7 @@ public class CupcakeView : MonoBehaviour
         mainMenuCupcake.OnStorageUpgraded -= SetCountText;
         mainMenuCupcake.OnStorageUpgraded -= SetCollectableState;
         mainMenuCupcake.CoolDown.OnStarted -= StartCoolDown;
+        GameTimer.UnRegister(UpdateTimeText);
     }
     
     protected virtual void SetCountText()

@@ -32,9 +32,8 @@ public class Currency : ScriptableObject
         }
         private set
         {
-            // The delta is reported before the cache updates; it is correct because Add, Sub and
-            // SetCount read Count first.
-            SendResourceEvent(value - count);
+            // The delta is reported against the stored count, read again here.
+            SendResourceEvent(value - Count);
             count = value;
             FileBasedPrefs.SetInt(_name + "Count", value);
             // A suppressed event is skipped just once; the flag then turns back on.

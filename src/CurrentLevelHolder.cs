@@ -48,7 +48,7 @@ public class CurrentLevelHolder : ScriptableObject
                 }
                 else
                 {
-                    instance = new CurrentLevelHolder();
+                    instance = CreateInstance<CurrentLevelHolder>();
                 }
             }
             return instance;

@@ -1,5 +1,6 @@
 using I2.Loc;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Monetization;
@@ -90,12 +91,12 @@ public class EarlyPackageInfo : ScriptableObject
     {
         get
         {
-            System.TimeSpan duration = TimeSpan.FromHours(earlyItems[0].duration);
+            System.TimeSpan duration = TimeSpan.FromHours(EarlyItems[0].duration);
             if (!isEndTimeLoaded)
             {
-                // The stored value is a DateTime in string form, read and written with the current
+                // The stored value is a DateTime in string form, read and written with the invariant
                 // culture; until one is saved, DateTime.MinValue is returned.
-                endTime = DateTime.Parse(FileBasedPrefs.GetString("EarlyPackageEndTime", DateTime.MinValue.ToString()));
+                endTime = DateTime.Parse(FileBasedPrefs.GetString("EarlyPackageEndTime", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
                 isEndTimeLoaded = true;
             }
             return endTime;
@@ -103,7 +104,7 @@ public class EarlyPackageInfo : ScriptableObject
         set
         {
             endTime = value;
-            FileBasedPrefs.SetString("EarlyPackageEndTime", value.ToString());
+            FileBasedPrefs.SetString("EarlyPackageEndTime", value.ToString(CultureInfo.InvariantCulture));
         }
 
     }

@@ -176,12 +176,11 @@ public class FailMenu : PopupMenu {
             WatchCount_SC = 0;
         }
 
-        // Out of customers or out of time can still show the ad when the second chance limit has
-        // room, since the last clause does not check the type.
+        // Each type is held to its own daily limit; the other failures count as second chances.
         bool showAd = videoAd.isReadyToShow && PlayerInfo.LevelIndex + 1 >= adRemote.StartLevel && 
                         ((type == PromptType.outOfCustomers && WatchCount_AC < adRemote.ReviveAdLimit_AC) ||
                         (type == PromptType.outOfTime && WatchCount_AT < adRemote.ReviveAdLimit_AT) ||
-                        (WatchCount_SC < adRemote.ReviveAdLimit_SC));
+                        (type != PromptType.outOfCustomers && type != PromptType.outOfTime && WatchCount_SC < adRemote.ReviveAdLimit_SC));
 
         adGroup.SetActive(showAd);
         Vector2 angularVelocity = menuBackground.sizeDelta;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,8 +18,8 @@ public class GameTimer : MonoBehaviour
     {
         // The next-day boundary is stored as text; when unset it falls back to today's midnight,
         // so the first check counts as a new day.
-        get { return DateTime.Parse(FileBasedPrefs.GetString("GameTimerNextDay", DateTime.Today.ToString())); }
-        private set { FileBasedPrefs.SetString("GameTimerNextDay", value.ToString()); }
+        get { return DateTime.Parse(FileBasedPrefs.GetString("GameTimerNextDay", DateTime.Today.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture); }
+        private set { FileBasedPrefs.SetString("GameTimerNextDay", value.ToString(CultureInfo.InvariantCulture)); }
     }
 
     void Start()

@@ -568,6 +568,12 @@ public class LevelManager : MonoBehaviour
         // resets timeScale to 1.
         SetPause(false);
         Timer.UnpauseTimers(null);
+        // The null tag also lifts the whole-level "customer" pause of infinite patience, so it is
+        // put back.
+        if (currentLevelholder.CurrentSubLevel.InfinitePatience)
+        {
+            Timer.PauseTimers("customer");
+        }
         playBgmEvent.Raise();
     }
 

@@ -1,6 +1,7 @@
 using MonetizationTools;
 
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 
 using UnityEngine;
@@ -68,9 +69,9 @@ public class LevelPackageInfo : ScriptableObject
         {
             if (!isEndTimeLoaded)
             {
-                // Parsed with the current culture, the same way it is written below; a culture
-                // change between save and load can make Parse throw.
-                endTime = DateTime.Parse(FileBasedPrefs.GetString("LevelPackageEndTime", DateTime.MinValue.ToString()));
+                // Parsed with the invariant culture, the same way it is written below, so a culture
+                // change between save and load does not matter.
+                endTime = DateTime.Parse(FileBasedPrefs.GetString("LevelPackageEndTime", DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
                 isEndTimeLoaded = true;
             }
 
@@ -80,7 +81,7 @@ public class LevelPackageInfo : ScriptableObject
         set
         {
             endTime = value;
-            FileBasedPrefs.SetString("LevelPackageEndTime", value.ToString());
+            FileBasedPrefs.SetString("LevelPackageEndTime", value.ToString(CultureInfo.InvariantCulture));
         }
     }
 

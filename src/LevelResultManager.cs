@@ -101,7 +101,7 @@ public class LevelResultManager : ScriptableObject
 
             dailyTaskManager.SetResult("pass", 1);
             // Checked after GoNextState, so it reflects the state this win produced.
-            if (levelStateManager.GetState(currentLevel.LevelIndex) == LevelState.ThreeStars)
+            if ((currentLevel.CurrentSubLevel.MyKitchenInfo.Index > -1 ? levelStateManager.GetState(currentLevel.LevelIndex) : levelStateManager.GetEventLevelState(currentLevel.LevelIndex)) == LevelState.ThreeStars)
                 dailyTaskManager.SetResult("threestar", 1);
             resultState = ResultState.Win;
             SendLevelProgressionEvent(GAProgressionStatus.Complete);

@@ -46,6 +46,9 @@ public class LevelWindow_BoostersManager : MonoBehaviour
             return;
         }
 
+        // No booster is recommended for this level.
+        recommendedBoosterIndex = -1;
+
     }
 
     public void SetBoostersEnabledState()

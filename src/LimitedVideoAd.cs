@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 using RTLTMPro;
@@ -54,16 +55,16 @@ public class LimitedVideoAd : VideoAd
             // A missing key is seeded with the current time, so a fresh zone starts its clock now.
             if (!PlayerPrefs.HasKey(zoneId + "_Ads_LastTime"))
             {
-                PlayerPrefs.SetString(zoneId + "_Ads_LastTime", DateTime.Now.ToString());
+                PlayerPrefs.SetString(zoneId + "_Ads_LastTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
             }
 
-            // Stored with the current culture's DateTime format; a changed culture can make Parse
-            // fail.
+            // Stored in the invariant culture's DateTime format, so a changed device culture still
+            // parses it.
             return DateTime.Parse(
-                PlayerPrefs.GetString(zoneId + "_Ads_LastTime", DateTime.Now.ToString())
+                PlayerPrefs.GetString(zoneId + "_Ads_LastTime", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture
                 );
         }
-        set => PlayerPrefs.SetString(zoneId + "_Ads_LastTime", value.ToString());
+        set => PlayerPrefs.SetString(zoneId + "_Ads_LastTime", value.ToString(CultureInfo.InvariantCulture));
     }
 
     public override void showVideoAd()

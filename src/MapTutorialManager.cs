@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -93,10 +94,10 @@ public class MapTutorialManager : MonoBehaviour
 
     private System.DateTime TutorialUpdateVersionDate
     {
-        // Saved and parsed with the current culture's date format. With nothing saved, this yields
+        // Saved and parsed in the invariant culture's date format. With nothing saved, this yields
         // DateTime.MinValue.
-        get => System.DateTime.Parse(FileBasedPrefs.GetString("UpdateVersionDate", System.DateTime.MinValue.ToString()));
-        set => FileBasedPrefs.SetString("UpdateVersionDate", value.ToString());
+        get => System.DateTime.Parse(FileBasedPrefs.GetString("UpdateVersionDate", System.DateTime.MinValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
+        set => FileBasedPrefs.SetString("UpdateVersionDate", value.ToString(CultureInfo.InvariantCulture));
     }
 
     public static bool IsTutorialRunning { get; set; }
@@ -190,10 +191,8 @@ public class MapTutorialManager : MonoBehaviour
 
     private void OnDisable()
     {
-        if (CurrentTutorialIndex == 5 || CurrentTutorialIndex == 6)
-        {
-            OnShopClosed.UnRegister(StartTutorial);
-        }
+        // Unregistered whatever the index is now, since a tutorial may have finished since OnEnable.
+        OnShopClosed.UnRegister(StartTutorial);
     }
 
     private void StartTutorial()
@@ -216,9 +215,18 @@ public class MapTutorialManager : MonoBehaviour
         }
         else if (CanRunEventTutorial)
         {
-            IsTutorialRunning = true;
+            // At level 120 or later, the event tutorial is marked finished and never shown, as in
+            // Awake.
+            if (PlayerInfo.LevelIndex >= 120)
+            {
+                IsEventTutorialFinished = true;
+            }
+            else
+            {
+                IsTutorialRunning = true;
 
-            StartCoroutine("Delay");
+                StartCoroutine("Delay");
+            }
         }
     }
 

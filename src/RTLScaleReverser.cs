@@ -26,9 +26,8 @@ public class RTLScaleReverser : MonoBehaviour
 		if (LocalizationManager.IsRight2Left ^ isReversed)
 		{
 			isReversed = !isReversed;
-			Vector2 val = (Vector2)base.transform.localScale;
-			// Only x is negated, mirroring horizontally; z is dropped by the Vector2 cast and set
-			// to 0.
+			Vector3 val = base.transform.localScale;
+			// Only x is negated, mirroring horizontally.
 			val.x *= -1f;
 			base.transform.localScale = val;
 		}

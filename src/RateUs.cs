@@ -44,7 +44,7 @@ public class RateUs : MonoBehaviour
     {
         Debug.Log($">> rateUs. isDone:{isRateDone}  ");
         if (isRateDone) return false;
-        else if (System.Array.FindIndex(rateUs_Remote.RateLevels, x => x == currentLevel) > -1 | isPlayerClick) return true;
+        else if ((rateUs_Remote.RateLevels != null && System.Array.FindIndex(rateUs_Remote.RateLevels, x => x == currentLevel) > -1) || isPlayerClick) return true;
         else return false;
     }
     /// <summary>

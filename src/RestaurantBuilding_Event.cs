@@ -24,8 +24,7 @@ public class RestaurantBuilding_Event : MonoBehaviour
         downloadButton.SetActive(false);
         downloadProgressFill.transform.parent.gameObject.SetActive(false);
 
-        // A failed size check leaves the status "checking", so the building stays inactive. This
-        // handle is never released.
+        // A failed size check leaves the status "checking", so the building stays inactive.
         Addressables.GetDownloadSizeAsync(kitchenInfo.DownloadLabel).Completed += handle =>
         {
             if (handle.Status == AsyncOperationStatus.Succeeded)
@@ -36,6 +35,9 @@ public class RestaurantBuilding_Event : MonoBehaviour
                     downloadStatus = RestaurantBuilding.DownloadStatus.pending;
                     downloadButton.SetActive(true);
                 }
+
+            // Released in the callback after the result has been read.
+            Addressables.Release(handle);
         };
     }
 

@@ -26,8 +26,9 @@ public class SpecialOfferButton : SpecialOfferUI
         OnSpecialOfferEnded.Register(SetSaleTexts);
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         OnSpecialOfferEnded.UnRegister(SetSaleTexts);
     }
 

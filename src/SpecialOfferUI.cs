@@ -39,6 +39,11 @@ public abstract class SpecialOfferUI : MonoBehaviour
         StartTimer();
     }
 
+    protected virtual void OnDisable()
+    {
+        GameTimer.UnRegister(SetTimeText);
+    }
+
     private void StartTimer()
     {
         GameTimer.Register(SetTimeText);
@@ -52,9 +57,8 @@ public abstract class SpecialOfferUI : MonoBehaviour
 
         if (!specialOfferInfo.IsCountingDown)
         {
-            // Ending here also advances the early package while early items remain, even when the
-            // current type is not early.
-            if (!specialOfferInfo.EarlyPackageInfo.IsPurchased && specialOfferInfo.EarlyPackageInfo.CurrentEarlyPackage <= specialOfferInfo.EarlyPackageInfo.EarlyItems.Count)
+            // An early offer that ends here advances the early package while early items remain.
+            if (specialOfferInfo.Type == SpecialOfferInfo.PackageType.Early && !specialOfferInfo.EarlyPackageInfo.IsPurchased && specialOfferInfo.EarlyPackageInfo.CurrentEarlyPackage <= specialOfferInfo.EarlyPackageInfo.EarlyItems.Count)
             {
                 specialOfferInfo.OnEarlyTimeEnded();
             }

@@ -49,8 +49,7 @@ public class SpecialOfferWindow : SpecialOfferUI
     {
         timeText.transform.parent.gameObject.SetActive(specialOfferInfo.IsCountingDown);
 
-        // Added on every enable and never removed, so re-enabling adds duplicate handlers; the
-        // event returns the last handler's sprite.
+        // Added on every enable and removed on disable.
         SpecialContainer.GetCurrencySprite += GetCurrencySprite;
 
         items = SpecialOfferInfo.SpecialOffer.purchases;
@@ -79,6 +78,12 @@ public class SpecialOfferWindow : SpecialOfferUI
 
         // Base runs last so the sale texts and timer use the offer loaded above.
         base.OnEnable();
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        SpecialContainer.GetCurrencySprite -= GetCurrencySprite;
     }
 
     public override void OnClick()

@@ -35,9 +35,9 @@ public class SpriteAnimation : MonoBehaviour
     {
         delayCounter++;
 
-        // The delay is counted in frames, not seconds, and truncated; a delay below 1 never
-        // matches, so no frame is shown.
-        if (delayCounter != (int)delay)
+        // The delay is counted in frames, not seconds, and truncated; a delay below 1 shows a
+        // frame every update.
+        if (delayCounter < (int)delay)
         {
             return;
         }

@@ -37,6 +37,8 @@ public class Timer
 
     private static event Action<string> UniversalUnpauseEvent;
 
+    private Action<string> pauseHandler, unpauseHandler;
+
     public Timer(float time, float fillAmount, string tag = null)
     {
         fillAmount = Mathf.Clamp01(fillAmount);
@@ -62,15 +64,19 @@ public class Timer
             paused = true;
             remainingTimeAtPause = timerDuration * fillAmount;
         }
-        // Every timer subscribes to the static events, which keep a reference to it.
-        UniversalPauseEvent += Pause;
-        UniversalUnpauseEvent += Unpause;
+        // Every timer subscribes to the static events through a weak reference, so a timer no
+        // longer used is collected and its finalizer takes its handlers off.
+        var self = new WeakReference<Timer>(this);
+        pauseHandler = t => { if (self.TryGetTarget(out var timer)) timer.Pause(t); };
+        unpauseHandler = t => { if (self.TryGetTarget(out var timer)) timer.Unpause(t); };
+        UniversalPauseEvent += pauseHandler;
+        UniversalUnpauseEvent += unpauseHandler;
     }
 
     ~Timer()
     {
-        UniversalPauseEvent -= Pause;
-        UniversalUnpauseEvent -= Unpause;
+        UniversalPauseEvent -= pauseHandler;
+        UniversalUnpauseEvent -= unpauseHandler;
     }
 
     public void Reset(float time)

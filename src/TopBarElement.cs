@@ -54,6 +54,8 @@ public class TopBarElement : MonoBehaviour
         // Only increases are animated; decreases and kitchen updates are shown at once.
         if (currency.Count > previousCount && LoadingManager.currentScene != GameScene.Kitchen)
         {
+            // A count still running is stopped, so one count writes the text at a time.
+            StopAllCoroutines();
             StartCoroutine(this.SetCountTextCoroutine());
         }
         else

@@ -97,6 +97,8 @@ public class Tutorial : MonoBehaviour
         // Same gate as Start: skipped when already finished in runOnce mode or when a different
         // sublevel is current.
         if(!runOnStart && (!runOnce || !HasRun) && (correspondingSublevel == null || CurrentLevelHolder.Instance.CurrentSubLevel == correspondingSublevel)){
+            // Taken off first, so enabling again does not add a second handler.
+            GoToNextEvent.UnRegister(RunNext);
             GoToNextEvent.Register(RunNext);
         }
     }

@@ -45,9 +45,6 @@ public class UnityAdsEngine : AdEngine
 
 
 
-        isInitialized = true;
-
-
     }
 
     public override void showVideoAd(string adUnitId, Action<AdEventArgs> result)

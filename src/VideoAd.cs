@@ -71,7 +71,7 @@ public class VideoAd : MonoBehaviour
     void checkForReadyAd()
     {
         // Sticky until showVideoAd clears it, so engines are polled only while nothing is ready.
-        if (isReadyToShow) return;
+        if (isReadyToShow || Zone == null) return;
         foreach (var VideoEngineZone in Zone.engineZones)
         {
             if (VideoEngineZone.engine.readyToShow(VideoEngineZone.zone))

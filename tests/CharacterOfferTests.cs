@@ -48,7 +48,7 @@ public class CharacterOfferTests : IDisposable
         CharacterOfferMenu menu = GameHost.Find<CharacterOfferMenu>();
         Assert.True(menu.gameObject.activeInHierarchy);
         Assert.Equal("35,000", menu.priceText.text);
-        Assert.Equal("character_chef", menu.titleText.text);
+        Assert.Equal("Chef", menu.titleText.text);
         Assert.StartsWith("47:", menu.timerText.text);
         Assert.Equal(1, menu.characterPlace.childCount);
 

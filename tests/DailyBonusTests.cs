@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -108,6 +109,26 @@ public class DailyBonusTests : IDisposable
         Steps.NextDayAfter(1);
         Assert.Equal(0, info.Streak);
         Assert.False(info.HasClaimed);
+    }
+
+    [Fact]
+    public void ADayChangeSavedWhileTheDeviceWasInOneRegionIsReadInAnotherAndTheNextDayStillComes()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Steps.NextDayAfter(1);
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Claim();
+            Steps.NextDayAfter(1);
+            Assert.False(info.HasClaimed);
+            Assert.Equal(1, info.Streak);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -69,9 +69,14 @@ public class EventLevelTests : System.IDisposable
     }
 
     [Fact]
-    public void AThreeStarEventLevelPlayedAndWonAgainKeepsItsThreeStars()
+    public void AThreeStarEventLevelPlayedAndWonAgainKeepsItsThreeStarsAndCountsForTheThreeStarTask()
     {
         Kitchen.Map();
+        Steps.AtLevel(24);
+        DailyTask task = GameAssets.Get<DailyTaskManager>().dailyTasks[0];
+        string type = task.Type;
+        task.Type = TaskType.threestar;
+        task.Count = 0;
         GameAssets.Get<Energy>().RecoveringTime.Finish();
         Steps.EventTutorialSeen();
         FileBasedPrefs.SetInt("eventLevelState2", (int)LevelState.ThreeStars);
@@ -88,7 +93,9 @@ public class EventLevelTests : System.IDisposable
         Back();
 
         Assert.Equal(LevelState.ThreeStars, GameAssets.Get<LevelStateManager>().GetEventLevelState(2));
+        Assert.Equal(1, task.Count);
         FileBasedPrefs.SetInt("eventLevelState2", (int)LevelState.Disabled);
+        task.Type = type;
     }
 
     [Fact]

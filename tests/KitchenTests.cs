@@ -295,4 +295,41 @@ public class KitchenTests : IDisposable
         Assert.Equal(LevelManager.LevelState.playing, level.MyLevelState);
         Assert.True(music.isPlaying);
     }
+
+    [Fact]
+    public void OutOfTimeAWatchedAdAddsTimeToAnInfinitePatienceLevelWhoseCustomersStayPatientAndAtTheDaysLimitNoAdIsOffered()
+    {
+        Kitchen.Map();
+        int levelBefore = Steps.AtLevel(2);
+        SubLevel subLevel = KitchenScene.Levels.Levels[0].GetSubLevel(1);
+        Wiring.Set(subLevel, "infinitePatience", true);
+        PlayerPrefs.SetInt("ReviveWatchCount_AT", 0);
+        PlayerPrefs.SetInt("ReviveWatchCount_SC", 0);
+        try
+        {
+            LevelManager level = Kitchen.Open(0, 1);
+            FailMenu failMenu = GameHost.Find<FailMenu>();
+            GameObject adGroup = Wiring.Get<GameObject>(failMenu, "adGroup");
+            Assert.True(EngineLoop.RunUntil(() => Kitchen.Waiting.Length > 0, 10f));
+            Customer customer = Kitchen.Waiting[0];
+            Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), subLevel.TimeLimit + 5f));
+            Assert.True(adGroup.activeSelf);
+
+            GameHost.Tap(failMenu.transform.Find("WatchAdButton").GetComponent<Button>());
+            Assert.True(EngineLoop.RunUntil(() => level.MyLevelState == LevelManager.LevelState.playing, 5f));
+            float patience = customer.TimerRemainingTime;
+            EngineLoop.Run(5f);
+            Assert.Equal(patience, customer.TimerRemainingTime);
+
+            // The time is up again: the day's one time ad is watched, so only the booster is offered.
+            Assert.True(EngineLoop.RunUntil(() => KitchenPlayer.IsShown(failMenu), 10f));
+            Assert.False(adGroup.activeSelf);
+        }
+        finally
+        {
+            Kitchen.Leave();
+            Wiring.Set(subLevel, "infinitePatience", false);
+            Steps.AtLevel(levelBefore);
+        }
+    }
 }

@@ -77,6 +77,28 @@ public class OfferTests : IDisposable
     }
 
     [Fact]
+    public void ALevelPackWhoseTimeRunsOutOnTheMapLeavesTheEarlyPackUnboughtPastItsShopLimitWhereItWas()
+    {
+        int shopCount = HappyAnalyticEvents.ShopCount();
+        PlayerPrefs.SetInt("HappyAnalytics_ShopCount", 100);
+        try
+        {
+            Steps.AtLevel(2);
+            Assert.Equal(SpecialOfferInfo.PackageType.Level, info.Type);
+            Assert.True(Button.gameObject.activeSelf);
+            int early = info.EarlyPackageInfo.CurrentEarlyPackage;
+            info.LevelPackageInfo.EndTime = DateTime.Now.AddSeconds(0.5);
+            EngineLoop.Run(1.5f);
+            Assert.False(Button.gameObject.activeSelf);
+            Assert.Equal(early, info.EarlyPackageInfo.CurrentEarlyPackage);
+        }
+        finally
+        {
+            PlayerPrefs.SetInt("HappyAnalytics_ShopCount", shopCount);
+        }
+    }
+
+    [Fact]
     public void AnEarlyPackWhoseTimeRanOutMovesOnToTheNextEarlyPack()
     {
         info.EarlyPackageInfo.CurrentEarlyPackage = 1;

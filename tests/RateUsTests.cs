@@ -18,12 +18,25 @@ public class RateUsTests : System.IDisposable
 
     public void Dispose()
     {
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { 3, 8 };
         TestGame.Start(shared);
     }
 
     private static void Star(RateUs rateUs, int star)
     {
         rateUs.transform.Find("Star " + star).GetComponent<RateUsStar>().OnPointerDown(null);
+    }
+
+    /// <summary>The newest level's window, its Upgrade button and the Upgrade scene's back button: the map comes back.</summary>
+    private static void BackFromTheUpgrades()
+    {
+        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[PlayerInfo.LevelIndex], "button"));
+        EngineLoop.Run(1f);
+        GameHost.Tap(GameHost.Find<LevelWindow>().transform.Find("Upgrade").GetComponent<Button>());
+        Assert.True(GameHost.RunUntilScene(GameScene.Upgrade, 5f));
+        GameHost.Tap(GameHost.Find<PreviousSceneLoader>().transform.Find("Button").GetComponent<Button>());
+        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
+        EngineLoop.Run(0.5f);
     }
 
     private static void Submit(RateUs rateUs)
@@ -75,13 +88,7 @@ public class RateUsTests : System.IDisposable
         GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { rateLevel };
         PlayerPrefsX.SetBool("isRateDone", false);
         int urls = Application.OpenedURLs.Count;
-        GameHost.Tap(Wiring.Get<Button>(GameHost.FindAll<LevelButton>()[PlayerInfo.LevelIndex], "button"));
-        EngineLoop.Run(1f);
-        GameHost.Tap(GameHost.Find<LevelWindow>().transform.Find("Upgrade").GetComponent<Button>());
-        Assert.True(GameHost.RunUntilScene(GameScene.Upgrade, 5f));
-        GameHost.Tap(GameHost.Find<PreviousSceneLoader>().transform.Find("Button").GetComponent<Button>());
-        Assert.True(GameHost.RunUntilScene(GameScene.World, 5f));
-        EngineLoop.Run(0.5f);
+        BackFromTheUpgrades();
         RateUs rateUs = GameHost.Find<RateUs>();
 
         Submit(rateUs);
@@ -95,5 +102,18 @@ public class RateUsTests : System.IDisposable
         Assert.False(rateUs.gameObject.activeInHierarchy);
         Assert.False(rateUs.RateUs_Availability(rateLevel));
         Assert.Equal(urls, Application.OpenedURLs.Count);
+    }
+
+    [Fact]
+    public void ARemoteWithNoRateLevelsBringsTheMapBackWithNoPrompt()
+    {
+        Kitchen.Map();
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = null;
+        PlayerPrefsX.SetBool("isRateDone", false);
+        int errors = EngineLoop.Exceptions.Count;
+        BackFromTheUpgrades();
+
+        Assert.Equal(errors, EngineLoop.Exceptions.Count);
+        Assert.False(GameHost.Find<RateUs>().gameObject.activeInHierarchy);
     }
 }

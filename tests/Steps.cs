@@ -18,7 +18,7 @@ public static class Steps
     /// <summary>The day turns: GameTimer's saved next-day boundary lies that many hours (and a minute) in the past, and its tick sees it.</summary>
     public static void NextDayAfter(int hoursLate)
     {
-        FileBasedPrefs.SetString("GameTimerNextDay", (DateTime.Now - TimeSpan.FromHours(hoursLate) - TimeSpan.FromMinutes(1)).ToString());
+        FileBasedPrefs.SetString("GameTimerNextDay", (DateTime.Now - TimeSpan.FromHours(hoursLate) - TimeSpan.FromMinutes(1)).ToString("s"));
         EngineLoop.Run(1.5f);
     }
 
