@@ -71,6 +71,7 @@ public class EventLevelTests : System.IDisposable
     [Fact]
     public void AThreeStarEventLevelPlayedAndWonAgainKeepsItsThreeStarsAndCountsForTheThreeStarTask()
     {
+        // The daily tasks count from level 25 on.
         Kitchen.Map();
         Steps.AtLevel(24);
         DailyTask task = GameAssets.Get<DailyTaskManager>().dailyTasks[0];

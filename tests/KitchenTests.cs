@@ -299,6 +299,7 @@ public class KitchenTests : IDisposable
     [Fact]
     public void OutOfTimeAWatchedAdAddsTimeToAnInfinitePatienceLevelWhoseCustomersStayPatientAndAtTheDaysLimitNoAdIsOffered()
     {
+        // The revive ads are offered from level 3 on.
         Kitchen.Map();
         int levelBefore = Steps.AtLevel(2);
         SubLevel subLevel = KitchenScene.Levels.Levels[0].GetSubLevel(1);

@@ -79,6 +79,7 @@ public class OfferTests : IDisposable
     [Fact]
     public void ALevelPackWhoseTimeRunsOutOnTheMapLeavesTheEarlyPackUnboughtPastItsShopLimitWhereItWas()
     {
+        // At the remote's shop count limit the early pack is not offered, so the level pack is.
         int shopCount = HappyAnalyticEvents.ShopCount();
         PlayerPrefs.SetInt("HappyAnalytics_ShopCount", 100);
         try

@@ -18,6 +18,7 @@ public class RateUsTests : System.IDisposable
 
     public void Dispose()
     {
+        // The remote's rate levels as GameData gives them.
         GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { 3, 8 };
         TestGame.Start(shared);
     }
