@@ -129,8 +129,8 @@ public class LevelManager : MonoBehaviour
         LastPlayedLevel.SubLevelIndex = currentLevelholder.SubLevelIndex + 1;
 
         MyLevelState = LevelState.playing;
-        // Clears any timer pause left over from a previous scene, for example the "customer" pause
-        // of an infinite-patience level.
+        // Clears any timer pause left over from a previous scene, for example the pause of every
+        // timer while a level's result was decided.
         Timer.UnpauseTimers(null);
         flyingObjectCount = 0;
 
@@ -568,12 +568,6 @@ public class LevelManager : MonoBehaviour
         // resets timeScale to 1.
         SetPause(false);
         Timer.UnpauseTimers(null);
-        // The null tag also lifts the whole-level "customer" pause of infinite patience, so it is
-        // put back.
-        if (currentLevelholder.CurrentSubLevel.InfinitePatience)
-        {
-            Timer.PauseTimers("customer");
-        }
         playBgmEvent.Raise();
     }
 

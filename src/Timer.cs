@@ -5,7 +5,8 @@ using UnityEngine;
 public class Timer
 {
     /// <summary>
-    /// Per-tag pause flags; a tag's flag lets timers created later start paused.
+    /// Per-tag pause flags; a tag's flag lets timers created later start paused, and keeps a
+    /// null-tag unpause from lifting that tag's timers.
     /// </summary>
     private static Dictionary<string, bool> universalPauseStates;
 
@@ -147,7 +148,9 @@ public class Timer
 
     public void Unpause(string tag = null)
     {
-        if (paused && (tag == null || tag == this.tag))
+        // A null tag lifts every pause but the one that the timer's own tag still holds, such as
+        // the whole-level "customer" pause of infinite patience.
+        if (paused && (tag == this.tag || (tag == null && (this.tag == null || !UniversalPauseStates[this.tag]))))
         {
             // Shifting initialTime keeps the remaining time saved at pause.
             initialTime = Time.time - (timerDuration - remainingTimeAtPause);

@@ -7,19 +7,20 @@ using Xunit;
 public class RateUsTests : System.IDisposable
 {
     private readonly string shared;
+    private readonly int[] rateLevels;
 
     /// <summary>Each test starts on a new save, as a new player whose newest level has no map tutorial.</summary>
     public RateUsTests()
     {
         TestGame.World();
         shared = GameHost.SaveFolder;
+        rateLevels = GameAssets.Get<RateUs_Remote>().data.rateLevels;
         TestGame.Start(TestGame.NewSave());
     }
 
     public void Dispose()
     {
-        // The remote's rate levels as GameData gives them.
-        GameAssets.Get<RateUs_Remote>().data.rateLevels = new[] { 3, 8 };
+        GameAssets.Get<RateUs_Remote>().data.rateLevels = rateLevels;
         TestGame.Start(shared);
     }
 
