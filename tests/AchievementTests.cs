@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: achievements counted by play, claimed tier by tier in the achievement window of the menu's button (from level 6 on).</summary>
+/// <summary>Achievements counted by play, claimed tier by tier in the achievement window of the menu's button (from level 6 on).</summary>
 public class AchievementTests
 {
     private static int levelBefore;

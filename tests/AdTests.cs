@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 10: rewarded video ads through the gem ad button, AdManager, AdEvent, VideoAd and the zone's engines.</summary>
+/// <summary>Rewarded video ads through the gem ad button, AdManager, AdEvent, VideoAd and the zone's engines.</summary>
 public class AdTests : IDisposable
 {
     private readonly Currency gems;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: boosters picked in the level window or tapped in the kitchen, changing play and used up.</summary>
+/// <summary>Boosters picked in the level window or tapped in the kitchen, changing play and used up.</summary>
 public class BoosterTests : IDisposable
 {
     private readonly Booster[] boosters;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 9: the character offer on the World scene (its button, menu and purchase) and the remote gift.</summary>
+/// <summary>The character offer on the World scene (its button, menu and purchase) and the remote gift.</summary>
 public class CharacterOfferTests : IDisposable
 {
     private const string Pack = "HappyShop_character_character_chef";

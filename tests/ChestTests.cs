@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: the chest on the map of world 1, opened with the keys of the levels before it.</summary>
+/// <summary>The chest on the map of world 1, opened with the keys of the levels before it.</summary>
 public class ChestTests
 {
     private static PlayerInfo Player => GameAssets.Get<PlayerInfo>();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 15: cupcakes collected from the menu in fives, on a cool-down, into a storage that can be upgraded.</summary>
+/// <summary>Cupcakes collected from the menu in fives, on a cool-down, into a storage that can be upgraded.</summary>
 public class CupcakeTests : IDisposable
 {
     private readonly MainMenuCupcake cupcake;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 11: the daily bonus from level 14 on, its seven days, the streak and the day change that GameTimer reports: in
+/// The daily bonus from level 14 on, its seven days, the streak and the day change that GameTimer reports: in
 /// the window of the menu's button (shop type 1), or on the shop's Bundles page (shop type 0).
 /// </summary>
 public class DailyBonusTests : IDisposable

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 12: daily tasks from level 25 on: their progress, coins, the day's bonus and the new day's tasks.</summary>
+/// <summary>Daily tasks from level 25 on: their progress, coins, the day's bonus and the new day's tasks.</summary>
 public class DailyTaskTests : IDisposable
 {
     private readonly DailyTaskManager manager;

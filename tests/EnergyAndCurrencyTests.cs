@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: currencies and energy, in the World scene's top bar and energy window.</summary>
+/// <summary>Currencies and energy, in the World scene's top bar and energy window.</summary>
 public class EnergyAndCurrencyTests : IDisposable
 {
     private readonly Energy energy;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 21: the event world, its levels played in the event kitchen, the restaurants and the way back.</summary>
+/// <summary>The event world, its levels played in the event kitchen, the restaurants and the way back.</summary>
 public class EventLevelTests : System.IDisposable
 {
     public void Dispose()

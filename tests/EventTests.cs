@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 21: the event button, shown and opened between the remote's levels.</summary>
+/// <summary>The event button, shown and opened between the remote's levels.</summary>
 public class EventTests
 {
     private static void SetRemote(int startLevel)

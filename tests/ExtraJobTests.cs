@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 22: from level 15 on, a three-star level of the kitchen is its extra job, played again, and each win moves it on.</summary>
+/// <summary>From level 15 on, a three-star level of the kitchen is its extra job, played again, and each win moves it on.</summary>
 public class ExtraJobTests
 {
     [Fact]

@@ -91,7 +91,7 @@ public static class Kitchen
     public static Customer[] Waiting => GameHost.FindAll<Customer>().Where(c => c.MyState == Customer.CustomerState.waiting).ToArray();
 }
 
-/// <summary>Job 3: a kitchen level played by taps on its dispensers and places.</summary>
+/// <summary>A kitchen level played by taps on its dispensers and places.</summary>
 public class KitchenTests : IDisposable
 {
     public void Dispose()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 2: the map's level buttons, the level window, and Play.</summary>
+/// <summary>The map's level buttons, the level window, and Play.</summary>
 public class LevelChoiceTests : IDisposable
 {
     private static Energy energy => GameAssets.Get<Energy>();

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 4: a level's end, its menus and what it gives.</summary>
+/// <summary>A level's end, its menus and what it gives.</summary>
 public class LevelResultTests : IDisposable
 {
     private static Currency coins => GameAssets.Get<Currency>("coin");

@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: the update prompts that the remote's versions call for, and the notice window.</summary>
+/// <summary>The update prompts that the remote's versions call for, and the notice window.</summary>
 public class NoticeTests
 {
     private static UpdateMenu WorldWithVersions(string main, string mini)

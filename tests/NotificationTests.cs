@@ -7,7 +7,7 @@ using Unity.Notifications.Android;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 16: LocalNotificationManager schedules its reminders when the game goes to the background.</summary>
+/// <summary>LocalNotificationManager schedules its reminders when the game goes to the background.</summary>
 public class NotificationTests
 {
     private static List<AndroidNotification> Paused()

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 9: the special offer (early pack, then level pack, then the custom offer) on the World scene.</summary>
+/// <summary>The special offer (early pack, then level pack, then the custom offer) on the World scene.</summary>
 public class OfferTests : IDisposable
 {
     private readonly SpecialOfferInfo info;

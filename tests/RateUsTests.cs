@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 18: the rate-us prompt at the remote's levels: five stars send the player to the store.</summary>
+/// <summary>The rate-us prompt at the remote's levels: five stars send the player to the store.</summary>
 public class RateUsTests : System.IDisposable
 {
     private readonly string shared;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 17: the settings window: sound and music switches, the language, and the texts it translates; the back key and the exit window.</summary>
+/// <summary>The settings window: sound and music switches, the language, and the texts it translates; the back key and the exit window.</summary>
 public class SettingsTests
 {
     private static Transform OpenSettings()

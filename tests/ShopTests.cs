@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 8: the shop window, its gem packs bought through Shopping and the store stand-in, and boosters for gems.</summary>
+/// <summary>The shop window, its gem packs bought through Shopping and the store stand-in, and boosters for gems.</summary>
 public class ShopTests : IDisposable
 {
     private readonly Currency gems;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 19: the map tutorial of its level, and the kitchen's burn, fail and combo tutorials.</summary>
+/// <summary>The map tutorial of its level, and the kitchen's burn, fail and combo tutorials.</summary>
 public class TutorialTests : System.IDisposable
 {
     public void Dispose()

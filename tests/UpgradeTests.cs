@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 6: the Upgrade scene buys a kitchen part's next tier with coins, and play uses it.</summary>
+/// <summary>The Upgrade scene buys a kitchen part's next tier with coins, and play uses it.</summary>
 public class UpgradeTests : IDisposable
 {
     private static Currency coins => GameAssets.Get<Currency>("coin");
