@@ -27,9 +27,9 @@ public class AchievementWindow : MonoBehaviour
         var achievementGenerationCount = achievementList.Achievements.Length - achievementItems.Count;
         for (int i = 0; i < achievementGenerationCount; i++)
         {
-            var achievenemntItem = Instantiate(achievementItemPrefab, content);
-            achievenemntItem.transform.SetAsLastSibling();
-            achievementItems.Add(achievenemntItem);
+            var achievementItem = Instantiate(achievementItemPrefab, content);
+            achievementItem.transform.SetAsLastSibling();
+            achievementItems.Add(achievementItem);
         }
         
 

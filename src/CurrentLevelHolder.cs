@@ -41,10 +41,10 @@ public class CurrentLevelHolder : ScriptableObject
             // Uses the first loaded asset, or else a new instance with no level assigned.
             if (instance == null)
             {
-                var currentLevelHolder = Resources.FindObjectsOfTypeAll<CurrentLevelHolder>();
-                if (currentLevelHolder.Length > 0)
+                var currentLevelHolders = Resources.FindObjectsOfTypeAll<CurrentLevelHolder>();
+                if (currentLevelHolders.Length > 0)
                 {
-                    instance = currentLevelHolder[0];
+                    instance = currentLevelHolders[0];
                 }
                 else
                 {
