@@ -108,7 +108,7 @@ public abstract class AdEngine : ScriptableObject
         if (!videoAdsCoroutines.ContainsKey(adUnitId))
         {
             // schedule next self loadVideoAd
-            videoAdsCoroutines.Add(adUnitId, parent.StartCoroutine(LoadVideoAd2(adUnitId)));
+            videoAdsCoroutines.Add(adUnitId, parent.StartCoroutine(DelayedPreLoadVideoAd(adUnitId)));
         }
     }
 
@@ -129,7 +129,7 @@ public abstract class AdEngine : ScriptableObject
         });
     }
 
-    private IEnumerator LoadVideoAd2(string adUnitId, float delay = 5f)
+    private IEnumerator DelayedPreLoadVideoAd(string adUnitId, float delay = 5f)
     {
         yield return new WaitForSeconds(delay);
 

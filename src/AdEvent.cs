@@ -63,9 +63,9 @@ public class AdEvent:ScriptableObject
 
     public static void SendAnalyticEvent(string ad, bool isFinished, int remainingAds)
     {
-        var a = isFinished ? "Finished" : "Clicked";
+        var outcome = isFinished ? "Finished" : "Clicked";
 
-        HappyAnalyticEvents.LogEvent($"Ad:{ad}:{a}", $"Ad_{ad}_{a}", "");
+        HappyAnalyticEvents.LogEvent($"Ad:{ad}:{outcome}", $"Ad_{ad}_{outcome}", "");
 
         if (isFinished)
         {

@@ -29,7 +29,7 @@ public abstract class AdReward : ScriptableObject
     public bool CanWatch => WatchCount < WatchLimit && Application.internetReachability != NetworkReachability.NotReachable
         && passedLevelLimit && SpacingCondition;
 
-    Action onAdWatchd;
+    Action onAdWatched;
 
     public abstract void AddRewardUI();
 
@@ -59,18 +59,18 @@ public abstract class AdReward : ScriptableObject
 
     public void Register(Action listener)
     {
-        onAdWatchd += listener;
+        onAdWatched += listener;
     }
     
     public void Unregister(Action listener)
     {
-        onAdWatchd -= listener;
+        onAdWatched -= listener;
     }
 
     public virtual void AddReward()
     {
         WatchCount++;
 
-        onAdWatchd?.Invoke();
+        onAdWatched?.Invoke();
     }
 }
