@@ -476,10 +476,10 @@ public class Customer : MonoBehaviour, IComparable<Customer>
 
     public Transform GetFirstImage(string dishId)
     {
-        int tempIndex = myOrders.FindIndex(x => x.dishId == dishId && x.state == OrderInstance.OrderState.waiting);
-        if (tempIndex >= 0)
+        int orderIndex = myOrders.FindIndex(x => x.dishId == dishId && x.state == OrderInstance.OrderState.waiting);
+        if (orderIndex >= 0)
         {
-            return properties.customerPosition.DishDisplayTransform(myOrders[tempIndex].imageIndex);
+            return properties.customerPosition.DishDisplayTransform(myOrders[orderIndex].imageIndex);
         }
         return null;
     }

@@ -92,12 +92,12 @@ public class CustomerDatabase : ScriptableObject
     /// through the shuffled order.
     /// </summary>
     public CustomerData GetRandomCustomerData() {
-        var tempIndex = currentIndex;
+        var packIndex = currentIndex;
 
         do {
             currentIndex = (currentIndex + 1) % customerDatas.Count;
         } while (!customerDatas[currentIndex].IsAvailable);
         
-        return customerDatas[tempIndex].GetRandom();
+        return customerDatas[packIndex].GetRandom();
     }
 }
