@@ -65,8 +65,8 @@ public class CharacterOfferBtn : HappyTimer
 
         // Assumes the offer holds a Character purchase; Find returns null otherwise and .info
         // throws.
-        string targetString = itemInfo.purchases.Find(x => x.type == CurrencyType.Character).info;
-        characterIcon.sprite = menuHelperStat.specialOfferInfo.customerList_purchasable.FindCustomer(targetString).GetIcon();
+        string characterName = itemInfo.purchases.Find(x => x.type == CurrencyType.Character).info;
+        characterIcon.sprite = menuHelperStat.specialOfferInfo.customerList_purchasable.FindCustomer(characterName).GetIcon();
 
         gameObject.SetActive(true);
     }

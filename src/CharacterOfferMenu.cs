@@ -51,17 +51,17 @@ public class CharacterOfferMenu : MonoBehaviour
 
         priceText.text = targetInfo.priceString();
 
-        TextClass texts = targetInfo.texts.Find(x => x.tag == "title");
+        TextClass titleEntry = targetInfo.texts.Find(x => x.tag == "title");
         // The title entry's key is looked up under "Shop/"; with no "title" entry the localized
         // fallback is used.
-        titleText.text = (texts != null) ? new LocalizedString("Shop/" + texts.key).ToString() : titleEmpty.ToString();
+        titleText.text = (titleEntry != null) ? new LocalizedString("Shop/" + titleEntry.key).ToString() : titleEmpty.ToString();
 
         // The character model is spawned only once; later offers reuse whatever is already under
         // characterPlace.
         if (characterPlace.childCount == 0)
         {
-            string targetString = itemInfo.purchases.Find(x => x.type == CurrencyType.Character).info;
-            menuHelperStat.specialOfferInfo.customerList_purchasable.FindCustomer(targetString).GetData(0).Parts.Get<PooledMonobehaviour>(characterPlace, false);
+            string characterName = itemInfo.purchases.Find(x => x.type == CurrencyType.Character).info;
+            menuHelperStat.specialOfferInfo.customerList_purchasable.FindCustomer(characterName).GetData(0).Parts.Get<PooledMonobehaviour>(characterPlace, false);
         }
 
         Menu_Open();
