@@ -16,7 +16,7 @@ public class DailyBonusItemBase : MonoBehaviour
     {
         // Once today is claimed the streak already points at tomorrow, so one is taken back to
         // find today's slot.
-        int s = hasClaimed ? streak - 1 : streak;
+        int todayIndex = hasClaimed ? streak - 1 : streak;
 
 
         // The slot's day is its sibling position, so item order in the hierarchy must match bonus
@@ -27,9 +27,9 @@ public class DailyBonusItemBase : MonoBehaviour
         rewardIcon.sprite = rewardIconSprite;
         countText.text = count.ToString();
         // Days before today are greyed; the check also covers today once it is claimed.
-        claimedPanel.enabled = s > index;
+        claimedPanel.enabled = todayIndex > index;
         checkSign.enabled = streak > index;
-        todayBanner.SetActive(index == s);
+        todayBanner.SetActive(index == todayIndex);
     }
 
     public void SetTodayEarnedReward()

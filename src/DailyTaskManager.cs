@@ -132,13 +132,13 @@ public class DailyTaskManager : ScriptableObject
     {
         get
         {
-            int clc = 0;
+            int collectedCount = 0;
             for (int i = 0; i < dailyTasks.Length; i++)
             {
                 if (dailyTasks[i].Collected)
-                    clc++;
+                    collectedCount++;
             }
-            return clc;
+            return collectedCount;
         }
     }
 
@@ -146,13 +146,13 @@ public class DailyTaskManager : ScriptableObject
     {
         get
         {
-            int finnshed = 0;
+            int finishedCount = 0;
             for (int i = 0; i < dailyTasks.Length; i++)
             {
                 if (dailyTasks[i].Finished)
-                    finnshed++;
+                    finishedCount++;
             }
-            return finnshed;
+            return finishedCount;
         }
     }
     public void SetResult(string type, int count)
