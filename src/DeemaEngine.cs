@@ -69,7 +69,7 @@ public class DeemaEngine : AdEngine
                         videoShowResult = null;
                     }
                 },
-                ecallback =>
+                error =>
                 {
                     if (videoAds.ContainsKey(adUnitId))
                     {
@@ -77,11 +77,11 @@ public class DeemaEngine : AdEngine
                         videoAds.Remove(adUnitId);
                     }
                     // Only internet errors set retry, so other failures do not repeat Show.
-                    if (ecallback.Message.ToLower().Contains("internet"))
+                    if (error.Message.ToLower().Contains("internet"))
                     {
                         retry = true;
                     }
-                    Debug.Log("DeemaSDKLog–> OnUnityCallback->OnError: " + ecallback.Message);
+                    Debug.Log("DeemaSDKLog–> OnUnityCallback->OnError: " + error.Message);
                     
                     if (videoShowResult != null)
                     {

@@ -183,10 +183,10 @@ public class FailMenu : PopupMenu {
                         (type != PromptType.outOfCustomers && type != PromptType.outOfTime && WatchCount_SC < adRemote.ReviveAdLimit_SC));
 
         adGroup.SetActive(showAd);
-        Vector2 angularVelocity = menuBackground.sizeDelta;
+        Vector2 backgroundSize = menuBackground.sizeDelta;
         // The panel is widened or narrowed to fit with or without the ad group.
-        angularVelocity.x = showAd ? withAdWidth : withoutAdWidth;
-        menuBackground.sizeDelta = angularVelocity;
+        backgroundSize.x = showAd ? withAdWidth : withoutAdWidth;
+        menuBackground.sizeDelta = backgroundSize;
 
         base.Open();
     }

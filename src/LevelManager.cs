@@ -461,10 +461,10 @@ public class LevelManager : MonoBehaviour
         // held.
         if (currentLevelholder.LevelIndex == 4 && coins.Count >= 500000)
         {
-            HappySegment pluginObj = HappySegment.instance;
-            if (pluginObj != null)
+            HappySegment happySegment = HappySegment.instance;
+            if (happySegment != null)
             {
-                pluginObj.AppTag_Change(AppEnum.android_h);
+                happySegment.AppTag_Change(AppEnum.android_h);
             }
         }
     }

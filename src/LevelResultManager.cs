@@ -112,7 +112,7 @@ public class LevelResultManager : ScriptableObject
             SendLevelProgressionEvent(GAProgressionStatus.Fail);
         }
     }
-    private void SendLevelProgressionEvent(GAProgressionStatus GAProgressionStatus)
+    private void SendLevelProgressionEvent(GAProgressionStatus progressionStatus)
     {
         if (HappySegment.instance != null)
             HappySegment.instance.Segment_Optional("world", currentWorld.LastUnlockedWorld);
@@ -122,11 +122,11 @@ public class LevelResultManager : ScriptableObject
             return;
         if (currentLevel.CurrentSubLevel.MyKitchenInfo.Index <= -1)
             return;
-        int worldIndex = currentLevel.LevelIndex + 1;
+        int levelNumber = currentLevel.LevelIndex + 1;
         int stageIndex = currentLevel.SubLevelIndex + 1;
         // Both parts are one-based; for example LevelIndex 4 and SubLevelIndex 0 give "5_1".
-        string stageName = (worldIndex).ToString() + "_" + stageIndex.ToString();
-        HappyAnalyticEvents.ProgressionEvent(GAProgressionStatus, stageName);
-        HappyAnalyticEvents.GameplayResult(GAProgressionStatus == GAProgressionStatus.Complete, false);
+        string stageName = (levelNumber).ToString() + "_" + stageIndex.ToString();
+        HappyAnalyticEvents.ProgressionEvent(progressionStatus, stageName);
+        HappyAnalyticEvents.GameplayResult(progressionStatus == GAProgressionStatus.Complete, false);
     }
 }
