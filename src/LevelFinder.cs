@@ -78,8 +78,7 @@ public class LevelFinder : MonoBehaviour
     public void FindAnyLevel()
     {
         // Falls back to the extra job only when no key-card level was found.
-        bool boolean = TryFindKeyCardLevel();
-        if (!boolean)
+        if (!TryFindKeyCardLevel())
         {
             FindExtraJobLevel();
         }
