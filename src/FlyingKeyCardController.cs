@@ -14,7 +14,7 @@ public class FlyingKeyCardController : MonoBehaviour
         {
             // Index modulo 120 maps a global level index onto this world's buttons, e.g. level 125
             // uses button 5; the card starts 100 units above it.
-            flyingKeyCard.localPosition = levelButtonsManager.LevelButtons[currentLevel.LevelIndex % 120].transform.localPosition + Vector3.up * 100f;
+            flyingKeyCard.localPosition = levelButtonsManager.LevelButtons[currentLevel.LevelIndex % LevelList.count].transform.localPosition + Vector3.up * 100f;
         }
         // The card shows only when returning from the Kitchen scene with a key card earned.
         flyingKeyCard.gameObject.SetActive(levelResultManager.HasKeyCard && LoadingManager.previousScene == GameScene.Kitchen);

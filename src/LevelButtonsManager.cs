@@ -67,13 +67,13 @@ public class LevelButtonsManager : MonoBehaviour
             }
 
             //init keycards to be able to get the correct number of keycards in playerinfo
-            playerInfo.InitKeyCards(ticketLevelIndexList, 120 * wolrdIndex);
+            playerInfo.InitKeyCards(ticketLevelIndexList, LevelList.count * wolrdIndex);
         }
 
         for (int i = 0; i < levelButtons.Length; i++)
         {
             // Each world spans 120 levels, e.g. world 2 button 5 is global level 245.
-            UpdateLevelButtonState(wolrdIndex * 120 + i);
+            UpdateLevelButtonState(wolrdIndex * LevelList.count + i);
         }
 
         areLevelButtonsStatesUpdated = true;
@@ -81,7 +81,7 @@ public class LevelButtonsManager : MonoBehaviour
 
     public void UpdateLevelButtonState(int levelIndex)
     {
-        levelButtons[levelIndex % 120].UpdateUI(levelIndex, GetLevelButtonState(levelIndex));
+        levelButtons[levelIndex % LevelList.count].UpdateUI(levelIndex, GetLevelButtonState(levelIndex));
     }
 
     LevelButton.State GetLevelButtonState(int levelIndex)
@@ -93,7 +93,7 @@ public class LevelButtonsManager : MonoBehaviour
         levelButtonState.InterActable = levelState >= LevelState.NewLevel;
         // The key card shows while the state value has not passed this level's ticket sub-level
         // index.
-        levelButtonState.KeyCard = levelState >= LevelState.NewLevel && (int)levelState <= levelList.Levels[levelIndex % 120].TicketSubLevelIndex;
+        levelButtonState.KeyCard = levelState >= LevelState.NewLevel && (int)levelState <= levelList.Levels[levelIndex % LevelList.count].TicketSubLevelIndex;
         // Any button with a key card, a new level or an extra job keeps its animator running.
         levelButtonState.IsAnimating = levelButtonState.KeyCard || levelState == LevelState.NewLevel || levelState == LevelState.Extra;
 
@@ -120,7 +120,7 @@ public class LevelButtonsManager : MonoBehaviour
     public void SetLevel(int levelIndex, int levelStateNumber)
     {
         //define current level with level index from kitchen
-        currentLevelDefiner.SetCurrentLevel(levelList.Levels[levelIndex - wolrdIndex * 120], levelIndex, levelStateNumber, false);
+        currentLevelDefiner.SetCurrentLevel(levelList.Levels[levelIndex - wolrdIndex * LevelList.count], levelIndex, levelStateNumber, false);
 
     }
 
@@ -133,7 +133,7 @@ public class LevelButtonsManager : MonoBehaviour
         levelButtons = GetComponentsInChildren<LevelButton>();
         for (int i = 0; i < levelButtons.Length; i++)
         {
-            levelButtons[i].LevelNumberText.text = (wolrdIndex * 120 + i + 1).ToString();
+            levelButtons[i].LevelNumberText.text = (wolrdIndex * LevelList.count + i + 1).ToString();
         }
     }
 }

@@ -39,7 +39,7 @@ public class LevelFinder : MonoBehaviour
     {
         // A chest index at 0 or at the list count modulo 120 means no chest is active in this
         // world.
-        int currentChestLevelIndex = playerInfo.ChestLevelIndex % 120;
+        int currentChestLevelIndex = playerInfo.ChestLevelIndex % LevelList.count;
         if (currentChestLevelIndex != 0 &&
             currentChestLevelIndex != levelList.Levels.Count &&
             playerInfo.Keys >= playerInfo.RequiredKeys)
@@ -53,7 +53,7 @@ public class LevelFinder : MonoBehaviour
         {
             for (int i = playerInfo.PreviousChestLevelIndex; i <= PlayerInfo.LevelIndex; i++)
             {
-                int levelIndex = i % 120;
+                int levelIndex = i % LevelList.count;
                 // Indices outside the level list are skipped to keep the list access in range.
                 if (levelIndex < levelList.Levels.Count && levelList.Levels[levelIndex].TicketSubLevelIndex - (int)levelStateManager.GetState(i) == j)
                 {

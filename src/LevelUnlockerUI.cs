@@ -15,14 +15,14 @@ public class LevelUnlockerUI : MonoBehaviour
 
     void Start()
     {
-        int chestLevelIndex = playerInfo.ChestLevelIndex % 120;
+        int chestLevelIndex = playerInfo.ChestLevelIndex % LevelList.count;
         // Same no-chest rule as LevelFinder: an index of 0 or the list count means nothing is
         // active.
         bool isChestActive = chestLevelIndex != 0 && chestLevelIndex != levelList.Levels.Count;
         chestButton.gameObject.SetActive(isChestActive);
         if (isChestActive)
         {
-            chestButton.position = levelButtonsManager.LevelButtons[playerInfo.ChestLevelIndex % 120].transform.position;
+            chestButton.position = levelButtonsManager.LevelButtons[playerInfo.ChestLevelIndex % LevelList.count].transform.position;
         }
         else
         {
@@ -50,13 +50,13 @@ public class LevelUnlockerUI : MonoBehaviour
     IEnumerator UnlockLevelsCoroutine()
     {
         //if we are not yet in unlocked range.
-        int currentLevelIndex = PlayerInfo.LevelIndex % 120;
+        int currentLevelIndex = PlayerInfo.LevelIndex % LevelList.count;
         // Stops when the current level lies outside the unlocked range of this world.
         if (currentLevelIndex == 0 || currentLevelIndex == levelList.Levels.Count)
             yield break;
 
         //if chest is not active. and there should be one more level after this
-        int chestLevelIndex = playerInfo.ChestLevelIndex % 120;
+        int chestLevelIndex = playerInfo.ChestLevelIndex % LevelList.count;
 
         if (chestLevelIndex != 0 && chestLevelIndex % levelList.Levels.Count != 0)
         {
@@ -77,7 +77,7 @@ public class LevelUnlockerUI : MonoBehaviour
         for (int i = playerInfo.PreviousChestLevelIndex; i < playerInfo.ChestLevelIndex; i++)
         {
             levelButtonsManager.UpdateLevelButtonState(i);
-            levelButtonsManager.LevelButtons[i % 120].AnimateUnlocking();
+            levelButtonsManager.LevelButtons[i % LevelList.count].AnimateUnlocking();
             yield return waitForSeconds;
         }
     }
