@@ -29,8 +29,7 @@ public class DailyBonusWindowButtonController : MonoBehaviour
 
     public void SetButtonText()
     {
-        string text = dailyBonusInfo.HasClaimed ? okString.ToString() : claimString.ToString();
-        claimButtonText.text = text;
+        claimButtonText.text = dailyBonusInfo.HasClaimed ? okString.ToString() : claimString.ToString();
 
         SetAdButtonState();
         // Fills the multiplier into the ad button's localized "Value" parameter.
