@@ -16,7 +16,7 @@ public class PooledMonobehaviour : MonoBehaviour
 	/// </summary>
 	public virtual void OnDisable()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 		if (this.OnDestroyEvent != null)
 		{
 			this.OnDestroyEvent();
@@ -30,7 +30,7 @@ public class PooledMonobehaviour : MonoBehaviour
 		T val = Pool.GetPool(this).Get<T>();
 		if (enable)
 		{
-			((Component)val).gameObject.SetActive(true);
+			val.gameObject.SetActive(true);
 		}
 		return val;
 	}
@@ -38,11 +38,11 @@ public class PooledMonobehaviour : MonoBehaviour
 	public T Get<T>(Transform parent, bool resetTransform = false) where T : PooledMonobehaviour
 	{
 		T val = Get<T>();
-		((Component)val).transform.SetParent(parent, worldPositionStays: false);
+		val.transform.SetParent(parent, worldPositionStays: false);
 		if (resetTransform)
 		{
-			((Component)val).transform.localPosition = Vector3.zero;
-			((Component)val).transform.localRotation = Quaternion.identity;
+			val.transform.localPosition = Vector3.zero;
+			val.transform.localRotation = Quaternion.identity;
 		}
 		return val;
 	}
@@ -50,9 +50,9 @@ public class PooledMonobehaviour : MonoBehaviour
 	public T Get<T>(Transform parent, Vector3 relativePosition, Quaternion relativeRotation, bool enable = true) where T : PooledMonobehaviour
 	{
 		T val = Get<T>(enable);
-		((Component)val).transform.SetParent(parent, worldPositionStays: false);
-		((Component)val).transform.localPosition = relativePosition;
-		((Component)val).transform.localRotation = relativeRotation;
+		val.transform.SetParent(parent, worldPositionStays: false);
+		val.transform.localPosition = relativePosition;
+		val.transform.localRotation = relativeRotation;
 		return val;
 	}
 }

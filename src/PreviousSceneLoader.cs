@@ -15,7 +15,7 @@ public class PreviousSceneLoader : MonoBehaviour
 		{
 			if (energyRecoveringTime == null)
 			{
-				Debug.LogError((object)"Energy.RecoveringTime is null wtf");
+				Debug.LogError("Energy.RecoveringTime is null wtf");
 			}
 			else
 			{

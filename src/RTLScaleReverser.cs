@@ -26,21 +26,21 @@ public class RTLScaleReverser : MonoBehaviour
 		if (LocalizationManager.IsRight2Left ^ isReversed)
 		{
 			isReversed = !isReversed;
-			Vector3 val = base.transform.localScale;
+			Vector3 val = transform.localScale;
 			// Only x is negated, mirroring horizontally.
 			val.x *= -1f;
-			base.transform.localScale = val;
+			transform.localScale = val;
 		}
 	}
 
-	[Button(null)]
+	[Button]
 	private void AddToChildren()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			if ((Object)(object)((Component)base.transform.GetChild(i)).gameObject.GetComponent<RTLScaleReverser>() == (Object)null)
+			if (transform.GetChild(i).gameObject.GetComponent<RTLScaleReverser>() == null)
 			{
-				((Component)base.transform.GetChild(i)).gameObject.AddComponent<RTLScaleReverser>();
+				transform.GetChild(i).gameObject.AddComponent<RTLScaleReverser>();
 			}
 		}
 	}

@@ -25,6 +25,6 @@ public class ResourcesSpriteSetter : MonoBehaviour
         // Resources.Load returns null for a wrong atlasPath, and GetSprite on it would then throw
         // here.
         image.sprite = Resources.Load<SpriteAtlas>(atlasPath).GetSprite(spriteName);
-        ((Behaviour)image).enabled = (Object)(object)image.sprite != (Object)null;
+        image.enabled = image.sprite != null;
     }
 }

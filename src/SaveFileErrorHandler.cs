@@ -14,7 +14,7 @@ public class SaveFileErrorHandler : MonoBehaviour
 	{
 		// Survives scene loads so it can keep polling until the save load finishes and analytics
 		// is ready.
-		Object.DontDestroyOnLoad((Object)(object)((Component)this).gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	private void Update()
@@ -25,24 +25,24 @@ public class SaveFileErrorHandler : MonoBehaviour
 		}
 		if (FileBasedPrefs.FileState == FileBasedPrefs.SaveState.Loaded && FileBasedPrefs.PlayerPrefsState == FileBasedPrefs.SaveState.Loaded)
 		{
-			Object.Destroy((Object)(object)((Component)this).gameObject);
+			Destroy(gameObject);
 		}
 		else if (FileBasedPrefs.FileState == FileBasedPrefs.SaveState.NotFound && FileBasedPrefs.PlayerPrefsState == FileBasedPrefs.SaveState.NotFound && PlayerInfo.LevelIndex == 0 && HappySegment.appOpenCount < 2)
 		{
-			Object.Destroy((Object)(object)((Component)this).gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
 			// Waits, polling every frame, until Firebase is initialized, so the report is not
 			// lost.
-			if (!((Object)(object)MTSingleton<MonetizationTools.Firebase>.Instance != (Object)null) || !MTSingleton<MonetizationTools.Firebase>.Instance.firebaseInitialized)
+			if (MTSingleton<MonetizationTools.Firebase>.Instance == null || !MTSingleton<MonetizationTools.Firebase>.Instance.firebaseInitialized)
 			{
 				return;
 			}
 			// Payload looks like "_FILE.<state>_PREF.<state>_L.<level>", built from the enum names
 			// and values.
 			HappyAnalyticEvents.Firebase_ExtraInfo("SaveFileError", TermString(TermEnum.FILE) + TermString(TermEnum.PREF) + TermString(TermEnum.L));
-			Object.Destroy((Object)(object)((Component)this).gameObject);
+			Destroy(gameObject);
 		}
 	}
 

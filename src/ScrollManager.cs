@@ -59,7 +59,7 @@ public class ScrollManager : MonoBehaviour
 
     private void Awake()
     {
-        canvasRect = ((Component)((Component)this).GetComponentInParent<Canvas>()).GetComponent<RectTransform>();
+        canvasRect = GetComponentInParent<Canvas>().GetComponent<RectTransform>();
     }
 
     private void Start()
@@ -93,14 +93,14 @@ public class ScrollManager : MonoBehaviour
                         if (PlayerInfo.LevelIndex < playerInfo.ChestLevelIndex)
                         {
                             SetPosition(PlayerInfo.LevelIndex - 1);
-                            ((MonoBehaviour)this).Invoke("GoNextLevel", delay);
+                            Invoke("GoNextLevel", delay);
                         }
                         else
                         {
                             SetDefaultPosition();
                             if (playerInfo.Keys < playerInfo.RequiredKeys)
                             {
-                                ((MonoBehaviour)this).Invoke("GoKeyCardLevel", delay);
+                                Invoke("GoKeyCardLevel", delay);
                             }
                         }
                     }
@@ -112,7 +112,7 @@ public class ScrollManager : MonoBehaviour
                 else
                 {
                     SetPreviousPosition();
-                    ((MonoBehaviour)this).Invoke("GoFirstLevelOfKitchen", delay);
+                    Invoke("GoFirstLevelOfKitchen", delay);
                 }
             }
             else
@@ -132,7 +132,7 @@ public class ScrollManager : MonoBehaviour
     {
         OnNewRestaurantUnlocked.UnRegister(OnRestaurantUnlocked);
         OnChestRewardCollected.UnRegister(OnChestUnlocked);
-        previousPosition = ((Transform)scrollRect.content).localPosition;
+        previousPosition = scrollRect.content.localPosition;
     }
 
     private void OnChestUnlocked()
@@ -141,13 +141,13 @@ public class ScrollManager : MonoBehaviour
         // 1.4 s.
         if (PlayerInfo.LevelIndex != 15 && PlayerInfo.LevelIndex % 40 != 0)
         {
-            ((MonoBehaviour)this).Invoke("GoNextLevel", 1.4f);
+            Invoke("GoNextLevel", 1.4f);
         }
     }
 
     private void OnRestaurantUnlocked()
     {
-        ((MonoBehaviour)this).Invoke("GoNextLevel", 1f);
+        Invoke("GoNextLevel", 1f);
     }
 
     private void GoNextLevel()
@@ -183,9 +183,9 @@ public class ScrollManager : MonoBehaviour
     {
         if (scrollCoroutine != null)
         {
-            ((MonoBehaviour)this).StopCoroutine(scrollCoroutine);
+            StopCoroutine(scrollCoroutine);
         }
-        scrollCoroutine = ((MonoBehaviour)this).StartCoroutine(ScrollCoroutine(levelIndex, onReachedDestination));
+        scrollCoroutine = StartCoroutine(ScrollCoroutine(levelIndex, onReachedDestination));
     }
 
     public Transform GetLevelTransform(int levelIndex)
@@ -197,7 +197,7 @@ public class ScrollManager : MonoBehaviour
     private IEnumerator ScrollCoroutine(int levelIndex, Action onReachedDestination)
     {
         // Only the x component of the current position is kept, so scrolling is horizontal.
-        Vector3 startPosition = Vector3.right * ((Transform)scrollRect.content).localPosition.x;
+        Vector3 startPosition = Vector3.right * scrollRect.content.localPosition.x;
         Vector3 endPosition = GetPosition(levelIndex);
         // Duration depends on distance through the curve; a value of 0 or below skips the
         // animation.
@@ -208,7 +208,7 @@ public class ScrollManager : MonoBehaviour
             while (timer < scrollTime)
             {
                 timer += Time.deltaTime;
-                ((Transform)scrollRect.content).localPosition = Vector3.Lerp(startPosition, endPosition, speed.Evaluate(timer / scrollTime));
+                scrollRect.content.localPosition = Vector3.Lerp(startPosition, endPosition, speed.Evaluate(timer / scrollTime));
                 yield return null;
             }
         }
@@ -236,12 +236,12 @@ public class ScrollManager : MonoBehaviour
 
     private void SetPreviousPosition()
     {
-        ((Transform)scrollRect.content).localPosition = previousPosition;
+        scrollRect.content.localPosition = previousPosition;
     }
 
     private void SetPosition(int levelIndex)
     {
-        ((Transform)scrollRect.content).localPosition = GetPosition(levelIndex);
+        scrollRect.content.localPosition = GetPosition(levelIndex);
     }
 
     private Vector3 GetPosition(int levelIndex)

@@ -7,6 +7,6 @@ public class SelfDisabler : MonoBehaviour
 	/// </summary>
 	public void DisableSelf()
 	{
-		((Component)this).gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }
