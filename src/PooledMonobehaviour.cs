@@ -17,9 +17,9 @@ public class PooledMonobehaviour : MonoBehaviour
 	public virtual void OnDisable()
 	{
 		gameObject.SetActive(false);
-		if (this.OnDestroyEvent != null)
+		if (OnDestroyEvent != null)
 		{
-			this.OnDestroyEvent();
+			OnDestroyEvent();
 		}
 	}
 
@@ -27,32 +27,32 @@ public class PooledMonobehaviour : MonoBehaviour
 	{
 		// Pool.GetPool is keyed on this instance, so calling Get on a prefab draws from that
 		// prefab's pool.
-		T val = Pool.GetPool(this).Get<T>();
+		T pooledObject = Pool.GetPool(this).Get<T>();
 		if (enable)
 		{
-			val.gameObject.SetActive(true);
+			pooledObject.gameObject.SetActive(true);
 		}
-		return val;
+		return pooledObject;
 	}
 
 	public T Get<T>(Transform parent, bool resetTransform = false) where T : PooledMonobehaviour
 	{
-		T val = Get<T>();
-		val.transform.SetParent(parent, worldPositionStays: false);
+		T pooledObject = Get<T>();
+		pooledObject.transform.SetParent(parent, worldPositionStays: false);
 		if (resetTransform)
 		{
-			val.transform.localPosition = Vector3.zero;
-			val.transform.localRotation = Quaternion.identity;
+			pooledObject.transform.localPosition = Vector3.zero;
+			pooledObject.transform.localRotation = Quaternion.identity;
 		}
-		return val;
+		return pooledObject;
 	}
 
 	public T Get<T>(Transform parent, Vector3 relativePosition, Quaternion relativeRotation, bool enable = true) where T : PooledMonobehaviour
 	{
-		T val = Get<T>(enable);
-		val.transform.SetParent(parent, worldPositionStays: false);
-		val.transform.localPosition = relativePosition;
-		val.transform.localRotation = relativeRotation;
-		return val;
+		T pooledObject = Get<T>(enable);
+		pooledObject.transform.SetParent(parent, worldPositionStays: false);
+		pooledObject.transform.localPosition = relativePosition;
+		pooledObject.transform.localRotation = relativeRotation;
+		return pooledObject;
 	}
 }

@@ -26,10 +26,10 @@ public class RTLScaleReverser : MonoBehaviour
 		if (LocalizationManager.IsRight2Left ^ isReversed)
 		{
 			isReversed = !isReversed;
-			Vector3 val = transform.localScale;
+			Vector3 scale = transform.localScale;
 			// Only x is negated, mirroring horizontally.
-			val.x *= -1f;
-			transform.localScale = val;
+			scale.x *= -1f;
+			transform.localScale = scale;
 		}
 	}
 

@@ -48,22 +48,22 @@ public class SaveFileErrorHandler : MonoBehaviour
 
 	private string TermString(TermEnum termType, string moreInfo = "")
 	{
-		string text = "_" + termType + ".";
+		string result = "_" + termType + ".";
 		switch (termType)
 		{
 		case TermEnum.FILE:
-			text += FileBasedPrefs.FileState;
+			result += FileBasedPrefs.FileState;
 			break;
 		case TermEnum.PREF:
-			text += FileBasedPrefs.PlayerPrefsState;
+			result += FileBasedPrefs.PlayerPrefsState;
 			break;
 		case TermEnum.L:
-			text += PlayerInfo.LevelIndex;
+			result += PlayerInfo.LevelIndex;
 			break;
 		default:
-			text += "Null";
+			result += "Null";
 			break;
 		}
-		return text;
+		return result;
 	}
 }

@@ -246,10 +246,10 @@ public class ScrollManager : MonoBehaviour
 
     private Vector3 GetPosition(int levelIndex)
     {
-        Vector3 val = Vector3.left * levelButtonsManager.LevelButtons[levelIndex % 120].transform.localPosition.x;
+        Vector3 position = Vector3.left * levelButtonsManager.LevelButtons[levelIndex % 120].transform.localPosition.x;
         // Clamping x to at most minus half the canvas width stops the content scrolling past its
         // left edge.
-        val.x = Mathf.Clamp(val.x, float.MinValue, canvasRect.rect.width * -0.5f);
-        return val;
+        position.x = Mathf.Clamp(position.x, float.MinValue, canvasRect.rect.width * -0.5f);
+        return position;
     }
 }
