@@ -105,12 +105,12 @@ public class LimitedVideoAd : VideoAd
         {
             // Only runs at the limit; e.g. refillTime 60 and 45.5 minutes elapsed shows "0 : 14 :
             // 30".
-            TimeSpan t = TimeSpan.FromMinutes(refillTime - deltaMinutes);
+            TimeSpan timeLeft = TimeSpan.FromMinutes(refillTime - deltaMinutes);
 
             timerText.text =
-                ((int)t.TotalHours).ToString() + " : " +
-                t.Minutes + " : " +     
-                t.Seconds;
+                ((int)timeLeft.TotalHours).ToString() + " : " +
+                timeLeft.Minutes + " : " +     
+                timeLeft.Seconds;
         }
 
         counterText.text = (limitCount - seenAdsCount).ToString();

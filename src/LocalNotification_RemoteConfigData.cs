@@ -35,11 +35,11 @@ public class LocalNotification_RemoteConfigData : RemoteConfigData<LocalNotifica
     /// Adds a provider once; a delegate equal to one already stored is skipped, so repeated
     /// registration does not duplicate it.
     /// </summary>
-    public void OptionalNotif_Add(NotifAction funcion)
+    public void OptionalNotif_Add(NotifAction notifAction)
     {
-        if (notifActions.Find(x => x == funcion) == null)
+        if (notifActions.Find(x => x == notifAction) == null)
         {
-            notifActions.Add(funcion);
+            notifActions.Add(notifAction);
         }
     }
 }

@@ -41,33 +41,33 @@ public class ObjectToSpritePivotSetter : MonoBehaviour
             return;
         }
 
-        Vector2 a = GetComponent<RectTransform>().sizeDelta;
-        Vector2 b = MyImage.sprite.rect.size;
-        Vector2 c;
+        Vector2 rectSize = GetComponent<RectTransform>().sizeDelta;
+        Vector2 spriteSize = MyImage.sprite.rect.size;
+        Vector2 drawnSize;
 
-        float ratioBSpriteSize = b.x / b.y;
-        float ratioAScreenSize = a.x / a.y;
+        float spriteRatio = spriteSize.x / spriteSize.y;
+        float rectRatio = rectSize.x / rectSize.y;
         // Wider sprite fills the full width and is letterboxed vertically; otherwise it fills the
         // height. E.g. a 200x100 rect with a 100x100 sprite draws at 100x100.
-        if (ratioBSpriteSize > ratioAScreenSize)
+        if (spriteRatio > rectRatio)
         {
-            c.x = a.x;
-            c.y = c.x / ratioBSpriteSize;
+            drawnSize.x = rectSize.x;
+            drawnSize.y = drawnSize.x / spriteRatio;
         }
         else
         {
-            c.y = a.y;
-            c.x = c.y * ratioBSpriteSize;
+            drawnSize.y = rectSize.y;
+            drawnSize.x = drawnSize.y * spriteRatio;
         }
 
-        Vector2 pivotN = MyImage.sprite.pivot;
-        Vector2 d = new Vector2(pivotN.x / b.x, pivotN.y / b.y);
+        Vector2 spritePivot = MyImage.sprite.pivot;
+        Vector2 normalizedPivot = new Vector2(spritePivot.x / spriteSize.x, spritePivot.y / spriteSize.y);
         // Pivot is moved from sprite space to rect space around the centre. E.g. pivot 0.25 across
         // a drawn width of 100 in a rect 200 wide gives 0.375.
-        Vector2 e = new Vector2(((d.x - 0.5f) * c.x / a.x) + 0.5f, ((d.y - 0.5f) * c.y / a.y) + 0.5f);
+        Vector2 anchor = new Vector2(((normalizedPivot.x - 0.5f) * drawnSize.x / rectSize.x) + 0.5f, ((normalizedPivot.y - 0.5f) * drawnSize.y / rectSize.y) + 0.5f);
 
-        target.anchorMin = e;
-        target.anchorMax = e;
+        target.anchorMin = anchor;
+        target.anchorMax = anchor;
         target.anchoredPosition = Vector2.zero;
     }
 }

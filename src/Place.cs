@@ -175,13 +175,13 @@ public abstract class Place<TManager, TPlace> : BasePlace, IPointerDownHandler w
                 myDish.gameObject.SetActive(false);
                 myDish = null;
 
-                FlyingObject fo = FlyingDishPrefab.Create(transform.root, transform.position, initialPosition, ()=>
+                FlyingObject flyingDish = FlyingDishPrefab.Create(transform.root, transform.position, initialPosition, ()=>
                 {
                     targetCustomer.ReceiveOrder(dishId);
                 });
 
                 // The pooled dish copy rides under the flying object to the customer.
-                movingMainDish.transform.SetParent(fo.transform, false);
+                movingMainDish.transform.SetParent(flyingDish.transform, false);
             }
             
             return true;

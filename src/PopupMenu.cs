@@ -94,8 +94,8 @@ public class PopupMenu : MonoBehaviour
     /// </summary>
     private bool BackAction()
     {
-        bool res = isShown;
+        bool wasShown = isShown;
         Close();
-        return res;
+        return wasShown;
     }
 }

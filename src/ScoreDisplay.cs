@@ -198,9 +198,9 @@ public class ScoreDisplay : MonoBehaviour
             comboAudioClips[index]?.Play();
         }
 
-        ComboEffect ce = comboEffectPrefab.Get<ComboEffect>(LevelManager.Instance.OnTopCanvas, false);
-        ce.transform.position = customerPosition.LikeImagePosition;
-        ce.Show(comboCount, coinCount);
+        ComboEffect comboEffect = comboEffectPrefab.Get<ComboEffect>(LevelManager.Instance.OnTopCanvas, false);
+        comboEffect.transform.position = customerPosition.LikeImagePosition;
+        comboEffect.Show(comboCount, coinCount);
         UpdateScoreDisplay();
         // Five is treated as the full combo.
         if (comboCount == 5)
