@@ -83,7 +83,7 @@ public class LocalNotificationManager : MonoBehaviour
             AndroidNotificationCenter.DeleteNotificationChannel(channelName + "_channel");
         } catch (Exception) {}
 
-        var c = new AndroidNotificationChannel()
+        var channel = new AndroidNotificationChannel()
         {
             Id = channelName + "_channel",
             Name = channelName + " Channel",
@@ -91,7 +91,7 @@ public class LocalNotificationManager : MonoBehaviour
             Description = "Local notifications",
         };
         
-        AndroidNotificationCenter.RegisterNotificationChannel(c);
+        AndroidNotificationCenter.RegisterNotificationChannel(channel);
         
         // Reminders scheduled on the last pause or quit are cleared as soon as the game runs
         // again.
@@ -123,10 +123,10 @@ public class LocalNotificationManager : MonoBehaviour
         int startNotif_min = UnityEngine.Random.Range(0, localNotif_data.minuteRange + 1);
 
         // If the start hour is more than startDiff_tillClock hours ahead it is used today,
-        // otherwise tomorrow; e.g. startClock 19, now 10:40, diff 2: abc 9 gives today 19:00 plus
-        // the random minute.
-        int abc = startNotif_hour - DateTime.Now.Hour;
-        var calTime = DateTime.Now + new TimeSpan(abc + ((abc > localNotif_data.startDiff_tillClock) ? 0 : 24), ((0 - DateTime.Now.Minute) + startNotif_min), 0 ); 
+        // otherwise tomorrow; e.g. startClock 19, now 10:40, diff 2: hoursUntilStart 9 gives today
+        // 19:00 plus the random minute.
+        int hoursUntilStart = startNotif_hour - DateTime.Now.Hour;
+        var baseTime = DateTime.Now + new TimeSpan(hoursUntilStart + ((hoursUntilStart > localNotif_data.startDiff_tillClock) ? 0 : 24), ((0 - DateTime.Now.Minute) + startNotif_min), 0 ); 
 
         for (int i = 0; i < localNotif_data.notifs.Count; i++) {
             var title_li = LocalizationManager.GetTermsList(localNotif_data.categoryName + localNotif_data.notifs[i].title);
@@ -147,14 +147,14 @@ public class LocalNotificationManager : MonoBehaviour
                 bodyString = new LocalizedString(localNotif_data.categoryName + localNotif_data.notifs[i].content);
             }
             
-            var calcTime = calTime + new TimeSpan(localNotif_data.notifs[i].delay, 0, 0);
+            var fireTime = baseTime + new TimeSpan(localNotif_data.notifs[i].delay, 0, 0);
             
             // Test mode fires each reminder delay plus 30 seconds from now instead of hours later.
             if (testMode) {
-                calcTime = DateTime.Now + new TimeSpan(0, 0, localNotif_data.notifs[i].delay + 30);
+                fireTime = DateTime.Now + new TimeSpan(0, 0, localNotif_data.notifs[i].delay + 30);
             }
             
-            ScheduleLocalNotification_Date (titleString, bodyString, calcTime);
+            ScheduleLocalNotification_Date (titleString, bodyString, fireTime);
         }
 
 
