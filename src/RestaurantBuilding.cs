@@ -81,21 +81,21 @@ public class RestaurantBuilding : MonoBehaviour
             else
                 requiredKeyCards = (index - 1) * 40;
         else
-            requiredKeyCards = (currentWorld.CurrentWorldNumber - 1) * 120 + index * 40;
+            requiredKeyCards = (currentWorld.CurrentWorldNumber - 1) * LevelList.count + index * 40;
 
         // Only the first building handles the new-world reward, so it is not granted once per
         // building.
         if (index == 0)
         {
             // Fires when the player is exactly at the world's starting level, e.g. 120 in world 2.
-            if (!HasGotNewWorldRestaurantReward && PlayerInfo.LevelIndex == 120 * (currentWorld.CurrentWorldNumber - 1))
+            if (!HasGotNewWorldRestaurantReward && PlayerInfo.LevelIndex == LevelList.count * (currentWorld.CurrentWorldNumber - 1))
             {
                 OnChestRewardCollected();
                 HasGotNewWorldRestaurantReward = true;
             }
             // Clears the flag one level after each 120 boundary, so the next world can grant the
             // reward again.
-            if (PlayerInfo.LevelIndex % 120 == 1)
+            if (PlayerInfo.LevelIndex % LevelList.count == 1)
                 HasGotNewWorldRestaurantReward = false;
         }
 

@@ -191,7 +191,7 @@ public class ScrollManager : MonoBehaviour
     public Transform GetLevelTransform(int levelIndex)
     {
         // The map holds 120 buttons per world, so the index wraps; e.g. level 130 uses button 10.
-        return levelButtonsManager.LevelButtons[levelIndex % 120].transform;
+        return levelButtonsManager.LevelButtons[levelIndex % LevelList.count].transform;
     }
 
     private IEnumerator ScrollCoroutine(int levelIndex, Action onReachedDestination)
@@ -224,9 +224,9 @@ public class ScrollManager : MonoBehaviour
         // When the player is past this world (e.g. level 250 viewing world 2), it shows the
         // world's last level, 239. World 0, before the first is entered, has none: as uint its
         // bound wraps to the largest, so the player's level is shown.
-        if (PlayerInfo.LevelIndex / 120 > (uint)currentWorld.CurrentWorldNumber - 1)
+        if (PlayerInfo.LevelIndex / LevelList.count > (uint)currentWorld.CurrentWorldNumber - 1)
         {
-            SetPosition(currentWorld.CurrentWorldNumber * 120 - 1);
+            SetPosition(currentWorld.CurrentWorldNumber * LevelList.count - 1);
         }
         else
         {
@@ -246,7 +246,7 @@ public class ScrollManager : MonoBehaviour
 
     private Vector3 GetPosition(int levelIndex)
     {
-        Vector3 position = Vector3.left * levelButtonsManager.LevelButtons[levelIndex % 120].transform.localPosition.x;
+        Vector3 position = Vector3.left * levelButtonsManager.LevelButtons[levelIndex % LevelList.count].transform.localPosition.x;
         // Clamping x to at most minus half the canvas width stops the content scrolling past its
         // left edge.
         position.x = Mathf.Clamp(position.x, float.MinValue, canvasRect.rect.width * -0.5f);
