@@ -32,17 +32,17 @@ public class Order
         // the list untouched.
         set
         { 
-            int defaultCount = intDishes.Count;
-            if(value > defaultCount)
+            int oldCount = intDishes.Count;
+            if(value > oldCount)
             {
-                for (int i = 0; i < value - defaultCount; i++)
+                for (int i = 0; i < value - oldCount; i++)
                 {
                     intDishes.Add(-1);
                 }
             }
-            if (value < defaultCount)
+            if (value < oldCount)
             {
-                for (int i = 0; i < defaultCount - value; i++)
+                for (int i = 0; i < oldCount - value; i++)
                 {
                     intDishes.RemoveAt(intDishes.Count - 1);
                 }
