@@ -16,10 +16,10 @@ public class PooledMonobehaviour : MonoBehaviour
 	/// </summary>
 	public virtual void OnDisable()
 	{
-		base.gameObject.SetActive(value: false);
-		if (this.OnDestroyEvent != null)
+		gameObject.SetActive(false);
+		if (OnDestroyEvent != null)
 		{
-			this.OnDestroyEvent();
+			OnDestroyEvent();
 		}
 	}
 
@@ -27,32 +27,32 @@ public class PooledMonobehaviour : MonoBehaviour
 	{
 		// Pool.GetPool is keyed on this instance, so calling Get on a prefab draws from that
 		// prefab's pool.
-		T val = Pool.GetPool(this).Get<T>();
+		T pooledObject = Pool.GetPool(this).Get<T>();
 		if (enable)
 		{
-			((Component)val).gameObject.SetActive(true);
+			pooledObject.gameObject.SetActive(true);
 		}
-		return val;
+		return pooledObject;
 	}
 
 	public T Get<T>(Transform parent, bool resetTransform = false) where T : PooledMonobehaviour
 	{
-		T val = Get<T>();
-		((Component)val).transform.SetParent(parent, worldPositionStays: false);
+		T pooledObject = Get<T>();
+		pooledObject.transform.SetParent(parent, worldPositionStays: false);
 		if (resetTransform)
 		{
-			((Component)val).transform.localPosition = Vector3.zero;
-			((Component)val).transform.localRotation = Quaternion.identity;
+			pooledObject.transform.localPosition = Vector3.zero;
+			pooledObject.transform.localRotation = Quaternion.identity;
 		}
-		return val;
+		return pooledObject;
 	}
 
 	public T Get<T>(Transform parent, Vector3 relativePosition, Quaternion relativeRotation, bool enable = true) where T : PooledMonobehaviour
 	{
-		T val = Get<T>(enable);
-		((Component)val).transform.SetParent(parent, worldPositionStays: false);
-		((Component)val).transform.localPosition = relativePosition;
-		((Component)val).transform.localRotation = relativeRotation;
-		return val;
+		T pooledObject = Get<T>(enable);
+		pooledObject.transform.SetParent(parent, worldPositionStays: false);
+		pooledObject.transform.localPosition = relativePosition;
+		pooledObject.transform.localRotation = relativeRotation;
+		return pooledObject;
 	}
 }
