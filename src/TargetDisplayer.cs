@@ -128,12 +128,12 @@ public class TargetDisplayer : MonoBehaviour
 		goalAmountLocalizationParamsManager.SetParameterValue("GOALAMOUNT", LevelManager.Instance.CurrentSubLevel.GoalAmount.ToString(), true);
 		if (LevelManager.Instance.CurrentSubLevel.MyLimitType == SubLevel.LimitType.time)
 		{
-			((TMP_Text)limitText).text = LevelManager.Instance.CurrentSubLevel.TimeLimit.ToString();
+			limitText.text = LevelManager.Instance.CurrentSubLevel.TimeLimit.ToString();
 			limitImage.sprite = timeLimitSprite;
 		}
 		else
 		{
-			((TMP_Text)limitText).text = LevelManager.Instance.CurrentSubLevel.CustomerLimit.ToString();
+			limitText.text = LevelManager.Instance.CurrentSubLevel.CustomerLimit.ToString();
 			limitImage.sprite = customerLimitSprite;
 		}
 		switch (LevelManager.Instance.CurrentSubLevel.MySecondaryLimitType)
@@ -145,19 +145,19 @@ public class TargetDisplayer : MonoBehaviour
 		case SubLevel.SecondaryLimitType.noBurn:
 			secondaryLimitGroup.SetActive(true);
 			delimiter.SetActive(true);
-			((TMP_Text)secondaryLimitText).text = noBurnText.ToString();
+			secondaryLimitText.text = noBurnText.ToString();
 			secondaryLimitImage.sprite = noBurnSprite;
 			break;
 		case SubLevel.SecondaryLimitType.noTrash:
 			secondaryLimitGroup.SetActive(true);
 			delimiter.SetActive(true);
-			((TMP_Text)secondaryLimitText).text = noTrashText.ToString();
+			secondaryLimitText.text = noTrashText.ToString();
 			secondaryLimitImage.sprite = noTrashSprite;
 			break;
 		case SubLevel.SecondaryLimitType.noUnhappyCustomer:
 			secondaryLimitGroup.SetActive(true);
 			delimiter.SetActive(true);
-			((TMP_Text)secondaryLimitText).text = noUnhappyCustomerText.ToString();
+			secondaryLimitText.text = noUnhappyCustomerText.ToString();
 			secondaryLimitImage.sprite = noUnhappyCustomerSprite;
 			break;
 		}
@@ -184,10 +184,10 @@ public class TargetDisplayer : MonoBehaviour
 			sprite = dishSprite;
 			break;
 		}
-		((Component)flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, ((Component)goalTypeImage).transform.position, GameObject.FindWithTag("GoalIcon").transform, (Action)delegate
+		flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, goalTypeImage.transform.position, GameObject.FindWithTag("GoalIcon").transform, delegate
 		{
 			StartGame();
-		})).GetComponent<Image>().sprite = sprite;
+		}).GetComponent<Image>().sprite = sprite;
 		if (LevelManager.Instance.CurrentSubLevel.MySecondaryLimitType != SubLevel.SecondaryLimitType.none)
 		{
 			Sprite sprite2 = null;
@@ -203,7 +203,7 @@ public class TargetDisplayer : MonoBehaviour
 				sprite2 = noTrashSprite;
 				break;
 			}
-			((Component)flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, ((Component)secondaryLimitImage).transform.position, GameObject.FindWithTag("SecondaryLimitIcon").transform, null)).GetComponent<Image>().sprite = sprite2;
+			flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, secondaryLimitImage.transform.position, GameObject.FindWithTag("SecondaryLimitIcon").transform, null).GetComponent<Image>().sprite = sprite2;
 		}
 	}
 

@@ -20,7 +20,7 @@ public class TextAnimation : MonoBehaviour
 
 	private void Awake()
 	{
-		textComponent = ((Component)this).GetComponent<TMP_Text>();
+		textComponent = GetComponent<TMP_Text>();
 		wait = new WaitForSecondsRealtime(timeBetweenChars);
 	}
 
@@ -31,8 +31,8 @@ public class TextAnimation : MonoBehaviour
 
 	public void Animate()
 	{
-		((MonoBehaviour)this).StopAllCoroutines();
-		((MonoBehaviour)this).StartCoroutine(AnimateVertexColors());
+		StopAllCoroutines();
+		StartCoroutine(AnimateVertexColors());
 	}
 
 	private IEnumerator AnimateVertexColors()
@@ -40,16 +40,15 @@ public class TextAnimation : MonoBehaviour
 		// Waits for Start so the text and its layout are set before the mesh is read.
 		while (!isAfterStart)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		// Forces TMP to rebuild the mesh now so textInfo matches the current text.
 		textComponent.ForceMeshUpdate();
-		_ = textComponent.text;
 		TMP_TextInfo textInfo = textComponent.textInfo;
 		int charCount = textInfo.characterCount;
 		// Colors are saved before hiding so each character can get its own color back later.
 		Color32[] originalColors = new Color32[charCount];
-		Color32 color = new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+		Color32 color = new Color32(0, 0, 0, 0);
 		for (int i = 0; i < charCount; i++)
 		{
 			originalColors[i] = GetCharColor(textInfo, i);
@@ -97,7 +96,7 @@ public class TextAnimation : MonoBehaviour
 		{
 			return colors[vertexIndex];
 		}
-		return new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+		return new Color32(0, 0, 0, 0);
 	}
 
 	private void SetCharColor(TMP_TextInfo textInfo, int characterIndex, Color32 color)
