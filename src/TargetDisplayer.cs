@@ -171,39 +171,39 @@ public class TargetDisplayer : MonoBehaviour
 	/// </summary>
 	public void OnMenuOpened()
 	{
-		Sprite sprite = null;
+		Sprite goalSprite = null;
 		switch (LevelManager.Instance.CurrentSubLevel.MyGoalType)
 		{
 		case SubLevel.GoalType.coins:
-			sprite = coinSprite;
+			goalSprite = coinSprite;
 			break;
 		case SubLevel.GoalType.likes:
-			sprite = likeSprite;
+			goalSprite = likeSprite;
 			break;
 		case SubLevel.GoalType.dishes:
-			sprite = dishSprite;
+			goalSprite = dishSprite;
 			break;
 		}
 		flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, goalTypeImage.transform.position, GameObject.FindWithTag("GoalIcon").transform, delegate
 		{
 			StartGame();
-		}).GetComponent<Image>().sprite = sprite;
+		}).GetComponent<Image>().sprite = goalSprite;
 		if (LevelManager.Instance.CurrentSubLevel.MySecondaryLimitType != SubLevel.SecondaryLimitType.none)
 		{
-			Sprite sprite2 = null;
+			Sprite secondaryLimitSprite = null;
 			switch (LevelManager.Instance.CurrentSubLevel.MySecondaryLimitType)
 			{
 			case SubLevel.SecondaryLimitType.noBurn:
-				sprite2 = noBurnSprite;
+				secondaryLimitSprite = noBurnSprite;
 				break;
 			case SubLevel.SecondaryLimitType.noUnhappyCustomer:
-				sprite2 = noUnhappyCustomerSprite;
+				secondaryLimitSprite = noUnhappyCustomerSprite;
 				break;
 			case SubLevel.SecondaryLimitType.noTrash:
-				sprite2 = noTrashSprite;
+				secondaryLimitSprite = noTrashSprite;
 				break;
 			}
-			flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, secondaryLimitImage.transform.position, GameObject.FindWithTag("SecondaryLimitIcon").transform, null).GetComponent<Image>().sprite = sprite2;
+			flyingObjectPrefab.Create(LevelManager.Instance.OnTopCanvas, secondaryLimitImage.transform.position, GameObject.FindWithTag("SecondaryLimitIcon").transform, null).GetComponent<Image>().sprite = secondaryLimitSprite;
 		}
 	}
 

@@ -119,11 +119,11 @@ public class Timer
             time -= GetRemainingTime();
         }
         // With clampToDuration, remaining time never goes above timerDuration.
-        float num = Mathf.Clamp(time, 0f, (!clampToDuration) ? float.MaxValue : (timerDuration - GetRemainingTime()));
-        initialTime += num;
+        float addedTime = Mathf.Clamp(time, 0f, (!clampToDuration) ? float.MaxValue : (timerDuration - GetRemainingTime()));
+        initialTime += addedTime;
         if (paused)
         {
-            remainingTimeAtPause += num;
+            remainingTimeAtPause += addedTime;
         }
     }
 
