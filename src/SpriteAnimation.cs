@@ -21,7 +21,7 @@ public class SpriteAnimation : MonoBehaviour
     [SerializeField]
     private bool hasReverse;
 
-    private int i;
+    private int frameIndex;
     private bool reverse;
     private int delayCounter;
 
@@ -43,25 +43,25 @@ public class SpriteAnimation : MonoBehaviour
         }
 
         delayCounter = 0;
-        image.sprite = sprites[i];
+        image.sprite = sprites[frameIndex];
 
         if (!reverse)
         {
-            i++;
+            frameIndex++;
         }
         else
         {
-            i--;
+            frameIndex--;
         }
 
         if (hasReverse)
         {
             // Ping-pong turns around at the last and first frames.
-            if (i == sprites.Length - 1)
+            if (frameIndex == sprites.Length - 1)
             {
                 reverse = true;
             }
-            else if (i == 0)
+            else if (frameIndex == 0)
             {
                 reverse = false;
             }
@@ -69,9 +69,9 @@ public class SpriteAnimation : MonoBehaviour
         else
         {
             // Loops back to the first frame after the last.
-            if (i == sprites.Length)
+            if (frameIndex == sprites.Length)
             {
-                i = 0;
+                frameIndex = 0;
             }
         }
     }

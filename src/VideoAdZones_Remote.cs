@@ -61,17 +61,17 @@ public class VideoAdZones_Remote : RemoteConfigData<RemoteVideoAdZonesData>
                     {
                         // Zones named remotely but absent from the snapshot are ignored.
                         var videoZoneCopy = VideoZonesCopy.Find(x => x.zoneName == videoZone.zoneName);
-                        var engine = monetizationSettings.VideoZones.Find(x => x.zoneName == videoZone.zoneName);
+                        var liveVideoZone = monetizationSettings.VideoZones.Find(x => x.zoneName == videoZone.zoneName);
 
                         if (videoZoneCopy!= null)
                         {
                             // The new list follows the remote engine order; unknown names or
                             // engines not found are dropped.
-                            List<AdZone> _engineZones = new List<AdZone>();
-                            videoZone.engines.ForEach(adEngine =>
+                            List<AdZone> orderedEngineZones = new List<AdZone>();
+                            videoZone.engines.ForEach(engineName =>
                             {
                                 AdZone adZoneEngine = null;
-                                switch (adEngine)
+                                switch (engineName)
                                 {
                                     // Under Arabic language these three engines are never added,
                                     // so a zone listing only them ends up with no engines.
@@ -107,14 +107,14 @@ public class VideoAdZones_Remote : RemoteConfigData<RemoteVideoAdZonesData>
 
                                 if (adZoneEngine != null)
                                 {
-                                    _engineZones.Add(adZoneEngine);   
+                                    orderedEngineZones.Add(adZoneEngine);   
                                 }
                                 
                                 
                             });
 
                             // Replaces the live zone's engine list in the settings asset.
-                            engine._engineZones = _engineZones;
+                            liveVideoZone._engineZones = orderedEngineZones;
 
                         }
 
