@@ -12,14 +12,14 @@ public class ShopGemPackManagerBase : MonoBehaviour
 
     protected virtual void Start()
     {
-        Sprite sprite = guidSprites[0];
+        Sprite guidSprite = guidSprites[0];
         // Packs are laid out in catalog order, with the guide backgrounds alternating starting
         // from guidSprites[0]; that array needs two entries.
         shopGemPacks = MonetizationTools.Shopping.itemsByType("gem");
         for (int i = 0; i < shopGemPacks.Count; i++)
         {
-            sprite = i % 2 == 0 ? guidSprites[0] : guidSprites[1];
-            Instantiate(shopGemPackPrefab, transform).UpdateUI(shopGemPacks[i], GetGemSprite(shopGemPacks[i].spriteIndex), sprite);
+            guidSprite = i % 2 == 0 ? guidSprites[0] : guidSprites[1];
+            Instantiate(shopGemPackPrefab, transform).UpdateUI(shopGemPacks[i], GetGemSprite(shopGemPacks[i].spriteIndex), guidSprite);
         }
     }
 
